@@ -1,0 +1,48 @@
+using System;
+using VALMETRO.App.Sessions;
+using VALMETRO.Domain;
+using VALMETRO.Domain.Objects;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace VALMETRO.App.Controls
+{
+    public class Link : Label
+    {
+        public Link()
+        {
+            TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += OnLabelTapped;
+            GestureRecognizers.Add(tapGestureRecognizer);
+        }
+
+        public string? Href { get; set; }
+
+        /// <summary>
+        /// Async void, so an exception from opening the browser is not returned to the tap
+        /// handler's caller.
+        /// </summary>
+        private async void OnLabelTapped(object? sender, EventArgs e)
+        {
+            Uri target;
+            // Absolute addresses open as given; anything else, including a null Href, is resolved
+            // against the portal address.
+            if (Href.IsAbsoluteUri())
+            {
+                target = Href.ToUri();
+            }
+            else
+            {
+                // Requires the running Application to implement IAppContext; otherwise the cast
+                // gives null and the dereference throws.
+                target = (Application.Current as IAppContext)!.Server.CreatePortalUri(Href);
+            }
+
+            await Browser.OpenAsync(target, new BrowserLaunchOptions
+            {
+                LaunchMode = BrowserLaunchMode.SystemPreferred,
+                TitleMode = BrowserTitleMode.Show,
+            });
+        }
+    }
+}

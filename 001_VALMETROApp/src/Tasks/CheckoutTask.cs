@@ -1,0 +1,59 @@
+using System;
+
+namespace VALMETRO.App.Tasks
+{
+    using System.Linq;
+    using System.Threading.Tasks;
+    using VALMETRO.App.Models;
+    using VALMETRO.App.Resources;
+    using VALMETRO.App.Services;
+    using VALMETRO.Web.MobileApi.Models;
+
+    /// <summary>
+    /// Checks a badge out. It returns true only when the server reports success.
+    /// </summary>
+    public class CheckoutTask : ServiceTask<CheckoutTask.CheckoutRequest, bool>
+    {
+        public class CheckoutRequest
+        {
+            public GeoLocation Position { get; set; }
+
+            public Guid BadgeId { get; set; }
+        }
+
+        public CheckoutTask()
+            : base(Alerts.CheckOutAlertTitle) { }
+
+        protected override string DataNotFoundMessage
+        {
+            get { return Alerts.ScanBadgeNotFound; }
+        }
+
+        public override async Task<bool> ExecuteAsync(CheckoutRequest arg)
+        {
+            // Without a position, the latitude and longitude are sent as null.
+            var result = await this.Context.ApiService.CheckOutAsync(arg.BadgeId, arg.Position?.Latitude, arg.Position?.Longitude);
+
+            return await ProcessResultAsync(result);
+        }
+
+        protected async Task<bool> ProcessResultAsync(ApiServiceResponse<CheckOutResultModel> result)
+        {
+            // When the server rejects the checkout, only its first error message is shown.
+            if (result.HasContent && !result.Content.Success)
+            {
+                await this.Context.ShowError(this.Title, result.Content.Errors.First());
+                return false;
+            }
+            else if (result.HasContent && result.Content.Success)
+            {
+                return true;
+            }
+
+            // Reached only when there is no content, so the shared error handling reports the
+            // failure.
+            await HandleErrors(result);
+            return false;
+        }
+    }
+}

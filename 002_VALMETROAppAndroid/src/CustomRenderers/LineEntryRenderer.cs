@@ -1,0 +1,29 @@
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.OS;
+using VALMETRO.App.Resources;
+using R = VALMETRO.App.Android.Resource;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace VALMETRO.App.Android.CustomRenderers
+{
+    public class LineEntryRenderer : EntryRenderer
+    {
+        public LineEntryRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+            if ((e.OldElement == null) && (e.NewElement != null))
+            {
+                this.Control.SetBackgroundResource(R.Drawable.line_editor);
+                // Must follow SetBackgroundResource, which can reset padding from the drawable.
+                // Horizontal padding is zeroed and vertical padding is kept.
+                this.Control.SetPadding(0, this.Control.PaddingTop, 0, this.Control.PaddingBottom);
+            }
+        }
+    }
+}

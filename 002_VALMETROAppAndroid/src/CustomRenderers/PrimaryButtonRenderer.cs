@@ -1,0 +1,19 @@
+using Android.Content;
+using Android.Runtime;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace VALMETRO.App.Android.CustomRenderers
+{
+    /// <summary>
+    /// Uses the shared button rendering with its own background drawable.
+    /// </summary>
+    public class PrimaryButtonRenderer : BaseButtonRenderer
+    {
+        public PrimaryButtonRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override int BackgroundResource => 2131427521;
+    }
+}
