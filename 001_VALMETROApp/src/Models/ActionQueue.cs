@@ -4,6 +4,7 @@ namespace VALMETRO.App.Models
     using System.Collections.Generic;
     using System.Linq;
     using Actions;
+    using Action = Actions.Action;
     using Domain;
     using Newtonsoft.Json;
 

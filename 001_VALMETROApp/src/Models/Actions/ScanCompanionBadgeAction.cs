@@ -17,6 +17,7 @@ namespace VALMETRO.App.Models.Actions
 			this.DayBadgeId = dayBadgeId;
 		}
 
+		[JsonProperty]
 		public Guid DayBadgeId { get; }
 	}
 }

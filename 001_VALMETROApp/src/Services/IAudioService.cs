@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace VALMETRO.App.Services
+{
+    public interface IAudioService
+    {
+        Task BadgeErrorSoundAsync();
+    }
+}

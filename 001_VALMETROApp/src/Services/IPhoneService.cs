@@ -1,0 +1,9 @@
+using VALMETRO.Domain;
+
+namespace VALMETRO.App.Services
+{
+    public interface IPhoneService
+    {
+        void Dial(PhoneNumber phoneNumber);
+    }
+}

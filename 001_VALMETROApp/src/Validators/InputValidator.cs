@@ -1,0 +1,7 @@
+namespace VALMETRO.App.Validators
+{
+    internal interface InputValidator
+    {
+        bool IsValid(string value);
+    }
+}
