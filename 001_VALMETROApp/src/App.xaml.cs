@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using VALMETRO.App.Events;
 using VALMETRO.App.Models;
+using VALMETRO.App.Pages;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
@@ -37,11 +38,12 @@ namespace VALMETRO.App
             this.Session = this.Load<Session>(SessionFile, null) ?? new Session();
             this.ActionQueue = this.Load<ActionQueue>(ActionQueueFile, QueueSettings) ?? new ActionQueue();
             this.ApiService = new ApiService(this, DependencyService.Get<HttpClientFactoryService>() ?? new HttpClientFactoryService());
+            this.MainPage = new NavigationPage(this.Session.IsLoggedIn ? new HomePage() : (Page)new LoginPage());
         }
 
         public ApiService ApiService { get; }
 
-        public Session Session { get; private set; }
+        public Session Session { get; set; }
 
         public ServerEnvironment Server => this.Session.Server;
 

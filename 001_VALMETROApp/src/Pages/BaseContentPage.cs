@@ -22,6 +22,6 @@ namespace VALMETRO.App.Pages
         /// </summary>
         protected Task<ZXing.Result> Scan(string instructions) => new ScanTask().ExecuteAsync(instructions);
 
-        protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null) => base.SetProperty(ref storage, value, propertyName);
+        protected new bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null) => base.SetProperty(ref storage, value, propertyName);
     }
 }

@@ -25,6 +25,12 @@ namespace VALMETRO.App.Services
             this.httpClientFactory = httpClientFactory;
         }
 
+        public Task<ApiServiceResponse<LoginStepOneResponse>> LoginStepOneAsync(LoginStepOneRequest request) =>
+            this.PostAsync<LoginStepOneResponse>("login/stepone", request);
+
+        public Task<ApiServiceResponse<LoginStepTwoResponse>> LoginStepTwoAsync(LoginStepTwoRequest request) =>
+            this.PostAsync<LoginStepTwoResponse>("login/steptwo", request);
+
         public Task<ApiServiceResponse<List<string>>> GetCheckInLocationsAsync(PartialLocation partialLocation) =>
             this.GetAsync<List<string>>("checkins/locations?location=" + Uri.EscapeDataString(partialLocation.Location));
 
@@ -33,6 +39,9 @@ namespace VALMETRO.App.Services
 
         public Task<ApiServiceResponse<CheckOutResultModel>> CheckOutAsync(Guid badgeId, double? latitude, double? longitude) =>
             this.PostAsync<CheckOutResultModel>("checkouts", new CheckOutModel { BadgeId = badgeId, GeoLocation = ToGeoLocation(latitude, longitude) });
+
+        public Task<ApiServiceResponse<ResultModel>> UpdateScannerLocationAsync(string locationName, double latitude, double longitude) =>
+            this.PostAsync<ResultModel>("scanners/position", new CheckInScannerPositionUpdate { LocationName = locationName, When = DateTime.Now, Position = new GeoLocationModel(latitude, longitude) });
 
         private static GeoLocationModel ToGeoLocation(double? latitude, double? longitude) =>
             latitude.HasValue && longitude.HasValue ? new GeoLocationModel(latitude.Value, longitude.Value) : null;

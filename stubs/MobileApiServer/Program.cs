@@ -1,0 +1,108 @@
+// Stand-in for the app's server (not on these machines): the endpoints the app calls, over an
+// in-memory state seeded from seed.json. Start: dotnet run --project stubs/MobileApiServer -- --urls http://127.0.0.1:5080
+using Newtonsoft.Json;
+using VALMETRO.Web.MobileApi.Models;
+
+namespace MobileApiServer
+{
+    public static class Program
+    {
+        public static void Main(string[] args) => Create(args).Run();
+
+        /// <summary>
+        /// Builds the server; the seed comes from seed.json beside the program.
+        /// </summary>
+        public static WebApplication Create(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+            builder.Logging.ClearProviders();
+            var app = builder.Build();
+            var state = JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+            app.Properties()["state"] = state;
+
+            // Every endpoint but the sign-in needs the token of an activated device.
+            app.Use(async (context, next) =>
+            {
+                if (!context.Request.Path.StartsWithSegments("/login") && state.UserOfDevice(context.Request.Headers["DeviceToken"]) == null)
+                {
+                    context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                    return;
+                }
+
+                await next();
+            });
+
+            app.MapPost("/login/stepone", async context =>
+            {
+                var request = await Read<LoginStepOneRequest>(context);
+                var user = request?.IsValid == true ? state.FindUser(request.Email, request.Password) : null;
+                if (user == null)
+                {
+                    context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                    return;
+                }
+
+                state.SendCode(request.DeviceIdentifier, user);
+                await Write(context, new LoginStepOneResponse { AuthenticationCodeSent = true });
+            });
+
+            app.MapPost("/login/steptwo", async context =>
+            {
+                var request = await Read<LoginStepTwoRequest>(context);
+                var user = request?.IsValid == true ? state.FindUser(request.Email, request.Password) : null;
+                var token = user == null ? null : state.ActivateDevice(request.DeviceIdentifier, user, request.AuthenticationCode);
+                if (token == null)
+                {
+                    context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                    return;
+                }
+
+                await Write(context, new LoginStepTwoResponse
+                {
+                    DeviceToken = token.Value,
+                    UserId = user.UserId,
+                    Permissions = user.Permissions,
+                    LifeSavingRules = state.LifeSavingRules,
+                    OffenceTypesList = state.OffenceTypes,
+                });
+            });
+
+            app.MapGet("/checkins/locations", context =>
+            {
+                string text = context.Request.Query["location"];
+                return Write(context, state.Locations.Where(l => l.Contains(text?.Trim() ?? string.Empty, StringComparison.OrdinalIgnoreCase)).ToList());
+            });
+
+            app.MapPost("/scanners/position", async context =>
+            {
+                var update = await Read<CheckInScannerPositionUpdate>(context);
+                if (string.IsNullOrWhiteSpace(update?.LocationName) || update.Position == null)
+                {
+                    context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                    return;
+                }
+
+                state.ScannerPositions.Enqueue(update);
+                await Write(context, new VALMETRO.Domain.ResultModel());
+            });
+
+            return app;
+        }
+
+        public static ServerState State(this WebApplication app) => (ServerState)app.Properties()["state"];
+
+        private static IDictionary<string, object> Properties(this WebApplication app) => ((IApplicationBuilder)app).Properties;
+
+        private static async Task<T> Read<T>(HttpContext context)
+        {
+            using var reader = new StreamReader(context.Request.Body);
+            return JsonConvert.DeserializeObject<T>(await reader.ReadToEndAsync());
+        }
+
+        private static Task Write(HttpContext context, object value)
+        {
+            context.Response.ContentType = "application/json";
+            return context.Response.WriteAsync(JsonConvert.SerializeObject(value));
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.DependencyInjection;
+using VALMETRO.App.Android;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VALMETRO.Tests
+{
+    /// <summary>
+    /// One run of the app as the program starts it: MainActivity on the host stand-in, with its own
+    /// data folder, against the server stand-in on a free loopback port.
+    /// </summary>
+    public sealed class AppRun : IDisposable
+    {
+        public const string Email = "inspecteur@voorbeeld.nl";
+        public const string Password = "Spoor-2026";
+
+        public AppRun()
+        {
+            this.DataFolder = Path.Combine(Path.GetTempPath(), "valmetro-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("VALMETRO_DATA_DIR", this.DataFolder);
+            FormsAppCompatActivity.ClearDialogs();
+            this.Server = MobileApiServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            this.Server.StartAsync().GetAwaiter().GetResult();
+            this.ServerUrl = this.Server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First() + "/";
+        }
+
+        public WebApplication Server { get; }
+
+        public string ServerUrl { get; }
+
+        public string DataFolder { get; }
+
+        public VALMETRO.App.App App => (VALMETRO.App.App)Application.Current;
+
+        public Page CurrentPage => ((NavigationPage)Application.Current.MainPage).CurrentPage;
+
+        public void Start() => Android.App.Activity.Launch<MainActivity>();
+
+        public void Answer(string text) => FormsAppCompatActivity.Answer(text);
+
+        /// <summary>
+        /// The message of the last alert, sheet or prompt shown.
+        /// </summary>
+        public string LastDialog => FormsAppCompatActivity.Shown.LastOrDefault()?.Message;
+
+        /// <summary>
+        /// Waits for the app's asynchronous work to reach the given state.
+        /// </summary>
+        public static void Until(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "the app did not get there in time");
+                Thread.Sleep(20);
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Server.StopAsync().GetAwaiter().GetResult();
+            if (Directory.Exists(this.DataFolder))
+            {
+                Directory.Delete(this.DataFolder, true);
+            }
+        }
+    }
+}
