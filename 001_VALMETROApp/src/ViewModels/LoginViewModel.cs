@@ -28,7 +28,7 @@ namespace VALMETRO.App.ViewModels
         public LoginViewModel(App app)
         {
             this.app = app;
-            var server = app.Server ?? new ServerEnvironment { Name = "Aangepast", IsCustom = true };
+            var server = app.Session.Server ?? (app.Session.Server = new ServerEnvironment { Name = "Aangepast", IsCustom = true });
             this.ServerOptions = new List<ServerEnvironment> { server };
             this.ServerOptionSelectedItem = server;
             this.LoginCommand = this.CreateIfNotBusyAsyncCommand(this.LoginAsync);
@@ -78,16 +78,31 @@ namespace VALMETRO.App.ViewModels
 
         public bool IsExtendedUrlEnabled => this.ServerOptionSelectedItem?.IsCustom == true;
 
+        /// <summary>
+        /// The links typed for a custom environment are its links from then on.
+        /// </summary>
         public string ApiUrl
         {
             get => this.apiUrl;
-            set => SetProperty(ref this.apiUrl, value);
+            set
+            {
+                if (SetProperty(ref this.apiUrl, value) && this.IsExtendedUrlEnabled)
+                {
+                    this.ServerOptionSelectedItem.ApiUrl = value?.Trim();
+                }
+            }
         }
 
         public string PortalUrl
         {
             get => this.portalUrl;
-            set => SetProperty(ref this.portalUrl, value);
+            set
+            {
+                if (SetProperty(ref this.portalUrl, value) && this.IsExtendedUrlEnabled)
+                {
+                    this.ServerOptionSelectedItem.PortalUrl = value?.Trim();
+                }
+            }
         }
 
         public ICommand LoginCommand { get; }
@@ -107,16 +122,10 @@ namespace VALMETRO.App.ViewModels
             }
 
             var server = this.ServerOptionSelectedItem;
-            if (server.IsCustom)
+            if (!IsWebLink(server.ApiUrl) || !IsWebLink(server.PortalUrl))
             {
-                if (!IsWebLink(this.ApiUrl) || !IsWebLink(this.PortalUrl))
-                {
-                    await this.DialogService.DisplayAlert(Alerts.LoginTitle, Alerts.InvalidServerLinks, Buttons.OK);
-                    return;
-                }
-
-                server.ApiUrl = this.ApiUrl.Trim();
-                server.PortalUrl = this.PortalUrl.Trim();
+                await this.DialogService.DisplayAlert(Alerts.LoginTitle, Alerts.InvalidServerLinks, Buttons.OK);
+                return;
             }
 
             this.app.Session.Server = server;
@@ -193,6 +202,6 @@ namespace VALMETRO.App.ViewModels
         }
 
         private static bool IsWebLink(string text) =>
-            Uri.TryCreate(text?.Trim(), UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+            Uri.TryCreate(text, UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
     }
 }
