@@ -16,9 +16,9 @@ namespace MobileApiServer
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
-            var app = builder.Build();
             var state = JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
-            app.Properties()["state"] = state;
+            builder.Services.AddSingleton(state);
+            var app = builder.Build();
 
             // Every endpoint but the sign-in needs the token of an activated device.
             app.Use(async (context, next) =>
@@ -89,9 +89,7 @@ namespace MobileApiServer
             return app;
         }
 
-        public static ServerState State(this WebApplication app) => (ServerState)app.Properties()["state"];
-
-        private static IDictionary<string, object> Properties(this WebApplication app) => ((IApplicationBuilder)app).Properties;
+        public static ServerState State(this WebApplication app) => app.Services.GetRequiredService<ServerState>();
 
         private static async Task<T> Read<T>(HttpContext context)
         {
