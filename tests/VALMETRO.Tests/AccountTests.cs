@@ -124,6 +124,22 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
+        public void ForgotPasswordOnANewPhoneAsksForTheServerLinks()
+        {
+            using (var run = new AppRun())
+            {
+                run.Start();
+                var page = (LoginPage)run.CurrentPage;
+                var link = ((StackLayout)page.FindByName<Button>("LoginButton").Parent).Children.OfType<Link>().Single();
+
+                link.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(link);
+
+                AppRun.Until(() => run.LastDialog == Alerts.InvalidServerLinks);
+                Assert.Same(page, run.CurrentPage);
+            }
+        }
+
+        [Fact]
         public void LoggingOutAfterTheConfirmClearsTheSession()
         {
             using (var run = new AppRun())

@@ -1,4 +1,5 @@
 using System;
+using VALMETRO.App.Resources;
 using VALMETRO.App.Sessions;
 using VALMETRO.Domain;
 using VALMETRO.Domain.Objects;
@@ -35,7 +36,14 @@ namespace VALMETRO.App.Controls
             {
                 // Requires the running Application to implement IAppContext; otherwise the cast
                 // gives null and the dereference throws.
-                target = (Application.Current as IAppContext)!.Server.CreatePortalUri(Href);
+                var context = (Application.Current as IAppContext)!;
+                if (!Uri.TryCreate(context.Server?.PortalUrl, UriKind.Absolute, out var portal) || !portal.Scheme.StartsWith(Uri.UriSchemeHttp))
+                {
+                    await context.ShowError(Alerts.LoginTitle, Alerts.InvalidServerLinks);
+                    return;
+                }
+
+                target = context.Server.CreatePortalUri(Href);
             }
 
             await Browser.OpenAsync(target, new BrowserLaunchOptions
