@@ -86,18 +86,25 @@ namespace MobileApiServer
                 await Write(context, new VALMETRO.Domain.ResultModel());
             });
 
+            Badges.Map(app, state);
             return app;
         }
 
+        /// <summary>
+        /// The user whose device token the request carries.
+        /// </summary>
+        internal static SeedUser User(this HttpContext context) =>
+            context.RequestServices.GetRequiredService<ServerState>().UserOfDevice(context.Request.Headers["DeviceToken"]);
+
         public static ServerState State(this WebApplication app) => app.Services.GetRequiredService<ServerState>();
 
-        private static async Task<T> Read<T>(HttpContext context)
+        internal static async Task<T> Read<T>(HttpContext context)
         {
             using var reader = new StreamReader(context.Request.Body);
             return JsonConvert.DeserializeObject<T>(await reader.ReadToEndAsync());
         }
 
-        private static Task Write(HttpContext context, object value)
+        internal static Task Write(HttpContext context, object value)
         {
             context.Response.ContentType = "application/json";
             return context.Response.WriteAsync(JsonConvert.SerializeObject(value));

@@ -2,6 +2,7 @@
 // from seed.json.
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
+using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
 
 namespace MobileApiServer
@@ -11,7 +12,21 @@ namespace MobileApiServer
         public int UserId { get; set; }
         public string Email { get; set; }
         public string Password { get; set; }
+        public string Name { get; set; }
         public List<string> Permissions { get; set; } = new List<string>();
+    }
+
+    /// <summary>
+    /// One stay at a location; open until it has a check-out date.
+    /// </summary>
+    public class CheckInRecord
+    {
+        public Guid BadgeId { get; set; }
+        public string Location { get; set; }
+        public DateTime CheckInDate { get; set; }
+        public DateTime? CheckOutDate { get; set; }
+        public GeoLocationModel GeoLocation { get; set; }
+        public int CheckInUserId { get; set; }
     }
 
     public class ServerState
@@ -20,6 +35,8 @@ namespace MobileApiServer
         public Dictionary<int, string> LifeSavingRules { get; set; } = new Dictionary<int, string>();
         public List<OffenceTypeModel> OffenceTypes { get; set; } = new List<OffenceTypeModel>();
         public List<string> Locations { get; set; } = new List<string>();
+        public List<BadgeModel> Badges { get; set; } = new List<BadgeModel>();
+        public List<CheckInRecord> CheckIns { get; } = new List<CheckInRecord>();
         public ConcurrentQueue<CheckInScannerPositionUpdate> ScannerPositions { get; } = new ConcurrentQueue<CheckInScannerPositionUpdate>();
 
         private readonly ConcurrentDictionary<string, string> sentCodes = new ConcurrentDictionary<string, string>();
@@ -59,6 +76,72 @@ namespace MobileApiServer
             var token = Guid.NewGuid();
             this.devices[token] = user;
             return token;
+        }
+
+        public BadgeModel FindBadge(string code) =>
+            Guid.TryParse(code?.Trim(), out var id) ? this.Badges.FirstOrDefault(b => b.BadgeId == id) : null;
+
+        /// <summary>
+        /// Checks the badge in, or moves its open check-in; the location it was at before, if
+        /// another.
+        /// </summary>
+        public string CheckIn(BadgeModel badge, string location, DateTime date, SeedUser user, GeoLocationModel position)
+        {
+            lock (this.CheckIns)
+            {
+                var open = this.CheckIns.FirstOrDefault(c => c.BadgeId == badge.BadgeId && c.CheckOutDate == null);
+                var previous = open?.Location;
+                if (open == null)
+                {
+                    this.CheckIns.Add(open = new CheckInRecord { BadgeId = badge.BadgeId, CheckInDate = date });
+                }
+
+                open.Location = location;
+                open.GeoLocation = position;
+                open.CheckInUserId = user.UserId;
+                badge.PendingCheckIn = new PendingCheckInModel
+                {
+                    Location = location,
+                    DateCheckedIn = open.CheckInDate,
+                    CheckInResponsibleUserId = user.UserId,
+                    CheckInResponsibleName = user.Name,
+                    CheckOutResponsibleUserId = user.UserId,
+                    CheckOutResponsibleName = user.Name,
+                };
+                return string.Equals(previous, location, StringComparison.OrdinalIgnoreCase) ? null : previous;
+            }
+        }
+
+        /// <summary>
+        /// Closes the open check-in; the location it was at, null when there was none.
+        /// </summary>
+        public string CheckOut(BadgeModel badge, DateTime date)
+        {
+            lock (this.CheckIns)
+            {
+                var open = this.CheckIns.FirstOrDefault(c => c.BadgeId == badge.BadgeId && c.CheckOutDate == null);
+                if (open != null)
+                {
+                    open.CheckOutDate = date;
+                    badge.PendingCheckIn = null;
+                }
+
+                return open?.Location;
+            }
+        }
+
+        /// <summary>
+        /// Enough rest lies between the last check-out and the start of the current shift (now,
+        /// when not checked in).
+        /// </summary>
+        public bool HadEnoughRest(Guid badgeId, TimeSpan rest)
+        {
+            lock (this.CheckIns)
+            {
+                var open = this.CheckIns.FirstOrDefault(c => c.BadgeId == badgeId && c.CheckOutDate == null);
+                var lastCheckOut = this.CheckIns.Where(c => c.BadgeId == badgeId && c.CheckOutDate != null).Max(c => c.CheckOutDate);
+                return lastCheckOut == null || (open?.CheckInDate ?? DateTime.Now) - lastCheckOut.Value >= rest;
+            }
         }
 
         public SeedUser UserOfDevice(string token) =>

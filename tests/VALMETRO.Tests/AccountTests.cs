@@ -38,7 +38,7 @@ namespace VALMETRO.Tests
         /// The credentials, then the login button; the code prompt is answered with what the
         /// server sent, unless another code is given.
         /// </summary>
-        private static void LogIn(AppRun run, string email, string password, string apiUrl = null, Func<string> code = null)
+        internal static void LogIn(AppRun run, string email, string password, string apiUrl = null, Func<string> code = null)
         {
             var page = ChooseServer(run, apiUrl);
             page.FindByName<Entry>("UserNameEntry").Text = email;

@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using VALMETRO.App.Android;
+using VALMETRO.App.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -46,6 +47,26 @@ namespace VALMETRO.Tests
         public Page CurrentPage => ((NavigationPage)Application.Current.MainPage).CurrentPage;
 
         public void Start() => Android.App.Activity.Launch<MainActivity>();
+
+        /// <summary>
+        /// Starts the app and logs in through the login page.
+        /// </summary>
+        public HomePage StartLoggedIn(string email = Email)
+        {
+            this.Start();
+            AccountTests.LogIn(this, email, Password);
+            return Assert.IsType<HomePage>(this.CurrentPage);
+        }
+
+        /// <summary>
+        /// Taps the home tile with this caption and waits until its work is done.
+        /// </summary>
+        public void Tap(string tile)
+        {
+            var home = (HomePage)((NavigationPage)Application.Current.MainPage).RootPage;
+            home.ViewModel.Actions.Single(a => a.Text == tile && a.IsVisible).Command.Execute(null);
+            Until(() => !home.ViewModel.IsBusy);
+        }
 
         public void Answer(string text) => FormsAppCompatActivity.Answer(text);
 

@@ -23,7 +23,7 @@ namespace VALMETRO.App.Controls
         /// autocomplete text follows the bound value.
         /// </summary>
         public static readonly BindableProperty LocationNameProperty = BindableProperty.Create("LocationName", typeof(string), typeof(LocationSelectorControl), string.Empty,
-            BindingMode.OneWay,
+            BindingMode.TwoWay,
             null,
             (binder, oldValue, newValue) => (binder as LocationSelectorControl).LocationName = (string)newValue);
 

@@ -59,6 +59,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string CheckedInAt {
+            get {
+                return ResourceManager.GetString("CheckedInAt", resourceCulture);
+            }
+        }
+        
         public static string CheckInOk {
             get {
                 return ResourceManager.GetString("CheckInOk", resourceCulture);
@@ -107,6 +113,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string EnoughRest {
+            get {
+                return ResourceManager.GetString("EnoughRest", resourceCulture);
+            }
+        }
+        
         public static string EnterLocation {
             get {
                 return ResourceManager.GetString("EnterLocation", resourceCulture);
@@ -122,6 +134,18 @@ namespace VALMETRO.App.Resources {
         public static string General {
             get {
                 return ResourceManager.GetString("General", resourceCulture);
+            }
+        }
+        
+        public static string NotCheckedIn {
+            get {
+                return ResourceManager.GetString("NotCheckedIn", resourceCulture);
+            }
+        }
+        
+        public static string NotEnoughRest {
+            get {
+                return ResourceManager.GetString("NotEnoughRest", resourceCulture);
             }
         }
         

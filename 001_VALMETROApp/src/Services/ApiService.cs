@@ -40,6 +40,15 @@ namespace VALMETRO.App.Services
         public Task<ApiServiceResponse<CheckOutResultModel>> CheckOutAsync(Guid badgeId, double? latitude, double? longitude) =>
             this.PostAsync<CheckOutResultModel>("checkouts", new CheckOutModel { BadgeId = badgeId, GeoLocation = ToGeoLocation(latitude, longitude) });
 
+        /// <summary>
+        /// The badge whose QR code was scanned; a badge's id serves as its code.
+        /// </summary>
+        public Task<ApiServiceResponse<BadgeModel>> GetBadgeAsync(string scannedText, bool asInspector) =>
+            this.GetAsync<BadgeModel>("badges/scan?code=" + Uri.EscapeDataString(scannedText ?? string.Empty) + "&asInspector=" + asInspector);
+
+        public Task<ApiServiceResponse<RestPeriodResultModel>> GetRestPeriod(Guid badgeId, bool asInspector) =>
+            this.GetAsync<RestPeriodResultModel>($"badges/{badgeId}/restperiod?asInspector={asInspector}");
+
         public Task<ApiServiceResponse<ResultModel>> UpdateScannerLocationAsync(string locationName, double latitude, double longitude) =>
             this.PostAsync<ResultModel>("scanners/position", new CheckInScannerPositionUpdate { LocationName = locationName, When = DateTime.Now, Position = new GeoLocationModel(latitude, longitude) });
 

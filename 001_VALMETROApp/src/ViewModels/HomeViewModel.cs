@@ -6,6 +6,8 @@ using VALMETRO.App.Pages;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
+using VALMETRO.App.Tasks;
+using VALMETRO.Domain;
 using Xamarin.Forms;
 
 namespace VALMETRO.App.ViewModels
@@ -20,6 +22,7 @@ namespace VALMETRO.App.ViewModels
         public HomeViewModel(App app)
         {
             this.app = app;
+            this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
         }
 
@@ -34,6 +37,19 @@ namespace VALMETRO.App.ViewModels
                 IsVisible = permission == null || this.app.Session.HasPermission(permission),
                 Command = this.CreateIfNotBusyAsyncCommand(execute),
             });
+        }
+
+        /// <summary>
+        /// The camera reads a badge's code; the badge opens when the server knows it.
+        /// </summary>
+        private async Task ScanBadgeAsync()
+        {
+            var result = await new ScanTask().ExecuteAsync(Labels.ScanProfileInstructions);
+            var badge = result == null ? null : await new GetBadgeByScanTask().ExecuteAsync(new GetBadgeByScanRequest(result.Text, false));
+            if (badge != null)
+            {
+                await this.Navigation.PushAsync(new BadgePage(badge));
+            }
         }
 
         /// <summary>

@@ -1,0 +1,73 @@
+using System;
+using VALMETRO.App.Resources;
+using VALMETRO.App.Tasks;
+using VALMETRO.App.ViewModels;
+using Xamarin.Forms.Xaml;
+
+namespace VALMETRO.App.Pages
+{
+    /// <summary>
+    /// A scanned badge: its holder, state, rest and certificates, checked in or out here.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BadgePage : BaseContentPage
+    {
+        public BadgePage(BadgeStatusViewModel viewModel)
+        {
+            InitializeComponent();
+            BindingContext = viewModel;
+        }
+
+        public BadgeStatusViewModel ViewModel => BindingContext as BadgeStatusViewModel;
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await this.ViewModel.BeepWhenInactiveAsync();
+        }
+
+        /// <summary>
+        /// The location is needed; the position is sent when the GPS has one.
+        /// </summary>
+        private async void OnCheckInButtonClicked(object sender, EventArgs e)
+        {
+            await this.InvokeWhenIdleAsync(
+                async () =>
+                {
+                    string locationName = this.ViewModel.Location?.Trim();
+                    if (string.IsNullOrWhiteSpace(locationName))
+                    {
+                        await this.DisplayAlert(string.Empty, ErrorMessages.MustHaveLocation, Buttons.OK);
+                        return;
+                    }
+
+                    this.App.Session.Location = locationName;
+                    this.App.SaveSession();
+                    var position = await this.GetLocationService().GetPositionAsync();
+                    var request = new CheckInTask.CheckInRequest { BadgeId = this.ViewModel.BadgeId, LocationName = locationName, Position = position.Location };
+                    if (await new CheckInTask().ExecuteAsync(request))
+                    {
+                        await this.DisplayAlert(Alerts.CheckInAlertTitle, Alerts.CheckInSuccess, Buttons.OK);
+                        await this.Navigation.PopAsync();
+                    }
+                },
+                this.CheckInButton);
+        }
+
+        private async void OnCheckOutButtonClicked(object sender, EventArgs e)
+        {
+            await this.InvokeWhenIdleAsync(
+                async () =>
+                {
+                    var position = await this.GetLocationService().GetPositionAsync();
+                    var request = new CheckoutTask.CheckoutRequest { BadgeId = this.ViewModel.BadgeId, Position = position.Location };
+                    if (await new CheckoutTask().ExecuteAsync(request))
+                    {
+                        await this.DisplayAlert(Alerts.CheckOutAlertTitle, Alerts.CheckOutSuccess, Buttons.OK);
+                        await this.Navigation.PopAsync();
+                    }
+                },
+                this.CheckOutButton);
+        }
+    }
+}
