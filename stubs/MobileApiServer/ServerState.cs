@@ -29,7 +29,7 @@ namespace MobileApiServer
         public int CheckInUserId { get; set; }
     }
 
-    public class ServerState
+    public partial class ServerState
     {
         public List<SeedUser> Users { get; set; } = new List<SeedUser>();
         public Dictionary<int, string> LifeSavingRules { get; set; } = new Dictionary<int, string>();
