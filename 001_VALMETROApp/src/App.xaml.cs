@@ -37,6 +37,8 @@ namespace VALMETRO.App
             this.storage = DependencyService.Get<IStorageService>();
             this.Session = this.Load<Session>(SessionFile, null) ?? new Session();
             this.ActionQueue = this.Load<ActionQueue>(ActionQueueFile, QueueSettings) ?? new ActionQueue();
+            this.ActionQueue.Prune();
+            this.SaveActionQueue();
             this.ApiService = new ApiService(this, DependencyService.Get<HttpClientFactoryService>() ?? new HttpClientFactoryService());
             this.MainPage = new NavigationPage(this.Session.IsLoggedIn ? new HomePage() : (Page)new LoginPage());
         }

@@ -50,7 +50,7 @@ namespace VALMETRO.Tests
 
         [Theory]
         [InlineData(false, true, nameof(Alerts.AccessDeniedForTask))]
-        [InlineData(true, false, nameof(Alerts.NoInternetConnection))]
+        [InlineData(true, false, nameof(Alerts.NoConnectionCheckInInActionQueue))]
         public async Task ATaskShowsTheMessageThatFitsTheFailure(bool withToken, bool reachable, string expected)
         {
             using (var run = StartAt(reachable ? null : "http://127.0.0.1:9/", withToken))

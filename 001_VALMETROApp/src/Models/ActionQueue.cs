@@ -3,10 +3,12 @@ namespace VALMETRO.App.Models
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Threading.Tasks;
     using Actions;
     using Action = Actions.Action;
     using Domain;
     using Newtonsoft.Json;
+    using Services;
 
     /// <summary>
     /// Only members marked JsonProperty are serialized, so the private Actions list is what
@@ -120,6 +122,39 @@ namespace VALMETRO.App.Models
                                    .OrderBy(a => a.CreationDateTime)
                                    .ToArray();
             }
+        }
+
+        /// <summary>
+        /// Queues the action and sends every pending one, oldest first, so the new one goes last.
+        /// The first that finds no connection stops the round: it and the rest stay pending. One
+        /// the server refuses leaves the queue. The answer is the last one received, the new
+        /// action's when all went through.
+        /// </summary>
+        public async Task<ApiServiceResponse> SendAsync(Action action, ApiService api)
+        {
+            this.Add(action);
+            ApiServiceResponse response = null;
+            foreach (var pending in this.GetPendingActions())
+            {
+                var answer = await pending.SendAsync(api);
+                if (answer == null)
+                {
+                    continue;
+                }
+
+                response = answer;
+                if (answer.IsConnectionError())
+                {
+                    break;
+                }
+
+                if (pending.IsPending)
+                {
+                    this.Remove(pending);
+                }
+            }
+
+            return response;
         }
     }
 }

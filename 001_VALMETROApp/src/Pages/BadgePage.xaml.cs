@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using VALMETRO.App.Models.Actions;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Tasks;
 using VALMETRO.App.ViewModels;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace VALMETRO.App.Pages
@@ -68,6 +73,46 @@ namespace VALMETRO.App.Pages
                     }
                 },
                 this.CheckOutButton);
+        }
+
+        private async void OnGiveComplimentButtonClicked(object sender, EventArgs e)
+        {
+            await this.ReportAsync(
+                BadgeReportTask.Compliment(),
+                Alerts.GiveComplimentSuccess,
+                this.App.Session.LifeSavingRules,
+                (id, remark) => new GiveComplimentAction(this.ViewModel.BadgeId, this.ViewModel.Location, id, remark, DateTime.Now),
+                this.GiveComplimentButton);
+        }
+
+        private async void OnReportViolationButtonClicked(object sender, EventArgs e)
+        {
+            await this.ReportAsync(
+                BadgeReportTask.Offence(),
+                Alerts.ViolationReportSuccess,
+                this.App.Session.OffenceTypesList.OrderBy(t => t.Order).ToDictionary(t => t.OffenceTypeId, t => t.Description),
+                (id, remark) => new ReportOffenceAction(this.ViewModel.BadgeId, this.ViewModel.Location, id, remark, DateTime.Now),
+                this.ReportViolationButton);
+        }
+
+        /// <summary>
+        /// A rule or type from the sheet and a remark, then the report is sent; cancelling either
+        /// sends nothing.
+        /// </summary>
+        private async Task ReportAsync(BadgeReportTask task, string success, IDictionary<int, string> choices, Func<int, string, BadgeAction> create, Button button)
+        {
+            await this.InvokeWhenIdleAsync(
+                async () =>
+                {
+                    var chosen = await this.DisplayActionSheet(task.Title, Buttons.Cancel, null, choices.Values.ToArray());
+                    var choice = choices.FirstOrDefault(c => c.Value == chosen);
+                    var remark = choice.Value == null ? null : await this.DisplayPromptAsync(task.Title, Alerts.AddRemarkDescription, Buttons.OK, Buttons.Cancel);
+                    if (remark != null && await task.ExecuteAsync(create(choice.Key, remark)))
+                    {
+                        await this.DisplayAlert(task.Title, success, Buttons.OK);
+                    }
+                },
+                button);
         }
     }
 }

@@ -16,5 +16,11 @@ namespace VALMETRO.App.Pages
         }
 
         public HomeViewModel ViewModel => BindingContext as HomeViewModel;
+
+        protected override void OnAppearingActive()
+        {
+            base.OnAppearingActive();
+            this.ViewModel.CountPendingActions();
+        }
     }
 }

@@ -34,11 +34,11 @@ namespace VALMETRO.App.Services
         public Task<ApiServiceResponse<List<string>>> GetCheckInLocationsAsync(PartialLocation partialLocation) =>
             this.GetAsync<List<string>>("checkins/locations?location=" + Uri.EscapeDataString(partialLocation.Location));
 
-        public Task<ApiServiceResponse<CheckInResultModel>> CheckInAsync(Guid badgeId, string location, double? latitude, double? longitude) =>
-            this.PostAsync<CheckInResultModel>("checkins", new CheckInModel { BadgeId = badgeId, Location = location, GeoLocation = ToGeoLocation(latitude, longitude) });
+        public Task<ApiServiceResponse<CheckInResultModel>> CheckInAsync(Guid badgeId, string location, double? latitude, double? longitude, DateTime? checkInDate = null) =>
+            this.PostAsync<CheckInResultModel>("checkins", new CheckInModel { BadgeId = badgeId, Location = location, GeoLocation = ToGeoLocation(latitude, longitude), CheckInDate = checkInDate });
 
-        public Task<ApiServiceResponse<CheckOutResultModel>> CheckOutAsync(Guid badgeId, double? latitude, double? longitude) =>
-            this.PostAsync<CheckOutResultModel>("checkouts", new CheckOutModel { BadgeId = badgeId, GeoLocation = ToGeoLocation(latitude, longitude) });
+        public Task<ApiServiceResponse<CheckOutResultModel>> CheckOutAsync(Guid badgeId, double? latitude, double? longitude, DateTime? checkOutDate = null) =>
+            this.PostAsync<CheckOutResultModel>("checkouts", new CheckOutModel { BadgeId = badgeId, GeoLocation = ToGeoLocation(latitude, longitude), CheckOutDate = checkOutDate });
 
         /// <summary>
         /// The badge whose QR code was scanned; a badge's id serves as its code.
@@ -51,6 +51,12 @@ namespace VALMETRO.App.Services
 
         public Task<ApiServiceResponse<ResultModel>> UpdateScannerLocationAsync(string locationName, double latitude, double longitude) =>
             this.PostAsync<ResultModel>("scanners/position", new CheckInScannerPositionUpdate { LocationName = locationName, When = DateTime.Now, Position = new GeoLocationModel(latitude, longitude) });
+
+        public Task<ApiServiceResponse<ResultModel>> GiveComplimentAsync(ComplimentModel compliment) =>
+            this.PostAsync<ResultModel>("compliments", compliment);
+
+        public Task<ApiServiceResponse<ResultModel>> ReportOffenceAsync(OffenceModel offence) =>
+            this.PostAsync<ResultModel>("offences", offence);
 
         private static GeoLocationModel ToGeoLocation(double? latitude, double? longitude) =>
             latitude.HasValue && longitude.HasValue ? new GeoLocationModel(latitude.Value, longitude.Value) : null;

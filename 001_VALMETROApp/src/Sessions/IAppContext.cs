@@ -18,5 +18,7 @@ namespace VALMETRO.App.Sessions
         ActionQueue ActionQueue { get; }
 
         Task ShowError(string title, string message);
+
+        void SaveActionQueue();
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using VALMETRO.App.Models;
+using VALMETRO.App.Models.Actions;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.Web.MobileApi.Models;
@@ -33,9 +34,11 @@ namespace VALMETRO.App.Tasks
         public override async Task<bool> ExecuteAsync(CheckInRequest arg)
         {
             // Without a position, the latitude and longitude are sent as null.
-            ApiServiceResponse<CheckInResultModel> result = await this.Context.ApiService.CheckInAsync(arg.BadgeId, arg.LocationName, arg.Position?.Latitude, arg.Position?.Longitude);
+            var now = DateTime.Now;
+            var action = new CheckInAction(arg.BadgeId, now, arg.LocationName, now, arg.Position?.Latitude, arg.Position?.Longitude);
+            var result = await this.SendQueuedAsync<CheckInResultModel>(action, Alerts.NoConnectionCheckInInActionQueue);
 
-            return await ProcessResultAsync(result);
+            return result != null && await ProcessResultAsync(result);
         }
 
         protected async Task<bool> ProcessResultAsync(ApiServiceResponse<CheckInResultModel> result)

@@ -5,6 +5,7 @@ namespace VALMETRO.App.Tasks
     using System.Linq;
     using System.Threading.Tasks;
     using VALMETRO.App.Models;
+    using VALMETRO.App.Models.Actions;
     using VALMETRO.App.Resources;
     using VALMETRO.App.Services;
     using VALMETRO.Web.MobileApi.Models;
@@ -32,9 +33,11 @@ namespace VALMETRO.App.Tasks
         public override async Task<bool> ExecuteAsync(CheckoutRequest arg)
         {
             // Without a position, the latitude and longitude are sent as null.
-            var result = await this.Context.ApiService.CheckOutAsync(arg.BadgeId, arg.Position?.Latitude, arg.Position?.Longitude);
+            var now = DateTime.Now;
+            var action = new CheckOutAction(arg.BadgeId, now, now, latitude: arg.Position?.Latitude, longitude: arg.Position?.Longitude);
+            var result = await this.SendQueuedAsync<CheckOutResultModel>(action, Alerts.NoConnectionCheckOutInActionQueue);
 
-            return await ProcessResultAsync(result);
+            return result != null && await ProcessResultAsync(result);
         }
 
         protected async Task<bool> ProcessResultAsync(ApiServiceResponse<CheckOutResultModel> result)

@@ -28,6 +28,24 @@ namespace VALMETRO.App.Tasks
         public abstract Task<TOutput> ExecuteAsync(TInput arg);
 
         /// <summary>
+        /// Sends an action through the app's queue, after the ones still pending there, and saves
+        /// the queue. Without a connection the action waits in the queue: the message says so and
+        /// the answer is null.
+        /// </summary>
+        protected async Task<ApiServiceResponse<T>> SendQueuedAsync<T>(Models.Actions.Action action, string queuedMessage)
+        {
+            var response = await this.Context.ActionQueue.SendAsync(action, this.Context.ApiService);
+            this.Context.SaveActionQueue();
+            if (response.IsConnectionError())
+            {
+                await this.Context.ShowError(this.Title, queuedMessage);
+                return null;
+            }
+
+            return (ApiServiceResponse<T>)response;
+        }
+
+        /// <summary>
         /// Shows the message that fits a failed response.
         /// </summary>
         protected virtual Task HandleErrors(ApiServiceResponse response)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
@@ -24,9 +25,16 @@ namespace VALMETRO.App.ViewModels
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
+            this.AddAction(Buttons.Queue, "iconqueue.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new ActionQueuePage()));
         }
 
         public ObservableCollection<ActionViewModel> Actions { get; } = new ObservableCollection<ActionViewModel>();
+
+        /// <summary>
+        /// The queue tile counts the actions that still wait to be sent.
+        /// </summary>
+        public void CountPendingActions() =>
+            this.Actions.Single(a => a.Text == Buttons.Queue).Counter = this.app.ActionQueue.CountPending();
 
         private void AddAction(string text, string image, string permission, Func<Task> execute)
         {

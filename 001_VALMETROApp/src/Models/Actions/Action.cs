@@ -1,7 +1,10 @@
 namespace VALMETRO.App.Models.Actions
 {
     using System;
+    using System.Threading.Tasks;
     using Newtonsoft.Json;
+    using VALMETRO.App.Services;
+    using VALMETRO.Domain;
 
     /// <summary>
     /// Base of every queued offline action; pending until a completion time is set, and only
@@ -43,5 +46,26 @@ namespace VALMETRO.App.Models.Actions
         /// Uses local time, matching the local DateTime.Now used when pruning.
         /// </summary>
         public void SetCompleted() => this.CompletionDateTime = DateTime.Now;
+
+        /// <summary>
+        /// Sends the action as it was made, with its own dates. An action of a kind the queue does
+        /// not send answers null.
+        /// </summary>
+        public virtual Task<ApiServiceResponse> SendAsync(ApiService api) => Task.FromResult<ApiServiceResponse>(null);
+
+        /// <summary>
+        /// The action is completed once the server has taken it; a refusal leaves it pending.
+        /// </summary>
+        protected async Task<ApiServiceResponse> CompleteWhenTakenAsync<T>(Task<ApiServiceResponse<T>> call)
+            where T : ResultModel
+        {
+            var response = await call;
+            if (response.HasContent && response.Content.Success)
+            {
+                this.SetCompleted();
+            }
+
+            return response;
+        }
     }
 }

@@ -1,7 +1,9 @@
 namespace VALMETRO.App.Models.Actions
 {
     using System;
+    using System.Threading.Tasks;
     using Newtonsoft.Json;
+    using VALMETRO.App.Services;
 
     [JsonObject(MemberSerialization.OptIn)]
     public class CheckInAction : BadgeAction
@@ -38,5 +40,8 @@ namespace VALMETRO.App.Models.Actions
 
         [JsonProperty]
         public double? Longitude { get; private set; }
+
+        public override Task<ApiServiceResponse> SendAsync(ApiService api) =>
+            this.CompleteWhenTakenAsync(api.CheckInAsync(this.BadgeId, this.Location, this.Latitude, this.Longitude, this.CheckInDate));
     }
 }

@@ -1,7 +1,9 @@
 namespace VALMETRO.App.Models.Actions
 {
     using System;
+    using System.Threading.Tasks;
     using Newtonsoft.Json;
+    using VALMETRO.App.Services;
 
     [JsonObject(MemberSerialization.OptIn)]
     public class CheckOutAction : BadgeAction
@@ -36,5 +38,8 @@ namespace VALMETRO.App.Models.Actions
         /// </summary>
         [JsonProperty]
         public DateTime CheckOutDate { get; private set; }
+
+        public override Task<ApiServiceResponse> SendAsync(ApiService api) =>
+            this.CompleteWhenTakenAsync(api.CheckOutAsync(this.BadgeId, this.Latitude, this.Longitude, this.CheckOutDate));
     }
 }

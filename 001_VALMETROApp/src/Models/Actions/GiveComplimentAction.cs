@@ -1,7 +1,10 @@
 namespace VALMETRO.App.Models.Actions
 {
     using System;
+    using System.Threading.Tasks;
     using Newtonsoft.Json;
+    using VALMETRO.App.Services;
+    using VALMETRO.Web.MobileApi.Models;
 
     [JsonObject(MemberSerialization.OptIn)]
     public class GiveComplimentAction : BadgeAction
@@ -48,5 +51,16 @@ namespace VALMETRO.App.Models.Actions
 
         [JsonProperty]
         public string Remark { get; private set; }
+
+        public override Task<ApiServiceResponse> SendAsync(ApiService api) =>
+            this.CompleteWhenTakenAsync(api.GiveComplimentAsync(new ComplimentModel
+            {
+                BadgeId = this.BadgeId,
+                Location = this.Location,
+                LifeSavingRuleId = this.LifeSavingRuleId,
+                PhotoData = this.PhotoData,
+                PhotoMimeType = this.PhotoMimeType,
+                Remark = this.Remark,
+            }));
     }
 }

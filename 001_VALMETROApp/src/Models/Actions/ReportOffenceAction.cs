@@ -1,5 +1,8 @@
 using System;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
+using VALMETRO.App.Services;
+using VALMETRO.Web.MobileApi.Models;
 
 namespace VALMETRO.App.Models.Actions
 {
@@ -44,5 +47,16 @@ namespace VALMETRO.App.Models.Actions
 		
 		[JsonProperty]
 		public string Remark { get; private set; }
+
+		public override Task<ApiServiceResponse> SendAsync(ApiService api) =>
+			this.CompleteWhenTakenAsync(api.ReportOffenceAsync(new OffenceModel
+			{
+				BadgeId = this.BadgeId,
+				Location = this.Location,
+				OffenceTypeId = this.OffenceTypeId,
+				PhotoData = this.PhotoData,
+				PhotoMimeType = this.PhotoMimeType,
+				Remark = this.Remark,
+			}));
 	}
 }
