@@ -57,27 +57,7 @@ namespace MobileApiServer
                     return;
                 }
 
-                var result = new CheckInResultModel();
-                if (string.IsNullOrWhiteSpace(model.Location))
-                {
-                    result.AddError("Kies een locatie om in te checken.");
-                }
-                else if (!badge.IsActive())
-                {
-                    result.AddError($"De pas van {badge.BadgeHolder?.GetFullName()} is niet actief.");
-                }
-                else if (badge.IsDayBadge && state.Badges.Any(b => b.IsValmetroBadge && b.IsActive() && b.BadgeHolder?.UserId == badge.BadgeHolder?.UserId))
-                {
-                    // Whoever holds a valid pass of their own checks in with it, not with a day badge.
-                    result.ShouldHaveValmetroBadge = true;
-                }
-                else
-                {
-                    result.WasCheckedInAtLocation = state.CheckIn(badge, model.Location.Trim(), model.CheckInDate ?? DateTime.Now, context.User(), model.GeoLocation);
-                    result.DayBadgeValidTo = badge.DayBadge?.ValidUntil;
-                }
-
-                await Write(context, result);
+                await Write(context, CheckIn(state, badge, model.Location, model.CheckInDate ?? DateTime.Now, context.User(), model.GeoLocation));
             });
 
             app.MapPost("/checkouts", async context =>
@@ -89,14 +69,47 @@ namespace MobileApiServer
                     return;
                 }
 
-                var result = new CheckOutResultModel { WasCheckedInAtLocation = state.CheckOut(badge, model.CheckOutDate ?? DateTime.Now) };
-                if (result.WasCheckedInAtLocation == null)
-                {
-                    result.AddError($"{badge.BadgeHolder?.GetFullName()} is niet ingecheckt.");
-                }
-
-                await Write(context, result);
+                await Write(context, CheckOut(state, badge, model.CheckOutDate ?? DateTime.Now));
             });
+        }
+
+        /// <summary>
+        /// Checks the badge in by this user, when its holder may work there.
+        /// </summary>
+        internal static CheckInResultModel CheckIn(ServerState state, BadgeModel badge, string location, DateTime date, SeedUser user, GeoLocationModel position)
+        {
+            var result = new CheckInResultModel();
+            if (string.IsNullOrWhiteSpace(location))
+            {
+                result.AddError("Kies een locatie om in te checken.");
+            }
+            else if (!badge.IsActive())
+            {
+                result.AddError($"De pas van {badge.BadgeHolder?.GetFullName()} is niet actief.");
+            }
+            else if (badge.IsDayBadge && state.Badges.Any(b => b.IsValmetroBadge && b.IsActive() && b.BadgeHolder?.UserId == badge.BadgeHolder?.UserId))
+            {
+                // Whoever holds a valid pass of their own checks in with it, not with a day badge.
+                result.ShouldHaveValmetroBadge = true;
+            }
+            else
+            {
+                result.WasCheckedInAtLocation = state.CheckIn(badge, location.Trim(), date, user, position);
+                result.DayBadgeValidTo = badge.DayBadge?.ValidUntil;
+            }
+
+            return result;
+        }
+
+        internal static CheckOutResultModel CheckOut(ServerState state, BadgeModel badge, DateTime date)
+        {
+            var result = new CheckOutResultModel { WasCheckedInAtLocation = state.CheckOut(badge, date) };
+            if (result.WasCheckedInAtLocation == null)
+            {
+                result.AddError($"{badge.BadgeHolder?.GetFullName()} is niet ingecheckt.");
+            }
+
+            return result;
         }
 
         private static bool MayScan(HttpContext context) =>

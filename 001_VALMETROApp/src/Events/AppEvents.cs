@@ -13,4 +13,18 @@ namespace VALMETRO.App.Events
     public class AppResumedEvent
     {
     }
+
+    /// <summary>
+    /// Sent when the user has checked in their own badge.
+    /// </summary>
+    public class CheckedInSelfEvent
+    {
+    }
+
+    /// <summary>
+    /// Sent when the user has checked out their own badge.
+    /// </summary>
+    public class CheckedOutSelfEvent
+    {
+    }
 }

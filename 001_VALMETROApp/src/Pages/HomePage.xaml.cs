@@ -16,5 +16,11 @@ namespace VALMETRO.App.Pages
         }
 
         public HomeViewModel ViewModel => BindingContext as HomeViewModel;
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await this.ViewModel.RefreshAsync();
+        }
     }
 }

@@ -1,8 +1,6 @@
 using VALMETRO.Web.MobileApi.Models;
 using VALMETRO.App.ViewModels;
 
-using Microsoft.AppCenter.Crashes;
-
 
 namespace VALMETRO.App.Pages
 {
@@ -16,7 +14,7 @@ namespace VALMETRO.App.Pages
         public MyBadgeTabPage(BadgeModel badgeModel)
         {
             InitializeComponent();
-            BindingContext = new BadgeStatusViewModel(badgeModel);
+            BindingContext = ViewModel = new BadgeStatusViewModel(badgeModel);
         }
 
         public BadgeStatusViewModel ViewModel { get; set; }

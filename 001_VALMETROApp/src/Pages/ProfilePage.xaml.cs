@@ -2,12 +2,10 @@ using System.ComponentModel;
 using System.Linq;
 using VALMETRO.App.Controls;
 using VALMETRO.App.Resources;
-using VALMETRO.App.Resources.Speach;
 using VALMETRO.App.ViewModels;
 using VALMETRO.App.Views;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
-using ImageCircle.Forms.Plugin.Abstractions;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -56,11 +54,11 @@ namespace VALMETRO.App.Pages
 
     private bool HasAlmostExpiredCertificates =>
       viewModel.Badge.BadgeHolder.RailAlertCertificates.Any (
-        c => c.Certificates.Any (r => r.ValidityState == ValidityStates.AboutToExpire));
+        c => c.Certificates.Any (r => r.ValidityState == ValidityStates.AlmostExpired));
 
     private bool HasExpiredCertificates =>
       viewModel.Badge.BadgeHolder.RailAlertCertificates.Any (
-        c => c.Certificates.Any (r => r.ValidityState == ValidityStates.Expired));
+        c => c.Certificates.Any (r => r.ValidityState == ValidityStates.ShowingAfterExpiration));
 
     /// <summary>
     /// Reads ViewModel.Badge without a null check, so a ViewModel must be assigned before the page

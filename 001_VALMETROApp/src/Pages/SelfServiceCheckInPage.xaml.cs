@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using VALMETRO.App.Controls;
 using VALMETRO.App.Resources;
-using VALMETRO.App.Resources.Speach;
 using VALMETRO.App.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -704,6 +704,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        internal static string TurnOverShiftSuccess {
+            get {
+                return ResourceManager.GetString("TurnOverShiftSuccess", resourceCulture);
+            }
+        }
+        
         internal static string UnexpectedError {
             get {
                 return ResourceManager.GetString("UnexpectedError", resourceCulture);

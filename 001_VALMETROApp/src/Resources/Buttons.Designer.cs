@@ -293,6 +293,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string Licenses {
+            get {
+                return ResourceManager.GetString("Licenses", resourceCulture);
+            }
+        }
+        
         public static string LinkValmetroBadge {
             get {
                 return ResourceManager.GetString("LinkValmetroBadge", resourceCulture);

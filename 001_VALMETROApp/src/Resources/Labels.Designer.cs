@@ -59,6 +59,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string CheckedInAgo {
+            get {
+                return ResourceManager.GetString("CheckedInAgo", resourceCulture);
+            }
+        }
+        
         public static string CheckedInAt {
             get {
                 return ResourceManager.GetString("CheckedInAt", resourceCulture);
@@ -86,6 +92,12 @@ namespace VALMETRO.App.Resources {
         public static string CheckOutPending {
             get {
                 return ResourceManager.GetString("CheckOutPending", resourceCulture);
+            }
+        }
+        
+        public static string CheckOutResponsible {
+            get {
+                return ResourceManager.GetString("CheckOutResponsible", resourceCulture);
             }
         }
         
@@ -134,6 +146,12 @@ namespace VALMETRO.App.Resources {
         public static string General {
             get {
                 return ResourceManager.GetString("General", resourceCulture);
+            }
+        }
+        
+        public static string GpiCertificates {
+            get {
+                return ResourceManager.GetString("GpiCertificates", resourceCulture);
             }
         }
         
@@ -191,6 +209,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string Research {
+            get {
+                return ResourceManager.GetString("Research", resourceCulture);
+            }
+        }
+        
         public static string ScanLocationInstructions {
             get {
                 return ResourceManager.GetString("ScanLocationInstructions", resourceCulture);
@@ -209,6 +233,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string Server {
+            get {
+                return ResourceManager.GetString("Server", resourceCulture);
+            }
+        }
+        
         public static string VALMETRO {
             get {
                 return ResourceManager.GetString("VALMETRO", resourceCulture);
@@ -218,6 +248,18 @@ namespace VALMETRO.App.Resources {
         public static string ValmetroSlogan {
             get {
                 return ResourceManager.GetString("ValmetroSlogan", resourceCulture);
+            }
+        }
+        
+        public static string VcaCertificate {
+            get {
+                return ResourceManager.GetString("VcaCertificate", resourceCulture);
+            }
+        }
+        
+        public static string Version {
+            get {
+                return ResourceManager.GetString("Version", resourceCulture);
             }
         }
     }

@@ -71,6 +71,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string Licenses {
+            get {
+                return ResourceManager.GetString("Licenses", resourceCulture);
+            }
+        }
+        
         public static string MyProfileBadgeTabTitle {
             get {
                 return ResourceManager.GetString("MyProfileBadgeTabTitle", resourceCulture);

@@ -52,6 +52,30 @@ namespace VALMETRO.App.Services
         public Task<ApiServiceResponse<ResultModel>> UpdateScannerLocationAsync(string locationName, double latitude, double longitude) =>
             this.PostAsync<ResultModel>("scanners/position", new CheckInScannerPositionUpdate { LocationName = locationName, When = DateTime.Now, Position = new GeoLocationModel(latitude, longitude) });
 
+        /// <summary>
+        /// The badge of the user this device is logged in for.
+        /// </summary>
+        public Task<ApiServiceResponse<BadgeModel>> GetOwnBadgeAsync() =>
+            this.GetAsync<BadgeModel>("badges/own");
+
+        public Task<ApiServiceResponse<BadgeCheckInHistoryModel>> GetCheckInHistoryAsync(Guid badgeId) =>
+            this.GetAsync<BadgeCheckInHistoryModel>($"badges/{badgeId}/checkins");
+
+        public Task<ApiServiceResponse<CheckInResultModel>> SelfCheckInAsync(string location, double? latitude, double? longitude) =>
+            this.PostAsync<CheckInResultModel>("checkins/self", new SelfCheckInModel { Location = location, GeoLocation = ToGeoLocation(latitude, longitude) });
+
+        public Task<ApiServiceResponse<CheckOutResultModel>> SelfCheckOutAsync(double? latitude, double? longitude) =>
+            this.PostAsync<CheckOutResultModel>("checkouts/self", new CheckOutModel { GeoLocation = ToGeoLocation(latitude, longitude) });
+
+        /// <summary>
+        /// The check-ins the user is to check out.
+        /// </summary>
+        public Task<ApiServiceResponse<List<PendingCheckOutModel>>> GetPendingCheckOutsAsync() =>
+            this.GetAsync<List<PendingCheckOutModel>>("checkouts/pending");
+
+        public Task<ApiServiceResponse<TurnOverShiftResultModel>> TurnOverShiftAsync(Guid badgeId) =>
+            this.PostAsync<TurnOverShiftResultModel>("checkouts/turnover", new TurnOverShiftModel { BadgeId = badgeId });
+
         private static GeoLocationModel ToGeoLocation(double? latitude, double? longitude) =>
             latitude.HasValue && longitude.HasValue ? new GeoLocationModel(latitude.Value, longitude.Value) : null;
 

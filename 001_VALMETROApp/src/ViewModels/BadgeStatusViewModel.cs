@@ -58,6 +58,22 @@ namespace VALMETRO.App.ViewModels
             ? Labels.NotCheckedIn
             : string.Format(Labels.CheckedInAt, this.Badge.PendingCheckIn.Location, this.Badge.PendingCheckIn.DateCheckedIn);
 
+        /// <summary>
+        /// Who checks the holder out, while checked in.
+        /// </summary>
+        public string CheckOutResponsible => this.Badge.PendingCheckIn == null
+            ? null
+            : string.Format(Labels.CheckOutResponsible, this.Badge.PendingCheckIn.CheckOutResponsibleName);
+
+        /// <summary>
+        /// The holder checks in when not checked in, at a location chosen then, and out when checked in.
+        /// </summary>
+        public bool CanSelfCheckIn => !this.Badge.IsCheckedIn;
+
+        public bool CanSelfCheckOut => this.Badge.IsCheckedIn;
+
+        public bool ShowLocationControl => this.CanSelfCheckIn;
+
         public List<CertificateModel> Certificates =>
             this.Badge.BadgeHolder?.RailAlertCertificates?.SelectMany(g => g.Certificates ?? new List<CertificateModel>()).ToList() ?? new List<CertificateModel>();
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
+using VALMETRO.App.Events;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
 using VALMETRO.App.Resources;
@@ -23,7 +25,13 @@ namespace VALMETRO.App.ViewModels
         {
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
+            this.AddAction(Buttons.Profile, "iconprofile.png", null, () => this.OpenOwnBadgeAsync(badge => new ProfilePage(badge)));
+            this.AddAction(Buttons.SelfRegister, "iconselfregister.png", PermissionType.AppSelfRegister, () => this.OpenOwnBadgeAsync(badge => new SelfServiceCheckInPage(new SelfServiceCheckInViewModel(badge))));
+            this.AddAction(Buttons.PendingCheckOuts, "iconpendingcheckouts.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new PendingCheckOutsPage(new PendingCheckOutsViewModel())));
+            this.AddAction(Buttons.Settings, "iconsettings.png", null, () => this.Navigation.PushAsync(new SettingsPage(new SettingsViewModel())));
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
+            AppEventBroker.Subscribe<CheckedInSelfEvent>(this, e => _ = this.RefreshAsync());
+            AppEventBroker.Subscribe<CheckedOutSelfEvent>(this, e => _ = this.RefreshAsync());
         }
 
         public ObservableCollection<ActionViewModel> Actions { get; } = new ObservableCollection<ActionViewModel>();
@@ -49,6 +57,31 @@ namespace VALMETRO.App.ViewModels
             if (badge != null)
             {
                 await this.Navigation.PushAsync(new BadgePage(badge));
+            }
+        }
+
+        /// <summary>
+        /// The pending check-outs tile counts them, as the server has them now.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            var tile = this.Actions.Single(a => a.Text == Buttons.PendingCheckOuts);
+            var result = tile.IsVisible ? await this.GetApiService().GetPendingCheckOutsAsync() : null;
+            if (result?.HasContent == true)
+            {
+                tile.Counter = result.Content.Count;
+            }
+        }
+
+        /// <summary>
+        /// The page opens with the user's own badge, when the server has one.
+        /// </summary>
+        private async Task OpenOwnBadgeAsync(Func<BadgeStatusViewModel, Page> page)
+        {
+            var badge = await new GetOwnBadgeTask().ExecuteAsync(null);
+            if (badge != null)
+            {
+                await this.Navigation.PushAsync(page(badge));
             }
         }
 
