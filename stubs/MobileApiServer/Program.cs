@@ -88,6 +88,7 @@ namespace MobileApiServer
 
             Badges.Map(app, state);
             Reports.Map(app, state);
+            SelfService.Map(app, state);
             return app;
         }
 

@@ -17,10 +17,10 @@ namespace VALMETRO.App.Pages
 
         public HomeViewModel ViewModel => BindingContext as HomeViewModel;
 
-        protected override void OnAppearingActive()
+        protected override async void OnAppearingActive()
         {
             base.OnAppearingActive();
-            this.ViewModel.CountPendingActions();
+            await this.ViewModel.RefreshAsync();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using VALMETRO.App.Events;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
 using VALMETRO.App.Resources;
@@ -24,17 +25,17 @@ namespace VALMETRO.App.ViewModels
         {
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
-            this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
+            this.AddAction(Buttons.Profile, "iconprofile.png", null, () => this.OpenOwnBadgeAsync(badge => new ProfilePage(badge)));
+            this.AddAction(Buttons.SelfRegister, "iconselfregister.png", PermissionType.AppSelfRegister, () => this.OpenOwnBadgeAsync(badge => new SelfServiceCheckInPage(new SelfServiceCheckInViewModel(badge))));
+            this.AddAction(Buttons.PendingCheckOuts, "iconpendingcheckouts.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new PendingCheckOutsPage(new PendingCheckOutsViewModel())));
+            this.AddAction(Buttons.Settings, "iconsettings.png", null, () => this.Navigation.PushAsync(new SettingsPage(new SettingsViewModel())));
             this.AddAction(Buttons.Queue, "iconqueue.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new ActionQueuePage()));
+            this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
+            AppEventBroker.Subscribe<CheckedInSelfEvent>(this, e => _ = this.RefreshAsync());
+            AppEventBroker.Subscribe<CheckedOutSelfEvent>(this, e => _ = this.RefreshAsync());
         }
 
         public ObservableCollection<ActionViewModel> Actions { get; } = new ObservableCollection<ActionViewModel>();
-
-        /// <summary>
-        /// The queue tile counts the actions that still wait to be sent.
-        /// </summary>
-        public void CountPendingActions() =>
-            this.Actions.Single(a => a.Text == Buttons.Queue).Counter = this.app.ActionQueue.CountPending();
 
         private void AddAction(string text, string image, string permission, Func<Task> execute)
         {
@@ -57,6 +58,33 @@ namespace VALMETRO.App.ViewModels
             if (badge != null)
             {
                 await this.Navigation.PushAsync(new BadgePage(badge));
+            }
+        }
+
+        /// <summary>
+        /// The queue tile counts the actions that still wait to be sent; the pending check-outs
+        /// tile counts them, as the server has them now.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            this.Actions.Single(a => a.Text == Buttons.Queue).Counter = this.app.ActionQueue.CountPending();
+            var tile = this.Actions.Single(a => a.Text == Buttons.PendingCheckOuts);
+            var result = tile.IsVisible ? await this.GetApiService().GetPendingCheckOutsAsync() : null;
+            if (result?.HasContent == true)
+            {
+                tile.Counter = result.Content.Count;
+            }
+        }
+
+        /// <summary>
+        /// The page opens with the user's own badge, when the server has one.
+        /// </summary>
+        private async Task OpenOwnBadgeAsync(Func<BadgeStatusViewModel, Page> page)
+        {
+            var badge = await new GetOwnBadgeTask().ExecuteAsync(null);
+            if (badge != null)
+            {
+                await this.Navigation.PushAsync(page(badge));
             }
         }
 
