@@ -73,20 +73,8 @@ namespace MobileApiServer
                 return Write(context, state.Locations.Where(l => l.Contains(text?.Trim() ?? string.Empty, StringComparison.OrdinalIgnoreCase)).ToList());
             });
 
-            app.MapPost("/scanners/position", async context =>
-            {
-                var update = await Read<CheckInScannerPositionUpdate>(context);
-                if (string.IsNullOrWhiteSpace(update?.LocationName) || update.Position == null)
-                {
-                    context.Response.StatusCode = StatusCodes.Status400BadRequest;
-                    return;
-                }
-
-                state.ScannerPositions.Enqueue(update);
-                await Write(context, new VALMETRO.Domain.ResultModel());
-            });
-
             Badges.Map(app, state);
+            Scanners.Map(app, state);
             return app;
         }
 

@@ -37,7 +37,6 @@ namespace MobileApiServer
         public List<string> Locations { get; set; } = new List<string>();
         public List<BadgeModel> Badges { get; set; } = new List<BadgeModel>();
         public List<CheckInRecord> CheckIns { get; } = new List<CheckInRecord>();
-        public ConcurrentQueue<CheckInScannerPositionUpdate> ScannerPositions { get; } = new ConcurrentQueue<CheckInScannerPositionUpdate>();
 
         private readonly ConcurrentDictionary<string, string> sentCodes = new ConcurrentDictionary<string, string>();
         private readonly ConcurrentDictionary<Guid, SeedUser> devices = new ConcurrentDictionary<Guid, SeedUser>();

@@ -44,8 +44,8 @@ namespace ZXing.Mobile
         public async Task<Result> Scan(MobileBarcodeScanningOptions options)
         {
             cancelled = false;
-            // The camera opens on another thread, so a Cancel made right after Scan still counts.
-            await Task.Run(() => { }).ConfigureAwait(false);
+            // The camera takes a moment to open, so a Cancel made right after Scan still counts.
+            await Task.Delay(10).ConfigureAwait(false);
 
             bool readable = options == null || options.PossibleFormats == null || options.PossibleFormats.Count == 0
                 || options.PossibleFormats.Contains(BarcodeFormat.QR_CODE);

@@ -1,7 +1,5 @@
-using VALMETRO.App.DataSource;
-using VALMETRO.Web.MobileApi.Contracts.Models;
-using VALMETRO.Web.MobileApi.Contracts.Models.NavisModel;
-using VALMETRO.Web.MobileApi.Contracts.Models.Request;
+using VALMETRO.App.Resources;
+using VALMETRO.App.Services;
 using Microsoft.AppCenter.Analytics;
 using System;
 using Xamarin.Forms;
@@ -24,20 +22,21 @@ namespace VALMETRO.App.Components
         private async void UpdateGps_Click(object sender, System.EventArgs e)
         {
             // Tracked before the location is read, so every tap is counted whatever the outcome.
-            Analytics.TrackEvent(AnalyticEvents.UpdateGpsCoordinates);
-            var t = await DependencyService.Get<ILocationService>().GetLastLocation();
+            Analytics.TrackEvent("UpdateGpsCoordinates");
+            var t = await DependencyService.Get<ILocationService>().GetPositionAsync();
             // Turned on only after the location lookup, so the indicator covers just the upload.
-            BusyIndicator.IsActive = true;
-            // Longitude is passed before latitude.
-            var result = await ValmetroSource.Instance.UpdateCurrentPosition(t.Longitude, t.Latitude);
-            BusyIndicator.IsActive = false;
-            if (result)
+            BusyIndicator.IsRunning = true;
+            // The position is sent for the current location; without a fix nothing is sent.
+            var app = (App)App.Current;
+            var result = t.IsSuccess ? await app.ApiService.UpdateScannerLocationAsync(app.Session.Location, t.Location.Latitude, t.Location.Longitude) : null;
+            BusyIndicator.IsRunning = false;
+            if (result?.HasContent == true && result.Content.Success)
             {
-                await App.Current.MainPage.DisplayAlert(AppResources.NotificationAlertTitle, AppResources.MessageGpsCoordinatesUpdated, AppResources.LabelOk);
+                await App.Current.MainPage.DisplayAlert(Alerts.LocationAlertTitle, Alerts.CurrentLocationUpdated, Buttons.OK);
             }
             else
             {
-                await App.Current.MainPage.DisplayAlert(AppResources.NotificationAlertTitle, AppResources.MessageGpsCoordinatesUpdated, AppResources.LabelOk);
+                await App.Current.MainPage.DisplayAlert(Alerts.LocationAlertTitle, Alerts.UpdateLocationFail, Buttons.OK);
             }
         }
     }

@@ -42,6 +42,7 @@ namespace VALMETRO.App.Pages
                     }
 
                     this.App.Session.Location = locationName;
+                    Xamarin.Forms.DependencyService.Get<Services.ILocationTrackingSchedulerService>()?.Start(locationName);
                     this.App.SaveSession();
                     var position = await this.GetLocationService().GetPositionAsync();
                     var request = new CheckInTask.CheckInRequest { BadgeId = this.ViewModel.BadgeId, LocationName = locationName, Position = position.Location };

@@ -710,6 +710,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        internal static string UpdateLocationFail {
+            get {
+                return ResourceManager.GetString("UpdateLocationFail", resourceCulture);
+            }
+        }
+        
         internal static string UpdateLocationSuccess {
             get {
                 return ResourceManager.GetString("UpdateLocationSuccess", resourceCulture);

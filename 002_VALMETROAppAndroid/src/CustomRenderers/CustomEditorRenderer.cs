@@ -3,6 +3,8 @@ using R = VALMETRO.App.Android.Resource;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Editor), typeof(VALMETRO.App.Android.CustomRenderers.CustomEditorRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class CustomEditorRenderer : EditorRenderer

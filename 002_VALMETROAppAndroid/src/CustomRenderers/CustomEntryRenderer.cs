@@ -3,6 +3,8 @@ using R = VALMETRO.App.Android.Resource;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Entry), typeof(VALMETRO.App.Android.CustomRenderers.CustomEntryRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class CustomEntryRenderer : EntryRenderer

@@ -1,6 +1,8 @@
 using R = VALMETRO.App.Android.Resource;
 using Android.Content;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(VALMETRO.App.Controls.DangerButton), typeof(VALMETRO.App.Android.CustomRenderers.DangerButtonRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class DangerButtonRenderer : BaseButtonRenderer

@@ -1,6 +1,8 @@
 using R = VALMETRO.App.Android.Resource;
 using Android.Content;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(VALMETRO.App.Controls.DefaultButton), typeof(VALMETRO.App.Android.CustomRenderers.DefaultButtonRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class DefaultButtonRenderer : BaseButtonRenderer

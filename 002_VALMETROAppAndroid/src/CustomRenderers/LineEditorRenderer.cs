@@ -6,6 +6,8 @@ using R = VALMETRO.App.Android.Resource;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(VALMETRO.App.Controls.LineEditor), typeof(VALMETRO.App.Android.CustomRenderers.LineEditorRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class LineEditorRenderer : EditorRenderer

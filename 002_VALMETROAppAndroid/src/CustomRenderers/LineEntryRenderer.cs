@@ -6,6 +6,8 @@ using R = VALMETRO.App.Android.Resource;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(VALMETRO.App.Controls.LineEntry), typeof(VALMETRO.App.Android.CustomRenderers.LineEntryRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class LineEntryRenderer : EntryRenderer

@@ -10,6 +10,8 @@ using R = VALMETRO.App.Android.Resource;
 using ADialogInterface = Android.Content.IDialogInterface;
 using AView = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(NullableDatePicker), typeof(VALMETRO.App.Android.CustomRenderers.NullableDatePickerRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     /// <summary>
@@ -52,8 +54,8 @@ namespace VALMETRO.App.Android.CustomRenderers
             base.OnElementPropertyChanged(sender, e);
             // The text depends on NullableDate and Format, and Date changes also trigger a
             // refresh.
-            if ((e.PropertyName == DatePicker.DateProperty.PropertyName) ||
-                (e.PropertyName == DatePicker.FormatProperty.PropertyName) ||
+            if ((e.PropertyName == Xamarin.Forms.DatePicker.DateProperty.PropertyName) ||
+                (e.PropertyName == Xamarin.Forms.DatePicker.FormatProperty.PropertyName) ||
                 (e.PropertyName == NullableDatePicker.NullableDateProperty.PropertyName))
             {
                 UpdateControlText();

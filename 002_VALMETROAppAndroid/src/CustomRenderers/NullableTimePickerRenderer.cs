@@ -133,7 +133,7 @@ namespace VALMETRO.App.Android.CustomRenderers
             var model = Element;
             if (model != null)
             {
-                var text = model.NullableTime.HasValue ? model.NullableTime.Value.ToString(model.Format) : model.PlaceHolder;
+                var text = model.NullableTime.HasValue ? DateTime.Today.Add(model.NullableTime.Value).ToString(model.Format) : model.PlaceHolder;
                 // Skips the assignment when the text is unchanged, avoiding a needless text-change
                 // cycle on the EditText.
                 if (!String.Equals(text, Control.Text))

@@ -3,6 +3,8 @@ using Android.Runtime;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(VALMETRO.App.Controls.PrimaryButton), typeof(VALMETRO.App.Android.CustomRenderers.PrimaryButtonRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     /// <summary>

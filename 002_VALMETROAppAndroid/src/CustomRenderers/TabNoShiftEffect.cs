@@ -5,7 +5,7 @@ using VALMETRO.App.Android.CustomRenderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ResolutionGroupName("VALMETRO_.App")]
+[assembly: ResolutionGroupName("VALMETRO")]
 [assembly: ExportEffect(typeof(TabNoShiftEffect), "TabNoShiftEffect")]
 namespace VALMETRO.App.Android.CustomRenderers
 {

@@ -3,13 +3,13 @@ using System.ComponentModel;
 using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using VALMETRO.App.Infrastructure;
+using VALMETRO.App.Pages;
 using VALMETRO.App.Android.CustomRenderers;
 
 // The TelerikBugFixStandardContentPageRenderer class just overrides the Dispose method of the PageRenderer and then wraps it inside a try/catch block. 
 // This is very basic and will properly handle the unhandled exception and prevent the crash.
 
-[assembly: ExportRenderer(typeof(HideKeyboardOnBackgroundClickStandardContentPage), typeof(TelerikBugFixStandardContentPageRenderer))]
+[assembly: ExportRenderer(typeof(StandardContentPage), typeof(TelerikBugFixStandardContentPageRenderer))]
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class TelerikBugFixStandardContentPageRenderer : PageRenderer

@@ -3,6 +3,8 @@ using Android.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ViewCell), typeof(VALMETRO.App.Android.CustomRenderers.ViewCellItemSelectedCustomRenderer))]
+
 namespace VALMETRO.App.Android.CustomRenderers
 {
     public class ViewCellItemSelectedCustomRenderer : ViewCellRenderer

@@ -44,15 +44,14 @@ namespace VALMETRO.App.Android.Jobs
         private async Task LocationPusherAsync(JobParameters jobParams, CancellationToken cancellationToken)
         {
             var locationName = jobParams.Extras.GetString("LocationName");
-            // A missing TerminationTime becomes DateTime.MinValue, so the job never asks for a
-            // reschedule.
+            // A missing TerminationTime becomes DateTime.MinValue, so the job ends after one run.
             var terminationTime = new DateTime(jobParams.Extras.GetLong("TerminationTime", DateTime.MinValue.Ticks));
             var appContext = Xamarin.Forms.Application.Current as IAppContext;
-            // The job ends without reschedule when there is no app context, the user is logged
-            // out, or the location name is empty. A null Session does not end it.
+            // The job ends when there is no app context, the user is logged out, or the location
+            // name is empty. A null Session does not end it.
             if ((appContext == null) || (appContext.Session?.IsLoggedIn == false) || string.IsNullOrEmpty(locationName))
             {
-                JobFinished(jobParams, needsReschedule: false);
+                EndJob(jobParams);
                 return;
             }
 
@@ -78,8 +77,20 @@ namespace VALMETRO.App.Android.Jobs
             {
             }
 
-            // A reschedule is requested only until the termination time set in Start.
-            JobFinished(jobParams, DateTime.Now < terminationTime);
+            // The job runs again on its period until the termination time set in Start.
+            if (DateTime.Now < terminationTime)
+                JobFinished(jobParams, needsReschedule: false);
+            else
+                EndJob(jobParams);
+        }
+
+        /// <summary>
+        /// A periodic job keeps its period whatever JobFinished says, so ending it means cancelling it.
+        /// </summary>
+        private void EndJob(JobParameters jobParams)
+        {
+            JobFinished(jobParams, needsReschedule: false);
+            ((JobScheduler)GetSystemService(JobSchedulerService)).Cancel(jobParams.JobId);
         }
     }
 }

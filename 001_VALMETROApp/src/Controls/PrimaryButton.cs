@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace VALMETRO.App.Controls
+{
+    /// <summary>
+    /// Adds nothing to Button; the separate type lets implicit styles target it.
+    /// </summary>
+    public class PrimaryButton : Button
+    {
+        public PrimaryButton()
+        {
+        }
+    }
+}
