@@ -71,6 +71,7 @@ namespace VALMETRO.App.Pages
                         // This is stored in the session before the position lookup, so it stays
                         // set even if the lookup or the check-in below fails.
                         this.App.Session.Location = locationName;
+                        DependencyService.Get<ILocationTrackingSchedulerService>()?.Start(locationName);
 
                         LocationResponse locationResponse = await this.GetLocationService().GetPositionAsync();
 
