@@ -20,10 +20,10 @@ namespace MobileApiServer
             builder.Services.AddSingleton(state);
             var app = builder.Build();
 
-            // Every endpoint but the sign-in needs the token of an activated device.
+            // Every endpoint but the sign-in and the billing stand-in's payment page needs the token of an activated device.
             app.Use(async (context, next) =>
             {
-                if (!context.Request.Path.StartsWithSegments("/login") && state.UserOfDevice(context.Request.Headers["DeviceToken"]) == null)
+                if (!context.Request.Path.StartsWithSegments("/login") && !context.Request.Path.StartsWithSegments("/billing") && state.UserOfDevice(context.Request.Headers["DeviceToken"]) == null)
                 {
                     context.Response.StatusCode = StatusCodes.Status401Unauthorized;
                     return;
@@ -87,6 +87,7 @@ namespace MobileApiServer
             });
 
             Badges.Map(app, state);
+            DayBadges.Map(app, state);
             return app;
         }
 

@@ -47,6 +47,18 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string ActivationDate {
+            get {
+                return ResourceManager.GetString("ActivationDate", resourceCulture);
+            }
+        }
+        
+        public static string ActivationTime {
+            get {
+                return ResourceManager.GetString("ActivationTime", resourceCulture);
+            }
+        }
+        
         public static string AlmostExpiredCertificateMessage {
             get {
                 return ResourceManager.GetString("AlmostExpiredCertificateMessage", resourceCulture);
@@ -56,6 +68,18 @@ namespace VALMETRO.App.Resources {
         public static string AlmostExpiredCertificateTitle {
             get {
                 return ResourceManager.GetString("AlmostExpiredCertificateTitle", resourceCulture);
+            }
+        }
+        
+        public static string BadgeNameCheck {
+            get {
+                return ResourceManager.GetString("BadgeNameCheck", resourceCulture);
+            }
+        }
+        
+        public static string BadgeNumber {
+            get {
+                return ResourceManager.GetString("BadgeNumber", resourceCulture);
             }
         }
         
@@ -89,6 +113,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string Companion {
+            get {
+                return ResourceManager.GetString("Companion", resourceCulture);
+            }
+        }
+        
         public static string Compliment {
             get {
                 return ResourceManager.GetString("Compliment", resourceCulture);
@@ -101,9 +131,21 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string DateOfBirth {
+            get {
+                return ResourceManager.GetString("DateOfBirth", resourceCulture);
+            }
+        }
+        
         public static string Deviation {
             get {
                 return ResourceManager.GetString("Deviation", resourceCulture);
+            }
+        }
+        
+        public static string DpcBalance {
+            get {
+                return ResourceManager.GetString("DpcBalance", resourceCulture);
             }
         }
         
@@ -125,6 +167,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string FirstName {
+            get {
+                return ResourceManager.GetString("FirstName", resourceCulture);
+            }
+        }
+        
         public static string ForgotPassword {
             get {
                 return ResourceManager.GetString("ForgotPassword", resourceCulture);
@@ -134,6 +182,24 @@ namespace VALMETRO.App.Resources {
         public static string General {
             get {
                 return ResourceManager.GetString("General", resourceCulture);
+            }
+        }
+        
+        public static string Initials {
+            get {
+                return ResourceManager.GetString("Initials", resourceCulture);
+            }
+        }
+        
+        public static string LastName {
+            get {
+                return ResourceManager.GetString("LastName", resourceCulture);
+            }
+        }
+        
+        public static string LastNamePrefix {
+            get {
+                return ResourceManager.GetString("LastNamePrefix", resourceCulture);
             }
         }
         
@@ -149,9 +215,57 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string OrderNumber {
+            get {
+                return ResourceManager.GetString("OrderNumber", resourceCulture);
+            }
+        }
+        
+        public static string OrganizationName {
+            get {
+                return ResourceManager.GetString("OrganizationName", resourceCulture);
+            }
+        }
+        
         public static string Password {
             get {
                 return ResourceManager.GetString("Password", resourceCulture);
+            }
+        }
+        
+        public static string PayByDpc {
+            get {
+                return ResourceManager.GetString("PayByDpc", resourceCulture);
+            }
+        }
+        
+        public static string PayByIdeal {
+            get {
+                return ResourceManager.GetString("PayByIdeal", resourceCulture);
+            }
+        }
+        
+        public static string PaymentReference {
+            get {
+                return ResourceManager.GetString("PaymentReference", resourceCulture);
+            }
+        }
+        
+        public static string Phone {
+            get {
+                return ResourceManager.GetString("Phone", resourceCulture);
+            }
+        }
+        
+        public static string PlaceOfBirth {
+            get {
+                return ResourceManager.GetString("PlaceOfBirth", resourceCulture);
+            }
+        }
+        
+        public static string ProjectReference {
+            get {
+                return ResourceManager.GetString("ProjectReference", resourceCulture);
             }
         }
         
@@ -191,6 +305,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string RestitutionCandidate {
+            get {
+                return ResourceManager.GetString("RestitutionCandidate", resourceCulture);
+            }
+        }
+        
         public static string ScanLocationInstructions {
             get {
                 return ResourceManager.GetString("ScanLocationInstructions", resourceCulture);
@@ -209,6 +329,18 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string UnitPriceTaxExcluded {
+            get {
+                return ResourceManager.GetString("UnitPriceTaxExcluded", resourceCulture);
+            }
+        }
+        
+        public static string UnitPriceTaxIncluded {
+            get {
+                return ResourceManager.GetString("UnitPriceTaxIncluded", resourceCulture);
+            }
+        }
+        
         public static string VALMETRO {
             get {
                 return ResourceManager.GetString("VALMETRO", resourceCulture);
@@ -218,6 +350,18 @@ namespace VALMETRO.App.Resources {
         public static string ValmetroSlogan {
             get {
                 return ResourceManager.GetString("ValmetroSlogan", resourceCulture);
+            }
+        }
+        
+        public static string Vvf {
+            get {
+                return ResourceManager.GetString("Vvf", resourceCulture);
+            }
+        }
+        
+        public static string WeekendDayBadge {
+            get {
+                return ResourceManager.GetString("WeekendDayBadge", resourceCulture);
             }
         }
     }

@@ -71,6 +71,42 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string DayBadgeCandidateMatch {
+            get {
+                return ResourceManager.GetString("DayBadgeCandidateMatch", resourceCulture);
+            }
+        }
+        
+        public static string DayBadgeCheckout {
+            get {
+                return ResourceManager.GetString("DayBadgeCheckout", resourceCulture);
+            }
+        }
+        
+        public static string DayBadgeCompanion {
+            get {
+                return ResourceManager.GetString("DayBadgeCompanion", resourceCulture);
+            }
+        }
+        
+        public static string DayBadgeOrder {
+            get {
+                return ResourceManager.GetString("DayBadgeOrder", resourceCulture);
+            }
+        }
+        
+        public static string DayBadgePay {
+            get {
+                return ResourceManager.GetString("DayBadgePay", resourceCulture);
+            }
+        }
+        
+        public static string DayBadgeVvf {
+            get {
+                return ResourceManager.GetString("DayBadgeVvf", resourceCulture);
+            }
+        }
+        
         public static string MyProfileBadgeTabTitle {
             get {
                 return ResourceManager.GetString("MyProfileBadgeTabTitle", resourceCulture);

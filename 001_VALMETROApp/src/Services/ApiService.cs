@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -8,6 +10,7 @@ using VALMETRO.App.Models;
 using VALMETRO.App.Sessions;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
+using VALMETRO.Web.MobileApi.Models.Orders;
 
 namespace VALMETRO.App.Services
 {
@@ -102,5 +105,57 @@ namespace VALMETRO.App.Services
                 return new ApiServiceResponse<T>(exception);
             }
         }
+
+        public Task<ApiServiceResponse<List<DayBadgeCandidateModel>>> SearchDayBadgeCandidatesAsync(string searchText) =>
+            this.PostAsync<List<DayBadgeCandidateModel>>("daybadges/candidates", new DayBadgeCandidateSearchModel { SearchText = searchText, Page = new PagingModel { PageNumber = 1, PageSize = 50 } });
+
+        public Task<ApiServiceResponse<List<DayBadgeCandidateModel>>> SearchDayBadgeCandidateByFullNameAsync(string initials, string firstName, string lastName) =>
+            this.PostAsync<List<DayBadgeCandidateModel>>("daybadges/candidates/byname", new DayBadgeCandidateByFullNameSearchModel { Initials = initials, FirstName = firstName, LastName = lastName });
+
+        public Task<ApiServiceResponse<DayBadgeHolderModel>> GetDayBadgeHolderAsync(int dayBadgeHolderId) =>
+            this.GetAsync<DayBadgeHolderModel>($"daybadges/holders/{dayBadgeHolderId}");
+
+        public Task<ApiServiceResponse<EmployeeModel>> GetEmployeeAsync(int userId) =>
+            this.GetAsync<EmployeeModel>($"employees/{userId}");
+
+        /// <summary>
+        /// A badge that is not found or whose name does not match comes back as a response error.
+        /// </summary>
+        public async Task<ApiServiceResponse<ResultModel<DayBadgeCompanionCandidateModel>>> GetDayBadgeCompanionCandidateAsync(int badgeNumber, string badgeNameCheck) =>
+            WithResultErrors(await this.PostAsync<ResultModel<DayBadgeCompanionCandidateModel>>("daybadges/companion", new DayBadgeCompanionCandidateRequestModel { BadgeNumber = badgeNumber, BadgeNameCheck = badgeNameCheck }));
+
+        public async Task<ApiServiceResponse<ResultModel<DayBadgeVvfCandidateModel>>> GetDayBadgeVvfCandidateAsync(int badgeNumber, string badgeNameCheck) =>
+            WithResultErrors(await this.PostAsync<ResultModel<DayBadgeVvfCandidateModel>>("daybadges/vvf", new DayBadgeVvfCandidateRequestModel { BadgeNumber = badgeNumber, BadgeNameCheck = badgeNameCheck }));
+
+        public Task<ApiServiceResponse<ResultModel>> ValidateDayBadgeOrderAsync(string location, string projectReference, string initials, string firstName, string lastNamePrefix, string lastName, string organizationName, string email, string phone, string placeOfBirth, DateTime dateOfBirth, DateTime dateOfActivation, Guid? companionBadgeId, string companionName, Guid? vvfBadgeId, string vvfName, bool isWeekend, bool isRestitutionCandidate, int? userId, int? dayBadgeHolderId) =>
+            this.PostAsync<ResultModel>("daybadges/orders/validate", new DayBadgeOrderValidateModel { Order = CreateOrder(location, projectReference, initials, firstName, lastNamePrefix, lastName, organizationName, email, phone, placeOfBirth, dateOfBirth, dateOfActivation, companionBadgeId, companionName, vvfBadgeId, vvfName, isWeekend, isRestitutionCandidate, userId, dayBadgeHolderId) });
+
+        public Task<ApiServiceResponse<PaymentOptionsModel>> GetPaymentOptionsAsync() =>
+            this.GetAsync<PaymentOptionsModel>("daybadges/paymentoptions");
+
+        /// <summary>
+        /// A refused order comes back as a response error.
+        /// </summary>
+        public async Task<ApiServiceResponse<DayBadgeIdealCheckoutResultModel>> CheckoutDayBadgeOrderByIdealAsync(string location, string projectReference, string initials, string firstName, string lastNamePrefix, string lastName, string organizationName, string email, string phone, string placeOfBirth, DateTime dateOfBirth, DateTime dateOfActivation, Guid? companionBadgeId, string companionName, Guid? vvfBadgeId, string vvfName, bool isWeekend, bool isRestitutionCandidate, int? userId, int? dayBadgeHolderId, string paymentReference) =>
+            WithResultErrors(await this.PostAsync<DayBadgeIdealCheckoutResultModel>("daybadges/orders/ideal", new DayBadgeIdealCheckoutModel { PaymentReference = paymentReference, Order = CreateOrder(location, projectReference, initials, firstName, lastNamePrefix, lastName, organizationName, email, phone, placeOfBirth, dateOfBirth, dateOfActivation, companionBadgeId, companionName, vvfBadgeId, vvfName, isWeekend, isRestitutionCandidate, userId, dayBadgeHolderId) }));
+
+        public async Task<ApiServiceResponse<DayBadgeDpcCheckoutResultModel>> CheckoutDayBadgeOrderByDpcAsync(string location, string projectReference, string initials, string firstName, string lastNamePrefix, string lastName, string organizationName, string email, string phone, string placeOfBirth, DateTime dateOfBirth, DateTime dateOfActivation, Guid? companionBadgeId, string companionName, Guid? vvfBadgeId, string vvfName, bool isWeekend, bool isRestitutionCandidate, int? userId, int? dayBadgeHolderId) =>
+            WithResultErrors(await this.PostAsync<DayBadgeDpcCheckoutResultModel>("daybadges/orders/dpc", new DayBadgeDpcCheckoutModel { Order = CreateOrder(location, projectReference, initials, firstName, lastNamePrefix, lastName, organizationName, email, phone, placeOfBirth, dateOfBirth, dateOfActivation, companionBadgeId, companionName, vvfBadgeId, vvfName, isWeekend, isRestitutionCandidate, userId, dayBadgeHolderId) }));
+
+        private static DayBadgeOrderModel CreateOrder(string location, string projectReference, string initials, string firstName, string lastNamePrefix, string lastName, string organizationName, string email, string phone, string placeOfBirth, DateTime dateOfBirth, DateTime dateOfActivation, Guid? companionBadgeId, string companionName, Guid? vvfBadgeId, string vvfName, bool isWeekend, bool isRestitutionCandidate, int? userId, int? dayBadgeHolderId) =>
+            new DayBadgeOrderModel
+            {
+                Location = location, ProjectReference = projectReference, Initials = initials, FirstName = firstName, LastNamePrefix = lastNamePrefix, LastName = lastName,
+                OrganizationName = organizationName, Email = email, Phone = phone, PlaceOfBirth = placeOfBirth, DateOfBirth = dateOfBirth, DateOfActivation = dateOfActivation,
+                CompanionBadgeId = companionBadgeId, CompanionName = companionName, VvfBadgeId = vvfBadgeId, VvfName = vvfName, IsWeekend = isWeekend,
+                IsRestitutionCandidate = isRestitutionCandidate, UserId = userId, DayBadgeHolderId = dayBadgeHolderId,
+            };
+
+        /// <summary>
+        /// A reply whose result holds errors counts as refused, with its first error as the message.
+        /// </summary>
+        private static ApiServiceResponse<T> WithResultErrors<T>(ApiServiceResponse<T> response)
+            where T : ResultModel =>
+            response.HasContent && !response.Content.Success ? new ApiServiceResponse<T>(HttpStatusCode.BadRequest, response.Content.Errors.First()) : response;
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
+using VALMETRO.App.Pages.DayBadges;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
@@ -23,6 +24,7 @@ namespace VALMETRO.App.ViewModels
         {
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
+            this.AddAction(Buttons.DayBadge, "icondaybadge.png", PermissionType.AppAddDayBadge, this.OrderDayBadgeAsync);
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
         }
 
@@ -51,6 +53,11 @@ namespace VALMETRO.App.ViewModels
                 await this.Navigation.PushAsync(new BadgePage(badge));
             }
         }
+
+        /// <summary>
+        /// A day badge is ordered for the location chosen last.
+        /// </summary>
+        private Task OrderDayBadgeAsync() => this.Navigation.PushAsync(new DayBadgeOrder());
 
         /// <summary>
         /// After the confirm, the device forgets the user; the chosen server stays.

@@ -1,4 +1,5 @@
 using VALMETRO.App.ViewModels.DayBadges;
+using VALMETRO.Domain.Objects;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
