@@ -87,7 +87,8 @@ namespace VALMETRO.Tests
         }
 
         /// <summary>
-        /// Types a new person's initials, first name, prefix and last name, to start tomorrow.
+        /// Types a new person, to start tomorrow; the name is initials, first name, prefix and last name,
+        /// one space apart (two without a prefix).
         /// </summary>
         private static void NewPerson(DayBadgeOrder order, string name, string organization, string placeOfBirth, DateTime dateOfBirth)
         {
