@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using VALMETRO.App.Events;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
+using VALMETRO.App.Pages.DayBadges;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
@@ -26,6 +27,7 @@ namespace VALMETRO.App.ViewModels
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
             this.AddAction(Buttons.Profile, "iconprofile.png", null, () => this.OpenOwnBadgeAsync(badge => new ProfilePage(badge)));
+            this.AddAction(Buttons.DayBadge, "icondaybadge.png", PermissionType.AppAddDayBadge, this.OrderDayBadgeAsync);
             this.AddAction(Buttons.SelfRegister, "iconselfregister.png", PermissionType.AppSelfRegister, () => this.OpenOwnBadgeAsync(badge => new SelfServiceCheckInPage(new SelfServiceCheckInViewModel(badge))));
             this.AddAction(Buttons.PendingCheckOuts, "iconpendingcheckouts.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new PendingCheckOutsPage(new PendingCheckOutsViewModel())));
             this.AddAction(Buttons.Settings, "iconsettings.png", null, () => this.Navigation.PushAsync(new SettingsPage(new SettingsViewModel())));
@@ -87,6 +89,11 @@ namespace VALMETRO.App.ViewModels
                 await this.Navigation.PushAsync(page(badge));
             }
         }
+
+        /// <summary>
+        /// A day badge is ordered for the location chosen last.
+        /// </summary>
+        private Task OrderDayBadgeAsync() => this.Navigation.PushAsync(new DayBadgeOrder());
 
         /// <summary>
         /// After the confirm, the device forgets the user; the chosen server stays.
