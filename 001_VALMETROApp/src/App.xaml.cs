@@ -49,6 +49,8 @@ namespace VALMETRO.App
 
         public ActionQueue ActionQueue { get; }
 
+        public CameraService CameraService { get; } = new CameraService();
+
         public Task ShowError(string title, string message)
         {
             return this.MainPage.DisplayAlert(title, message, Alerts.Ok);

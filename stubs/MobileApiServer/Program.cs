@@ -87,6 +87,7 @@ namespace MobileApiServer
             });
 
             Badges.Map(app, state);
+            Inspections.Map(app, state);
             return app;
         }
 

@@ -17,11 +17,11 @@ namespace VALMETRO.App.Controls
 		public SafetyInspectionEventView(SafetyInspectionEventModel eventInfo, ICommand tapCommand)
 		{
 			this.eventInfo = eventInfo;
-			// Only these three event types are tied to an inspection issue and show the link icon.
+			// Only these three event types open a page when tapped and show the link icon.
 			this.isLinked =
-				eventInfo.EventType == Domain.SafetyInspectionEventType.SafetyInspectionSnagAdded || 
-				eventInfo.EventType == Domain.SafetyInspectionEventType.SafetyInspectionSnagResolved ||
-				eventInfo.EventType == Domain.SafetyInspectionEventType.SafetyInspectionSuperSnagAdded;
+				eventInfo.EventType == Domain.SafetyInspectionEventType.BadgeScanned || 
+				eventInfo.EventType == Domain.SafetyInspectionEventType.LifeSavingRuleRejected ||
+				eventInfo.EventType == Domain.SafetyInspectionEventType.ObservationReported;
 			this.TapCommand = tapCommand;
 			InitializeComponent();
 			// Set last, so the first binding pass already sees the event and the tap command.

@@ -10,6 +10,14 @@ namespace VALMETRO.App.Extensions
 	public static class TimelineExtensions
 	{
 		/// <summary>
+		/// Where the inspection runs and when it started, in the device's time.
+		/// </summary>
+		public static string GetInspectionStartInfo(this SafetyInspectionModel model)
+		{
+			return string.Format(Labels.InspectionStartInfo, DateTimeFormatter.FormatShortTimeWithDateShortNames(model.StartedDateTimeUtc.ToLocalTime()), model.Location);
+		}
+
+		/// <summary>
 		/// Argument order must match the placeholders in each resource string. SafetyOfficerAdded
 		/// puts the name first and the time second. ContractorAdded, ThemeQuestionAnswered and
 		/// InspectorAdded pass no time. A placeholder index past the last argument makes
@@ -20,9 +28,9 @@ namespace VALMETRO.App.Extensions
 			var formattedDateTime = DateTimeFormatter.FormatShortTimeWithDateShortNames(model.OccuredOn);
 			switch (model.EventType)
 			{
-				case SafetyInspectionEventType.Started:
+				case SafetyInspectionEventType.InspectionStarted:
 					return string.Format(Events.InspectionStartedMessage, formattedDateTime, model.InspectorName);
-				case SafetyInspectionEventType.Completed:
+				case SafetyInspectionEventType.InspectionCompleted:
 					return string.Format(Events.InspectionCompletedMessage, formattedDateTime);
 				case SafetyInspectionEventType.BadgeScanned:
 					return string.Format(Events.BadgeScannedMessage, formattedDateTime, model.ScannedBadgeName);
@@ -34,7 +42,7 @@ namespace VALMETRO.App.Extensions
 					return string.Format(Events.SafetyOfficerAddedMessage, model.ScannedBadgeName, formattedDateTime);
 				case SafetyInspectionEventType.ContractorAdded:
 					return string.Format(Events.ContractorAddedMessage, model.ContractorName);
-				case SafetyInspectionEventType.ThemeQuestionAnswered:
+				case SafetyInspectionEventType.ThemeQuestion:
 					return string.Format(Events.ThemeQuestionMessage, model.ScannedBadgeName, model.LifeSavingRuleText);
 				case SafetyInspectionEventType.InspectorAdded:
 					return string.Format(Events.InspectorAddedMessage, model.InspectorName);
@@ -52,9 +60,9 @@ namespace VALMETRO.App.Extensions
 		{
 			switch (model.EventType)
 			{
-				case SafetyInspectionEventType.Started:
+				case SafetyInspectionEventType.InspectionStarted:
 					return Events.InspectionStartedTitle;
-				case SafetyInspectionEventType.Completed:
+				case SafetyInspectionEventType.InspectionCompleted:
 					return Events.InspectionCompletedTitle;
 				case SafetyInspectionEventType.BadgeScanned:
 					return Events.BadgeScannedTitle;
@@ -66,7 +74,7 @@ namespace VALMETRO.App.Extensions
 					return Events.SafetyOfficerAddedTitle;
 				case SafetyInspectionEventType.ContractorAdded:
 					return Events.ContractorAddedTitle;
-				case SafetyInspectionEventType.ThemeQuestionAnswered:
+				case SafetyInspectionEventType.ThemeQuestion:
 					return Events.ThemeQuestionTitle;
 				case SafetyInspectionEventType.InspectorAdded:
 					return Events.InspectorAddedTitle;

@@ -89,6 +89,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string ClosingStatement {
+            get {
+                return ResourceManager.GetString("ClosingStatement", resourceCulture);
+            }
+        }
+        
         public static string Compliment {
             get {
                 return ResourceManager.GetString("Compliment", resourceCulture);
@@ -134,6 +140,12 @@ namespace VALMETRO.App.Resources {
         public static string General {
             get {
                 return ResourceManager.GetString("General", resourceCulture);
+            }
+        }
+        
+        public static string InspectionStartInfo {
+            get {
+                return ResourceManager.GetString("InspectionStartInfo", resourceCulture);
             }
         }
         

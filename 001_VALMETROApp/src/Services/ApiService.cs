@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using VALMETRO.App.Models;
 using VALMETRO.App.Sessions;
+using VALMETRO.App.ViewModels;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
+using Xamarin.Forms;
 
 namespace VALMETRO.App.Services
 {
@@ -51,6 +55,78 @@ namespace VALMETRO.App.Services
 
         public Task<ApiServiceResponse<ResultModel>> UpdateScannerLocationAsync(string locationName, double latitude, double longitude) =>
             this.PostAsync<ResultModel>("scanners/position", new CheckInScannerPositionUpdate { LocationName = locationName, When = DateTime.Now, Position = new GeoLocationModel(latitude, longitude) });
+
+        /// <summary>
+        /// The user's unfinished inspection; no content when there is none.
+        /// </summary>
+        public Task<ApiServiceResponse<SafetyInspectionModel>> GetSafetyInspectionsAsync() =>
+            this.GetAsync<SafetyInspectionModel>("safetyinspections/current");
+
+        public Task<ApiServiceResponse<ProjectLocationsModel>> GetNearByLocationsAsync(NearByLocationRequest request) =>
+            this.PostAsync<ProjectLocationsModel>("locations/nearby", request);
+
+        public Task<ApiServiceResponse<SafetyInspectionContractorListModel>> GetSafetyInspectionContractorsAsync() =>
+            this.GetAsync<SafetyInspectionContractorListModel>("safetyinspections/contractors");
+
+        public Task<ApiServiceResponse<SafetyInspectionModel>> StartSafetyInspectionAsync(StartSafetyInspectionModel model) =>
+            this.PostAsync<SafetyInspectionModel>("safetyinspections", model);
+
+        public Task<ApiServiceResponse<SafetyInspectionReportModel>> GetSafetyInspectionReportAsync(Uri timelineUrl) =>
+            this.GetAsync<SafetyInspectionReportModel>(timelineUrl.AbsoluteUri);
+
+        public Task<ApiServiceResponse<SafetyInspectionInspectorListModel>> GetSafetyInspectionInspectorsAsync(Uri inspectorsUrl) =>
+            this.GetAsync<SafetyInspectionInspectorListModel>(inspectorsUrl.AbsoluteUri);
+
+        public Task<ApiServiceResponse<ResultModel>> PostSafetyInspectionInspectorAsync(Uri inspectorsUrl, int employmentId) =>
+            this.PostAsync<ResultModel>(inspectorsUrl.AbsoluteUri, new PostSafetyInspectorModel { EmploymentId = employmentId });
+
+        public Task<ApiServiceResponse<SafetyInspectionEmployeeListModel>> GetSafetyInspectionEmployeesAsync(Uri employeesUrl) =>
+            this.GetAsync<SafetyInspectionEmployeeListModel>(employeesUrl.AbsoluteUri);
+
+        public Task<ApiServiceResponse<ResultModel>> UpdateSafetyOfficerAsync(Uri safetyOfficerUrl, Guid badgeId) =>
+            this.PostAsync<ResultModel>(safetyOfficerUrl.AbsoluteUri, new UpdateSafetyOfficerModel { BadgeId = badgeId });
+
+        /// <summary>
+        /// Scans a badge into the inspection; with a day badge, the scanned badge becomes its
+        /// companion.
+        /// </summary>
+        public Task<ApiServiceResponse<SafetyInspectionEmployeeModel>> AddSafetyInspectionScanAsync(Uri scanUrl, string scannedText, Guid? dayBadgeId, GeoLocation location) =>
+            this.PostAsync<SafetyInspectionEmployeeModel>(scanUrl.AbsoluteUri, new SafetyInspectionScanModel { ScannedText = scannedText, DayBadgeId = dayBadgeId?.ToString(), GeoLocation = location == null ? null : new GeoLocationModel(location.Latitude, location.Longitude) });
+
+        public Task<ApiServiceResponse<SafetyInspectionObservationModel>> AddSafetyInspectionObservationAsync(Uri addObservationUrl, SafetyInspectionObservationType type) =>
+            this.PostAsync<SafetyInspectionObservationModel>(addObservationUrl.AbsoluteUri, new SafetyInspectionObservationModel { Type = type });
+
+        public Task<ApiServiceResponse<SafetyInspectionObservationModel>> GetSafetyInspectionObservationAsync(Uri getObservationUrl) =>
+            this.GetAsync<SafetyInspectionObservationModel>(getObservationUrl.AbsoluteUri);
+
+        public Task<ApiServiceResponse<SafetyInspectionObservationModel>> UpdateSafetyInspectionObservationAsync(SafetyInspectionObservationModel model) =>
+            this.SendAsync<SafetyInspectionObservationModel>(HttpMethod.Put, model.UpdateObservationUri.AbsoluteUri, model);
+
+        public Task<ApiServiceResponse<SafetyInspectionStateModel>> FinishSafetyInspectionAsync(Uri finishUrl, string closingStatement) =>
+            this.PostAsync<SafetyInspectionStateModel>(finishUrl.AbsoluteUri, new FinishSafetyInspectionModel { ClosingStatement = closingStatement });
+
+        /// <summary>
+        /// Uploads a photo or video; the content is the name the server stored it under.
+        /// </summary>
+        public Task<ApiServiceResponse<string>> UploadMediaAsync(MediaViewModel media, Uri uploadMediaUrl, string blobContainerName) =>
+            this.PostAsync<string>(uploadMediaUrl.AbsoluteUri, new UploadMediaModel { Data = DependencyService.Get<IMediaService>().GetBytesFromPath(media.FilePath), BlobName = media.FileName, BlobContainerName = blobContainerName });
+
+        /// <summary>
+        /// Downloads a stored photo or video into the data folder, under its stored name; the
+        /// content is the local path.
+        /// </summary>
+        public async Task<ApiServiceResponse<string>> GetMediaAsync(Uri getMediaUrl, string filename, string blobContainerName)
+        {
+            var response = await this.GetAsync<MediaModel>($"{getMediaUrl.AbsoluteUri}?filename={Uri.EscapeDataString(filename)}&container={Uri.EscapeDataString(blobContainerName ?? string.Empty)}");
+            if (!response.HasContent)
+            {
+                return response.Exception != null ? new ApiServiceResponse<string>(response.Exception) : new ApiServiceResponse<string>(response.StatusCode.Value, response.ErrorMessage);
+            }
+
+            var path = DependencyService.Get<IStorageService>().GetFilePath(Path.GetFileName(response.Content.Filename));
+            File.WriteAllBytes(path, Convert.FromBase64String(response.Content.Content));
+            return new ApiServiceResponse<string>(path);
+        }
 
         private static GeoLocationModel ToGeoLocation(double? latitude, double? longitude) =>
             latitude.HasValue && longitude.HasValue ? new GeoLocationModel(latitude.Value, longitude.Value) : null;

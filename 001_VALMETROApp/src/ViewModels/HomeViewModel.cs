@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
+using VALMETRO.App.Pages.SafetyInspection;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
@@ -23,6 +24,7 @@ namespace VALMETRO.App.ViewModels
         {
             this.app = app;
             this.AddAction(Buttons.ScanBadge, "iconscan.png", PermissionType.AppCheckInCheckOut, this.ScanBadgeAsync);
+            this.AddAction(Buttons.SafetyInspection, "iconinspection.png", PermissionType.AppPerformSafetyInspection, () => this.Navigation.PushAsync(new NewInspectionStartPage()));
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
         }
 

@@ -48,7 +48,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 case NotifyCollectionChangedAction.Replace:
                     if (e.NewStartingIndex >= 0 && e.NewItems != null)
                     {
-                        viewModel.SelectedInspector = e.NewItems[e.NewStartingIndex] as SafetyInspectionInspectorListModel.Employee;
+                        viewModel.SelectedInspector = e.NewItems[0] as SafetyInspectionInspectorListModel.Employee;
                         await viewModel.NavigateSelectedInspectorAsync();
                     }
                     break;

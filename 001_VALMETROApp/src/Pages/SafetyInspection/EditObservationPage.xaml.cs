@@ -67,7 +67,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             
             categories = new Dictionary<SafetyInspectionObservationType, string>
             {
-                { SafetyInspectionObservationType.General, Labels.General },{ SafetyInspectionObservationType.DangerousSituation, Labels.DangerousSituation },{ SafetyInspectionObservationType.Deviation, Labels.Deviation }
+                { SafetyInspectionObservationType.Generic, Labels.General },{ SafetyInspectionObservationType.DangerousSituation, Labels.DangerousSituation },{ SafetyInspectionObservationType.Deviation, Labels.Deviation }
                 , { SafetyInspectionObservationType.Compliment, Labels.Compliment }
             };
             // Sets the field directly, before the bindings exist, so no change notice is raised.
@@ -136,9 +136,10 @@ namespace VALMETRO.App.Pages.SafetyInspection
                     await DisplayAlert(Alerts.AddMediaTitle, Alerts.AddMediaDescription, Buttons.AlertOk);
                     return;
                 }
-                // The media list is rebuilt from this run's upload results only. Items already
-                // uploaded are not in the results, so they are not in the list that gets saved.
-                var media = results.Select(taskResult => new MediaModel {Filename = taskResult.Content}).ToList();
+                // The saved list is the media still shown: those uploaded before, then this run's
+                // uploads.
+                var media = Media.Where(m => m.IsAlreadyUploaded).Select(m => new MediaModel { Filename = m.FileName })
+                    .Concat(results.Select(taskResult => new MediaModel {Filename = taskResult.Content})).ToList();
                 // Looks up the type from the picked label. This works because each label is
                 // unique. An unknown label gives default(SafetyInspectionObservationType).
                 inspectionObservation.Type = categories.FirstOrDefault(c => c.Value == category).Key;

@@ -327,7 +327,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
                     media.AddRange(Media.Where(m => m.IsAlreadyUploaded).Select(m => new MediaModel { Filename = m.FileName }));
 
                     // The status is set to Rejected before the server call, and the error branch
-                    // below sets it back to Open. An exception thrown by the call goes to the
+                    // below sets it back to Pending. An exception thrown by the call goes to the
                     // catch block, which does not reset it.
                     safetyInspectionCheck.Status = SafetyInspectionScanCheckStatus.Rejected;
 
@@ -335,7 +335,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
 
                     if (response.HasError)
                     {
-                        safetyInspectionCheck.Status = SafetyInspectionScanCheckStatus.Open;
+                        safetyInspectionCheck.Status = SafetyInspectionScanCheckStatus.Pending;
                         await DisplayAlert(Alerts.ErrorTitle, Alerts.ErrorDescription, Alerts.Ok);
                         return;
                     }

@@ -12,6 +12,8 @@ using Rg.Plugins.Popup.Services;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Alerts = VALMETRO.App.Resources.Alerts;
+using Buttons = VALMETRO.App.Resources.Buttons;
 
 namespace VALMETRO.App.Pages.SafetyInspection
 {
@@ -127,12 +129,12 @@ namespace VALMETRO.App.Pages.SafetyInspection
             {
                 if (result.IsConnectionError())
                 {
-                    await DisplayAlert(Resources.Alerts.ApproveFailedTitle, Resources.Alerts.NoConnectionActionInActionQueue, Resources.Buttons.AlertOk);
+                    await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NoConnectionActionInActionQueue, Buttons.AlertOk);
                 }
 
                 if (result.IsNotFoundError())
                 {
-                    await DisplayAlert(Resources.Alerts.ApproveFailedTitle, Resources.Alerts.NotAuthorizedApprovingLSR, Resources.Buttons.AlertOk);
+                    await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NotAuthorizedApprovingLSR, Buttons.AlertOk);
                 }
             }
             else
@@ -150,7 +152,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 // Records this page's position in the navigation stack just before the detail page
                 // is pushed on top of it, so the detail page has an index to return to.
                 safetyInspectionCheckViewModel.LsrPageIndex = this.Navigation.NavigationStack.Count - 1;
-                safetyInspectionCheckViewModel.Status = SafetyInspectionScanCheckStatus.None;
+                safetyInspectionCheckViewModel.Status = SafetyInspectionScanCheckStatus.Pending;
 
                 await Navigation.PushAsync(new EmployeeInspectionCheckPage(safetyInspectionCheckViewModel));
                 return;
@@ -163,7 +165,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
             else
             {
-                await DisplayAlert(Resources.Alerts.ErrorTitle, Resources.Alerts.ErrorDescription, Resources.Alerts.Ok);
+                await DisplayAlert(Alerts.ErrorTitle, Alerts.ErrorDescription, Alerts.Ok);
             }
         }
 

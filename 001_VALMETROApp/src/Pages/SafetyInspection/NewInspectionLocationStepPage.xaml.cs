@@ -1,8 +1,6 @@
 using VALMETRO.App.Controls;
-using VALMETRO.App.Delegates;
 using VALMETRO.App.ViewModels;
 using VALMETRO.App.ViewModels.SafetyInspection;
-using Rg.Plugins.Popup.Extensions;
 using System;
 
 using Xamarin.Forms;

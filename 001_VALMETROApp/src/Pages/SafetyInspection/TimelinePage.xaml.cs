@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using VALMETRO.App.Controls;
+using VALMETRO.App.Extensions;
+using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Tasks;
 using VALMETRO.App.ViewModels;
@@ -45,15 +49,19 @@ namespace VALMETRO.App.Pages.SafetyInspection
             {
                 switch (safetyInspectionEvent.EventType)
                 {
+                    // The employee pages join the build with the employee scan (EMPLOYEE_INSPECTION);
+                    // until then these two event types do nothing when tapped.
+#if EMPLOYEE_INSPECTION
                     // Scan events open the profile, and detected issues open the life-saving rules
                     // check; both use the employee link together with the inspection's scan link.
-                    case SafetyInspectionEventType.Scanned:
+                    case SafetyInspectionEventType.BadgeScanned:
                         await NavigateToProfilePage(safetyInspectionEvent.EmployeeUrl, viewModel.Inspection.ScanUrl);
                         break;
-                    case SafetyInspectionEventType.IssueDetected:
+                    case SafetyInspectionEventType.LifeSavingRuleRejected:
                         await NavigateToInspectionCheckPage(safetyInspectionEvent.EmployeeUrl, viewModel.Inspection.ScanUrl);
                         break;
-                    case SafetyInspectionEventType.ObservationCreated:
+#endif
+                    case SafetyInspectionEventType.ObservationReported:
                         await NavigateToObservationPage(safetyInspectionEvent.GetObservationUrl);
                         break;
                     // Other event types do nothing when tapped.
@@ -106,14 +114,55 @@ namespace VALMETRO.App.Pages.SafetyInspection
             if (!viewModel.Inspection.CanFinishInspection)
             {
                 await DisplayAlert(
-                    Resources.Alerts.SafetyInspectionFinishTitle,
-                    Resources.Alerts.SafetyInspectionFinishNotAllowed,
-                    Resources.Buttons.AlertOk);
+                    Alerts.SafetyInspectionFinishTitle,
+                    Alerts.SafetyInspectionFinishNotAllowed,
+                    Buttons.AlertOk);
                 return;
             }
             await Navigation.PushAsync(new FinishPage(viewModel.Inspection));
         }
 
+        private async void AddInspectorButton_OnClicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new AddInspectorPage(viewModel.Inspection));
+        }
+
+        private async void AddVvfButton_OnClicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new AssignVvfPage(viewModel.Inspection));
+        }
+
+        /// <summary>
+        /// The chosen type makes the observation on the server; its explanation and media are
+        /// added on the page that follows.
+        /// </summary>
+        private async void AddObservationButton_OnClicked(object sender, EventArgs e)
+        {
+            await InvokeWhenIdleAsync(async () =>
+            {
+                var types = new Dictionary<string, SafetyInspectionObservationType>
+                {
+                    { Labels.General, SafetyInspectionObservationType.Generic }, { Labels.DangerousSituation, SafetyInspectionObservationType.DangerousSituation },
+                    { Labels.Deviation, SafetyInspectionObservationType.Deviation }, { Labels.Compliment, SafetyInspectionObservationType.Compliment },
+                };
+                var choice = await DisplayActionSheet(Alerts.AddObservationActionSheetTitle, Buttons.Cancel, null, types.Keys.ToArray());
+                if (choice == null || !types.TryGetValue(choice, out var type))
+                {
+                    return;
+                }
+
+                var response = await App.ApiService.AddSafetyInspectionObservationAsync(viewModel.Inspection.AddObservationUrl, type);
+                if (!response.HasContent)
+                {
+                    await DisplayAlert(Alerts.AddRemarkTitle, Alerts.AddRemarkError, Buttons.AlertOk);
+                    return;
+                }
+
+                await Navigation.PushAsync(new EditObservationPage(response.Content));
+            }, AddObservationButton);
+        }
+
+#if EMPLOYEE_INSPECTION
         private async Task NavigateToInspectionCheckPage(Uri employeeUrl, Uri inspectionScanUri)
         {
             var queryResult = await App.ApiService.GetSafetyInspectionEmployeeProfileAsync(employeeUrl);
@@ -129,20 +178,21 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 if (queryResult.IsConnectionError())
                 {
                     await DisplayAlert(
-                        Resources.Alerts.SafetyInspectionAlertTitle,
-                        Resources.Alerts.NoInternetConnection,
-                        Resources.Buttons.AlertOk);
+                        Alerts.SafetyInspectionAlertTitle,
+                        Alerts.NoInternetConnection,
+                        Buttons.AlertOk);
                 }
                 if (queryResult.IsNotFoundError())
                 {
                     await DisplayAlert(
-                        Resources.Alerts.SafetyInspectionAlertTitle,
-                        Resources.Alerts.ScanBadgeNotFound,
-                        Resources.Buttons.AlertOk);
+                        Alerts.SafetyInspectionAlertTitle,
+                        Alerts.ScanBadgeNotFound,
+                        Buttons.AlertOk);
                 }
             }
         }
 
+#endif
         private async Task NavigateToObservationPage(Uri getObservationUrl)
         {
             var queryResult = await App.ApiService.GetSafetyInspectionObservationAsync(getObservationUrl);
@@ -153,6 +203,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
         }
 
+#if EMPLOYEE_INSPECTION
         private async Task NavigateToProfilePage(Uri profileUrl, Uri inspectionScanUrl)
         {
             var task = new GetBadgeForInspectionTask();
@@ -166,5 +217,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 await Navigation.PushAsync(employeeInspectionPage, true);
             }
         }
+#endif
     }
 }

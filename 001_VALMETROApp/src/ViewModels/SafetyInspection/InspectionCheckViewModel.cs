@@ -82,9 +82,9 @@ namespace VALMETRO.App.ViewModels.SafetyInspection
                 var ruleNumber = Convert.ToInt32(LifeSavingRuleNumber);
                 switch (Status)
                 {
-                    case SafetyInspectionScanCheckStatus.Goedgekeurd:
+                    case SafetyInspectionScanCheckStatus.Approved:
                         return "bulletgreen.png";
-                    case SafetyInspectionScanCheckStatus.Afgekeurd:
+                    case SafetyInspectionScanCheckStatus.Rejected:
                         return "bulletred.png";
                     default:
                         // Unset checks that carry a theme id are shown light gray, before the
@@ -112,7 +112,7 @@ namespace VALMETRO.App.ViewModels.SafetyInspection
             OrganizationRejectText = null;
             IsEmployerResponsible = false;
             EmployerExplanation = null;
-            Status = SafetyInspectionScanCheckStatus.NotSet;
+            Status = SafetyInspectionScanCheckStatus.Pending;
         }
     }
 }
