@@ -78,6 +78,7 @@ namespace MobileApiServer
             SelfService.Map(app, state);
             Scanners.Map(app, state);
             DayBadges.Map(app, state);
+            Inspections.Map(app, state);
             return app;
         }
 

@@ -125,6 +125,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string ClosingStatement {
+            get {
+                return ResourceManager.GetString("ClosingStatement", resourceCulture);
+            }
+        }
+        
         public static string Companion {
             get {
                 return ResourceManager.GetString("Companion", resourceCulture);
@@ -206,6 +212,12 @@ namespace VALMETRO.App.Resources {
         public static string Initials {
             get {
                 return ResourceManager.GetString("Initials", resourceCulture);
+            }
+        }
+        
+        public static string InspectionStartInfo {
+            get {
+                return ResourceManager.GetString("InspectionStartInfo", resourceCulture);
             }
         }
         

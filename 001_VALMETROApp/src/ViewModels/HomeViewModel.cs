@@ -6,6 +6,7 @@ using VALMETRO.App.Events;
 using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
 using VALMETRO.App.Pages.DayBadges;
+using VALMETRO.App.Pages.SafetyInspection;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
@@ -32,6 +33,7 @@ namespace VALMETRO.App.ViewModels
             this.AddAction(Buttons.PendingCheckOuts, "iconpendingcheckouts.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new PendingCheckOutsPage(new PendingCheckOutsViewModel())));
             this.AddAction(Buttons.Settings, "iconsettings.png", null, () => this.Navigation.PushAsync(new SettingsPage(new SettingsViewModel())));
             this.AddAction(Buttons.Queue, "iconqueue.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new ActionQueuePage()));
+            this.AddAction(Buttons.SafetyInspection, "iconinspection.png", PermissionType.AppPerformSafetyInspection, () => this.Navigation.PushAsync(new NewInspectionStartPage()));
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
             AppEventBroker.Subscribe<CheckedInSelfEvent>(this, e => _ = this.RefreshAsync());
             AppEventBroker.Subscribe<CheckedOutSelfEvent>(this, e => _ = this.RefreshAsync());
