@@ -79,6 +79,7 @@ namespace MobileApiServer
             Scanners.Map(app, state);
             DayBadges.Map(app, state);
             Inspections.Map(app, state);
+            WorkActivities.Map(app, state);
             return app;
         }
 

@@ -13,6 +13,7 @@ using VALMETRO.App.ViewModels;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
 using VALMETRO.Web.MobileApi.Models.Orders;
+using VALMETRO.Web.MobileApi.Models.WorkActivities;
 using Xamarin.Forms;
 
 namespace VALMETRO.App.Services
@@ -261,5 +262,14 @@ namespace VALMETRO.App.Services
         private static ApiServiceResponse<T> WithResultErrors<T>(ApiServiceResponse<T> response)
             where T : ResultModel =>
             response.HasContent && !response.Content.Success ? new ApiServiceResponse<T>(HttpStatusCode.BadRequest, response.Content.Errors.First()) : response;
+
+        /// <summary>
+        /// Per location and scanner, the check-ins of the last hours.
+        /// </summary>
+        public Task<ApiServiceResponse<ResultModel<LocationActivityCollection>>> GetLocationActivitiesAsync(int hoursAgo) =>
+            this.PostAsync<ResultModel<LocationActivityCollection>>("workactivities/locations", new LocationActivityFilter { HoursAgo = hoursAgo });
+
+        public Task<ApiServiceResponse<ResultModel<LocationWorkers>>> GetLocationWorkersAsync(string locationName, int scannerUserId, int hoursAgo) =>
+            this.PostAsync<ResultModel<LocationWorkers>>("workactivities/workers", new LocationWorkersFilter { LocationName = locationName, ScannerUserId = scannerUserId, HoursAgo = hoursAgo });
     }
 }

@@ -7,10 +7,12 @@ using VALMETRO.App.Extensions;
 using VALMETRO.App.Pages;
 using VALMETRO.App.Pages.DayBadges;
 using VALMETRO.App.Pages.SafetyInspection;
+using VALMETRO.App.Pages.WorkActivities;
 using VALMETRO.App.Resources;
 using VALMETRO.App.Services;
 using VALMETRO.App.Sessions;
 using VALMETRO.App.Tasks;
+using VALMETRO.App.ViewModels.WorkActivities;
 using VALMETRO.Domain;
 using Xamarin.Forms;
 
@@ -34,6 +36,7 @@ namespace VALMETRO.App.ViewModels
             this.AddAction(Buttons.Settings, "iconsettings.png", null, () => this.Navigation.PushAsync(new SettingsPage(new SettingsViewModel())));
             this.AddAction(Buttons.Queue, "iconqueue.png", PermissionType.AppCheckInCheckOut, () => this.Navigation.PushAsync(new ActionQueuePage()));
             this.AddAction(Buttons.SafetyInspection, "iconinspection.png", PermissionType.AppPerformSafetyInspection, () => this.Navigation.PushAsync(new NewInspectionStartPage()));
+            this.AddAction(Buttons.WorkActivity, "iconworkactivity.png", PermissionType.AppPerformSafetyInspection, () => this.Navigation.PushAsync(new ActivityMapPage(new LocationActivitiesViewModel())));
             this.AddAction(Buttons.LogoutUser, "iconlogout.png", null, this.LogoutAsync);
             AppEventBroker.Subscribe<CheckedInSelfEvent>(this, e => _ = this.RefreshAsync());
             AppEventBroker.Subscribe<CheckedOutSelfEvent>(this, e => _ = this.RefreshAsync());

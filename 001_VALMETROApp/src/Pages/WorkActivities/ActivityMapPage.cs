@@ -47,6 +47,8 @@ namespace VALMETRO.App.Pages.WorkActivities
                     await this.viewModel.LoadLiveDataAsync(this.App);
                 }
 
+                await this.viewModel.CheckLocationPermissionStatusAsync();
+
                 this.CenterMap();
 
                 this.syncService.Start();
@@ -131,26 +133,35 @@ namespace VALMETRO.App.Pages.WorkActivities
 
             public void Start()
             {
-                // Sleeping stops polling and resuming restarts it. Start runs again on resume, so
-                // these subscriptions and a fresh token source are created each time; StopAsync
-                // removes both subscriptions first.
+                // Sleeping stops polling and resuming restarts it; both subscriptions stay until
+                // StopAsync removes them.
                 AppEventBroker.Subscribe<AppSleepingEvent>(this, async _ =>
                 {
-                    await this.StopAsync();
+                    await this.StopPollingAsync();
                 });
                 AppEventBroker.Subscribe<AppResumedEvent>(this, _ =>
                 {
-                    this.Start();
+                    this.StartPolling();
                 });
 
-                this.pollerTokenSource = new CancellationTokenSource();
-                this.pollerTask = this.PollAsync(this.pollerTokenSource.Token);
+                this.StartPolling();
             }
 
             public async Task StopAsync()
             {
                 AppEventBroker.Unsubscribe<AppSleepingEvent>(this);
                 AppEventBroker.Unsubscribe<AppResumedEvent>(this);
+                await this.StopPollingAsync();
+            }
+
+            private void StartPolling()
+            {
+                this.pollerTokenSource = new CancellationTokenSource();
+                this.pollerTask = this.PollAsync(this.pollerTokenSource.Token);
+            }
+
+            private async Task StopPollingAsync()
+            {
                 try
                 {
                     // Cancelling ends PollAsync through its own catch, so awaiting the task

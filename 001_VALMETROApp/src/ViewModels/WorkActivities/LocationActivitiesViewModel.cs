@@ -100,7 +100,7 @@ namespace VALMETRO.App.ViewModels.WorkActivities
         private bool hasMovedToSelectedRegion;
         private bool hasLiveData;
         private LocationActivityViewModel selectedLocation;
-        private LocationActivityViewModel[] unfilteredLocations;
+        private LocationActivityViewModel[] unfilteredLocations = new LocationActivityViewModel[0];
         #endregion
 
         public LocationActivitiesViewModel()
@@ -111,6 +111,7 @@ namespace VALMETRO.App.ViewModels.WorkActivities
             InfoGridTappedCommand = new Command(HideInfoGrid);
             ToggleTimeSliderCommand = new Command(ToggleTimeSlider);
             StartInspectionCommand = new Command(async x => await NavigateToStartInspectionAsync());
+            ToggleSearchBoxCommand = new Command(x => IsSearchSelected = !IsSearchSelected);
         }
 
         #region Public Properties
@@ -275,9 +276,8 @@ namespace VALMETRO.App.ViewModels.WorkActivities
             var now = DateTime.Now;
             var filterTime = now.AddHours(-ZoomFactorInHours);
 
-            // Requires LoadLiveDataAsync to have set unfilteredLocations first; while it is still
-            // null this throws. Example: with ZoomFactorInHours = 8 at 14:00, only locations
-            // checked in at or after 06:00 stay.
+            // Empty until LoadLiveDataAsync succeeds. Example: with ZoomFactorInHours = 8 at 14:00,
+            // only locations checked in at or after 06:00 stay.
             var collection = unfilteredLocations.Where(x => x.LastCheckIn >= filterTime).ToArray();
 
             // Diffs against the current collection instead of replacing it, so pins that stay
@@ -285,8 +285,11 @@ namespace VALMETRO.App.ViewModels.WorkActivities
             // removing while iterating.
             foreach (var location in FilteredLocations.ToArray())
             {
-                if (collection.Any(x => x.IsSimilarLocation(location)))
+                // A location that stays is replaced by its reloaded twin; its pin stays.
+                var reloaded = collection.FirstOrDefault(x => x.IsSimilarLocation(location));
+                if (reloaded != null)
                 {
+                    FilteredLocations[FilteredLocations.IndexOf(location)] = reloaded;
                     continue;
                 }
 
