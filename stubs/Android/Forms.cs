@@ -1,6 +1,7 @@
 // Host stand-in for Xamarin.Forms.Platform.Android's Forms.Init and ExportRendererAttribute (not served
 // here): Forms.Init installs a headless Forms platform (RuntimePlatform "Android"). The main thread is
-// the calling thread: BeginInvokeOnMainThread runs the action at once, and animations end at once.
+// the thread that calls Init: work for it from another thread is posted to that thread's
+// SynchronizationContext (run at once when it has none), and animations end at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +37,7 @@ namespace Xamarin.Forms
         public static void Init(Context activity, Bundle bundle)
         {
             ResourceAssembly = activity?.GetType().Assembly;
-            Device.PlatformServices = new HostPlatformServices();
+            Device.PlatformServices = new HostPlatformServices(Thread.CurrentThread, SynchronizationContext.Current);
             Device.Info = new HostDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
@@ -63,14 +64,28 @@ namespace Xamarin.Forms
         {
             private static readonly HttpClient Http = new HttpClient();
             private static readonly HashSet<Timer> Timers = new HashSet<Timer>();
+            private readonly Thread mainThread;
+            private readonly SynchronizationContext mainContext;
 
-            public bool IsInvokeRequired => false;
+            public HostPlatformServices(Thread mainThread, SynchronizationContext mainContext)
+            {
+                this.mainThread = mainThread;
+                this.mainContext = mainContext;
+            }
+
+            public bool IsInvokeRequired => Thread.CurrentThread != mainThread;
 
             public string RuntimePlatform => Device.Android;
 
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-            public void BeginInvokeOnMainThread(Action action) => action();
+            public void BeginInvokeOnMainThread(Action action)
+            {
+                if (IsInvokeRequired && mainContext != null)
+                    mainContext.Post(_ => action(), null);
+                else
+                    action();
+            }
 
             public Ticker CreateTicker() => new HostTicker();
 
@@ -119,18 +134,18 @@ namespace Xamarin.Forms
             public void OpenUriAction(Uri uri) => Console.WriteLine("OPEN " + uri);
 
             /// <summary>
-            /// A real timer: the callback runs after each interval until it returns false.
+            /// A real timer: the callback runs on the main thread after each interval until it returns false.
             /// </summary>
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
                 Timer timer = null;
-                timer = new Timer(_ =>
+                timer = new Timer(_ => BeginInvokeOnMainThread(() =>
                 {
                     if (callback())
                         timer.Change(interval, Timeout.InfiniteTimeSpan);
                     else
                         lock (Timers) Timers.Remove(timer);
-                });
+                }));
                 lock (Timers) Timers.Add(timer);
                 timer.Change(interval, Timeout.InfiniteTimeSpan);
             }

@@ -67,7 +67,7 @@ namespace VALMETRO.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public async Task AChosenLocationStartsTheJobThatPostsUntilLogOutOrItsEnd(bool logOut)
+        public void AChosenLocationStartsTheJobThatPostsUntilLogOutOrItsEnd(bool logOut)
         {
             using (var run = new AppRun())
             {
@@ -75,7 +75,7 @@ namespace VALMETRO.Tests
                 Geolocation.SetPosition(52.0894, 5.1101);
                 CheckInAt(run, "Utrecht Centraal");
 
-                Assert.False(await Jobs.RunNow(TrackingJob));
+                Assert.False(AppRun.Await(Jobs.RunNow(TrackingJob)));
                 var seen = Assert.Single(run.Server.State().ScannerPositions.Values);
                 Assert.Equal(("Utrecht Centraal", 5.1101), (seen.LocationName, seen.Position.Longitude));
 
@@ -87,7 +87,7 @@ namespace VALMETRO.Tests
                 else
                 {
                     Jobs.GetPendingJob(TrackingJob).Extras.PutLong("TerminationTime", DateTime.Now.AddMinutes(-1).Ticks);
-                    await Jobs.RunNow(TrackingJob);
+                    AppRun.Await(Jobs.RunNow(TrackingJob));
                 }
 
                 Assert.Null(Jobs.GetPendingJob(TrackingJob));
@@ -95,14 +95,14 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
-        public async Task ARefusedConnectionReachesTheAppAsAConnectFailure()
+        public void ARefusedConnectionReachesTheAppAsAConnectFailure()
         {
             using (var run = new AppRun())
             {
                 run.Start();
                 run.App.Session.Server = new ServerEnvironment { Name = "Test", ApiUrl = "http://127.0.0.1:9/", PortalUrl = run.ServerUrl, IsCustom = true };
 
-                var response = await run.App.ApiService.UpdateScannerLocationAsync("Utrecht Centraal", 52.0894, 5.1101);
+                var response = AppRun.Await(run.App.ApiService.UpdateScannerLocationAsync("Utrecht Centraal", 52.0894, 5.1101));
 
                 var error = Assert.IsType<WebException>(response.Exception);
                 Assert.Equal(WebExceptionStatus.ConnectFailure, error.Status);
@@ -111,7 +111,7 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
-        public async Task TheScannerOverlaysBackButtonCancelsTheScan()
+        public void TheScannerOverlaysBackButtonCancelsTheScan()
         {
             using (var run = new AppRun())
             {
@@ -123,8 +123,8 @@ namespace VALMETRO.Tests
                 var scan = scanner.Scan();
                 ((Android.Views.View)scanner.CustomOverlay).FindViewById<Android.Widget.Button>(Resource.Id.back).PerformClick();
 
-                Assert.Null(await scan);
-                Assert.Equal(BadgeTests.ActiveBadge, (await scanner.Scan()).Text);
+                Assert.Null(AppRun.Await(scan));
+                Assert.Equal(BadgeTests.ActiveBadge, AppRun.Await(scanner.Scan()).Text);
             }
         }
 

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
@@ -19,12 +21,15 @@ namespace VALMETRO.Tests
 {
     /// <summary>
     /// One run of the app as the program starts it: MainActivity on the host stand-in, with its own
-    /// data folder, against the server stand-in on a free loopback port.
+    /// data folder, against the server stand-in on a free loopback port. The test's thread is the
+    /// app's main thread: what the app posts to it runs, one at a time, while the test waits.
     /// </summary>
     public sealed class AppRun : IDisposable
     {
         public const string Email = "inspecteur@voorbeeld.nl";
         public const string Password = "Spoor-2026";
+
+        private readonly SynchronizationContext testContext = SynchronizationContext.Current;
 
         public AppRun()
         {
@@ -34,6 +39,7 @@ namespace VALMETRO.Tests
             this.Server = MobileApiServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
             this.Server.StartAsync().GetAwaiter().GetResult();
             this.ServerUrl = this.Server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First() + "/";
+            SynchronizationContext.SetSynchronizationContext(new MainLoop());
         }
 
         public WebApplication Server { get; }
@@ -81,19 +87,60 @@ namespace VALMETRO.Tests
         public static void Until(Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
+            var loop = SynchronizationContext.Current as MainLoop;
             while (!done())
             {
                 Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "the app did not get there in time");
-                Thread.Sleep(20);
+                if (loop == null || !loop.RunNext())
+                {
+                    Thread.Sleep(5);
+                }
             }
+        }
+
+        /// <summary>
+        /// The outcome of the app's work, waited for on the main thread.
+        /// </summary>
+        public static T Await<T>(Task<T> task)
+        {
+            Await((Task)task);
+            return task.Result;
+        }
+
+        public static void Await(Task task)
+        {
+            Until(() => task.IsCompleted);
+            task.GetAwaiter().GetResult();
         }
 
         public void Dispose()
         {
+            SynchronizationContext.SetSynchronizationContext(this.testContext);
             this.Server.StopAsync().GetAwaiter().GetResult();
             if (Directory.Exists(this.DataFolder))
             {
                 Directory.Delete(this.DataFolder, true);
+            }
+        }
+
+        /// <summary>
+        /// The main thread's queue: continuations and posted work wait in it until the test waits.
+        /// </summary>
+        private sealed class MainLoop : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<(SendOrPostCallback Callback, object State)> work = new ConcurrentQueue<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) => this.work.Enqueue((d, state));
+
+            public bool RunNext()
+            {
+                if (!this.work.TryDequeue(out var next))
+                {
+                    return false;
+                }
+
+                next.Callback(next.State);
+                return true;
             }
         }
     }

@@ -24,11 +24,11 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
-        public async Task ACallWithoutADeviceTokenIsUnauthorized()
+        public void ACallWithoutADeviceTokenIsUnauthorized()
         {
             using (var run = StartAt(null, false))
             {
-                var response = await run.App.ApiService.GetCheckInLocationsAsync(PartialLocation.Create("Utrecht"));
+                var response = AppRun.Await(run.App.ApiService.GetCheckInLocationsAsync(PartialLocation.Create("Utrecht")));
 
                 Assert.True(response.IsUnauthorizedError());
                 Assert.False(response.HasContent);
@@ -37,11 +37,11 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
-        public async Task AnUnreachableServerIsAConnectionError()
+        public void AnUnreachableServerIsAConnectionError()
         {
             using (var run = StartAt("http://127.0.0.1:9/", true))
             {
-                var response = await run.App.ApiService.GetCheckInLocationsAsync(PartialLocation.Create("Utrecht"));
+                var response = AppRun.Await(run.App.ApiService.GetCheckInLocationsAsync(PartialLocation.Create("Utrecht")));
 
                 Assert.True(response.IsConnectionError());
                 Assert.Equal(Alerts.NoInternetConnection, response.GetResponseError());
@@ -51,11 +51,11 @@ namespace VALMETRO.Tests
         [Theory]
         [InlineData(false, true, nameof(Alerts.AccessDeniedForTask))]
         [InlineData(true, false, nameof(Alerts.NoConnectionCheckInInActionQueue))]
-        public async Task ATaskShowsTheMessageThatFitsTheFailure(bool withToken, bool reachable, string expected)
+        public void ATaskShowsTheMessageThatFitsTheFailure(bool withToken, bool reachable, string expected)
         {
             using (var run = StartAt(reachable ? null : "http://127.0.0.1:9/", withToken))
             {
-                var done = await new CheckInTask().ExecuteAsync(new CheckInTask.CheckInRequest { BadgeId = Guid.NewGuid(), LocationName = "Utrecht Centraal" });
+                var done = AppRun.Await(new CheckInTask().ExecuteAsync(new CheckInTask.CheckInRequest { BadgeId = Guid.NewGuid(), LocationName = "Utrecht Centraal" }));
 
                 Assert.False(done);
                 Assert.Equal(Alerts.ResourceManager.GetString(expected), run.LastDialog);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using MobileApiServer;
 using VALMETRO.App.Controls;
 using VALMETRO.App.Pages;
@@ -40,14 +39,8 @@ namespace VALMETRO.Tests
             state.UpdateScannerPosition(new CheckInScannerPositionUpdate { LocationName = "Utrecht Centraal", DeviceIdentifier = "sanne", When = DateTime.Now, Position = new GeoLocationModel(52.1, 5.2) }, sanne);
         }
 
-        /// <summary>
-        /// Leaving the map stops its reload loop, which ends only when its wait (minutes) does. On
-        /// a device that simply runs on; xunit would wait for it, so the test runs without xunit's
-        /// context.
-        /// </summary>
         private static (ActivityMapPage, BindableMap, LocationActivitiesViewModel) OpenMap(AppRun run, int pins)
         {
-            SynchronizationContext.SetSynchronizationContext(null);
             run.Tap(Buttons.WorkActivity);
             var page = InspectionTests.WaitFor<ActivityMapPage>(run);
             var map = page.FindByName<BindableMap>("WorkMap");
@@ -152,7 +145,7 @@ namespace VALMETRO.Tests
                 var state = run.Server.State();
                 state.CheckIn(state.FindBadge(BadgeTests.DayBadgeOfPassHolder), "Utrecht Centraal", DateTime.Now, state.Users.Single(u => u.UserId == 14), null);
 
-                viewModel.LoadLiveDataAsync(run.App).Wait();
+                AppRun.Await(viewModel.LoadLiveDataAsync(run.App));
 
                 AppRun.Until(() => viewModel.FilteredLocations.Single(l => l.LocationName == "Utrecht Centraal").NumberOfPendingCheckOuts == 2);
                 Assert.Equal(2, map.Pins.Count);
