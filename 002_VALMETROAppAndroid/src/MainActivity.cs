@@ -30,6 +30,7 @@ namespace VALMETRO.App.Android
             DependencyService.Register<ILocationTrackingSchedulerService, LocationTrackingSchedulerService>();
             DependencyService.Register<ILocationService, LocationService>();
             DependencyService.Register<IPhoneService, PhoneService>();
+            DependencyService.Register<IDialogService, DialogService>();
 
             LoadApplication(new App());
         }

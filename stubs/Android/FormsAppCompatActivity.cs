@@ -1,6 +1,7 @@
 // Host stand-in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity (not served here): it shows
 // the app headless. LoadApplication sets Application.Current, enables the platform for every page,
-// starts the app and makes the shown page appear. Each alert, action sheet and prompt is printed on one
+// starts the app and makes the shown page appear; a popped page leaves its navigation stack when the
+// transition ends, a moment later, as Android's navigation renderer makes it. Each alert, action sheet and prompt is printed on one
 // line and answered from Answers (the text of the button to press, or the text typed in a prompt), else
 // with its cancel (or only) button and a cancelled prompt; Shown lists them.
 using System;
@@ -8,6 +9,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Platform.Android
@@ -87,6 +89,8 @@ namespace Xamarin.Forms.Platform.Android
             {
                 page.PropertyChanged -= OnPropertyChanged;
                 page.DescendantAdded -= OnDescendantAdded;
+                if (page is INavigationPageController navigation)
+                    navigation.PopRequested -= OnPopRequested;
             }
             hooked.Clear();
         }
@@ -103,9 +107,22 @@ namespace Xamarin.Forms.Platform.Android
             {
                 page.PropertyChanged += OnPropertyChanged;
                 page.DescendantAdded += OnDescendantAdded;
+                if (page is INavigationPageController navigation)
+                    navigation.PopRequested += OnPopRequested;
                 foreach (Element element in page.Descendants())
                     OnDescendantAdded(page, new ElementEventArgs(element));
             }
+        }
+
+        /// <summary>
+        /// The renderer ends a pop on a timer, after the page's transition.
+        /// </summary>
+        private static void OnPopRequested(object sender, NavigationRequestedEventArgs e) => e.Task = EndTransitionAsync();
+
+        private static async Task<bool> EndTransitionAsync()
+        {
+            await Task.Delay(1);
+            return true;
         }
 
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)

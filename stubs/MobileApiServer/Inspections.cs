@@ -1,6 +1,6 @@
 // Stand-in for the app's server (not on these machines): safety inspections with their locations,
-// contractors, inspectors, scanned employees and safety officer, observations and media, timeline
-// and finish. The addresses in the models are absolute and point back at this server.
+// contractors, inspectors, scanned employees with their rule checks, companion and coaching talk,
+// safety officer, observations and media, timeline and finish. The addresses in the models are absolute and point back at this server.
 using Newtonsoft.Json;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
@@ -116,7 +116,9 @@ namespace MobileApiServer
                 });
             });
 
-            // A badge's code holds its id; a badge scanned again keeps its first scan.
+            // A badge's code holds its id; a badge scanned again keeps its first scan and checks.
+            // With a day badge named, the scanned VALMETRO badge becomes the companion of that
+            // day badge, scanned before, and the day badge's entry answers.
             app.MapPost("/safetyinspections/{id:int}/scans", async (HttpContext context, int id) =>
             {
                 var model = await Read<SafetyInspectionScanModel>(context);
@@ -124,16 +126,37 @@ namespace MobileApiServer
                 {
                     var record = Find(context, state, id, open: true);
                     var badge = state.FindBadge(model?.ScannedText);
-                    if (record == null || badge == null)
+                    var dayBadge = state.FindBadge(model?.DayBadgeId);
+                    var dayScan = record?.Scans.FirstOrDefault(s => s.Badge == dayBadge);
+                    if (record == null || badge == null || (model.DayBadgeId != null && dayScan == null))
                     {
                         context.Response.StatusCode = record == null ? context.Response.StatusCode : StatusCodes.Status404NotFound;
                         return Task.CompletedTask;
                     }
 
+                    if (dayScan != null)
+                    {
+                        if (!dayScan.Badge.IsDayBadge || !badge.IsValmetroBadge)
+                        {
+                            context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                            return Task.CompletedTask;
+                        }
+
+                        dayScan.Companion = badge;
+                        return Write(context, Employee(context, state, record, dayScan));
+                    }
+
                     var scan = record.Scans.FirstOrDefault(s => s.Badge.BadgeId == badge.BadgeId);
                     if (scan == null)
                     {
-                        record.Scans.Add(scan = new InspectionScan { Badge = badge, ScanDate = DateTime.Now });
+                        record.Scans.Add(scan = new InspectionScan { Id = state.SafetyInspections.Sum(i => i.Scans.Count) + 1, Badge = badge, ScanDate = DateTime.Now });
+                        scan.Checks.AddRange(state.NewChecks());
+                        for (var n = 1; n <= scan.Checks.Count; n++)
+                        {
+                            scan.Checks[n - 1].Self = Url(context, record, $"/employees/{badge.BadgeId}/checks/{n}");
+                            scan.Checks[n - 1].UploadMediaUrl = scan.Checks[n - 1].GetMediaUrl = Url(context, record, "/media");
+                            scan.Checks[n - 1].BlobContainerName = record.BlobContainerName;
+                        }
                     }
 
                     AddEvent(record, SafetyInspectionEventType.BadgeScanned, e =>
@@ -142,7 +165,27 @@ namespace MobileApiServer
                         e.ScannedBadgeId = badge.BadgeId;
                         e.EmployeeUrl = Url(context, record, "/employees/" + badge.BadgeId);
                     });
-                    return Write(context, Employee(context, record, scan));
+                    return Write(context, Employee(context, state, record, scan));
+                });
+            });
+
+            // The coaching talk of a badge's scan; its text goes when there was none.
+            app.MapPut("/safetyinspections/{id:int}/scans", async (HttpContext context, int id) =>
+            {
+                var model = await Read<CoachingTalkModel>(context);
+                await Locked(state, () =>
+                {
+                    var record = Find(context, state, id, open: true);
+                    var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == model?.BadgeId);
+                    if (scan == null)
+                    {
+                        context.Response.StatusCode = record == null ? context.Response.StatusCode : StatusCodes.Status404NotFound;
+                        return Task.CompletedTask;
+                    }
+
+                    scan.HadCoachingTalk = model.HadCoachingTalk;
+                    scan.CoachingTalkText = model.HadCoachingTalk ? model.CoachingTalkText?.Trim() : null;
+                    return Write(context, new CoachingTalkModel(scan.HadCoachingTalk, scan.CoachingTalkText, scan.Badge.BadgeId));
                 });
             });
 
@@ -151,8 +194,53 @@ namespace MobileApiServer
                 var record = Find(context, state, id);
                 var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == badgeId);
                 context.Response.StatusCode = record != null && scan == null ? StatusCodes.Status404NotFound : context.Response.StatusCode;
-                return scan == null ? Task.CompletedTask : Write(context, Employee(context, record, scan));
+                return scan == null ? Task.CompletedTask : Write(context, Employee(context, state, record, scan));
             }));
+
+            // A check is approved or rejected as sent; a rule's rejection needs its gravity, and
+            // media must have been uploaded here. Only the inspectors of the open inspection judge:
+            // for anyone else the check is not there.
+            app.MapPost("/safetyinspections/{id:int}/employees/{badgeId:guid}/checks/{number:int}", async (HttpContext context, int id, Guid badgeId, int number) =>
+            {
+                var model = await Read<ProcessSafetyInspectionCheckModel>(context);
+                await Locked(state, () =>
+                {
+                    var record = Find(context, state, id, open: true);
+                    var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == badgeId);
+                    var check = scan?.Checks.ElementAtOrDefault(number - 1);
+                    var rejected = model?.Status == SafetyInspectionScanCheckStatus.Rejected;
+                    context.Response.StatusCode = check == null ? StatusCodes.Status404NotFound
+                        : model == null || model.Status == SafetyInspectionScanCheckStatus.Pending || (rejected && check.LifeSavingRuleThemeId == null && string.IsNullOrWhiteSpace(model.Explanation))
+                            || model.Media.Any(m => !record.Media.ContainsKey(m.Filename ?? string.Empty)) ? StatusCodes.Status400BadRequest
+                        : StatusCodes.Status200OK;
+                    if (context.Response.StatusCode != StatusCodes.Status200OK)
+                    {
+                        return Task.CompletedTask;
+                    }
+
+                    check.Status = model.Status;
+                    check.Explanation = model.Explanation?.Trim();
+                    check.AdditionalRejectText = model.AdditionalRejectText?.Trim();
+                    check.OrganizationRejectText = model.OrganizationRejectText?.Trim();
+                    check.IsEmployerResponsible = model.IsEmployerResponsible;
+                    check.EmployerExplanation = model.EmployerExplanation;
+                    check.MediaItems = model.Media.Select(m => new MediaModel { Filename = m.Filename }).ToList();
+                    if (check.LifeSavingRuleThemeId != null || rejected)
+                    {
+                        AddEvent(record, check.LifeSavingRuleThemeId != null ? SafetyInspectionEventType.ThemeQuestion : SafetyInspectionEventType.LifeSavingRuleRejected, e =>
+                        {
+                            e.LifeSavingRuleNumber = check.LifeSavingRuleNumber;
+                            e.LifeSavingRuleText = check.LifeSavingRuleTitle;
+                            e.ScannedBadgeName = scan.Badge.BadgeHolder?.GetFullName();
+                            e.ScannedBadgeId = badgeId;
+                            e.Companion = scan.Companion?.BadgeHolder?.GetFullName() ?? scan.Badge.CompanionName;
+                            e.EmployeeUrl = Url(context, record, "/employees/" + badgeId);
+                        });
+                    }
+
+                    return Write(context, check);
+                });
+            });
 
             app.MapGet("/safetyinspections/{id:int}/employees", (HttpContext context, int id) => Locked(state, () =>
             {
@@ -404,13 +492,33 @@ namespace MobileApiServer
         /// <summary>
         /// The scanned badge as the inspection shows it.
         /// </summary>
-        private static SafetyInspectionEmployeeModel Employee(HttpContext context, InspectionRecord record, InspectionScan scan) => new SafetyInspectionEmployeeModel
+        private static SafetyInspectionEmployeeModel Employee(HttpContext context, ServerState state, InspectionRecord record, InspectionScan scan)
         {
-            Badge = JsonConvert.DeserializeObject<SafetyInspectionBadgeModel>(JsonConvert.SerializeObject(scan.Badge)),
-            Self = Url(context, record, "/employees/" + scan.Badge.BadgeId),
-            ScanDateTime = scan.ScanDate,
-            RecidiveHistory = new BadgeRecidiveHistoryModel { CoachingTalks = new List<RecidiveCoachingTalk>() },
-        };
+            var badge = JsonConvert.DeserializeObject<SafetyInspectionBadgeModel>(JsonConvert.SerializeObject(scan.Badge));
+            if (scan.Companion != null)
+            {
+                badge.HasCompanion = true;
+                badge.CompanionName = scan.Companion.BadgeHolder?.GetFullName();
+                badge.CompanionBadge = new SafetyInspectionCompanionBadgeModel
+                {
+                    BadgeId = scan.Companion.BadgeId,
+                    FirstName = scan.Companion.BadgeHolder?.FirstName,
+                    FullName = badge.CompanionName,
+                    OrganizationName = scan.Companion.BadgeHolder?.OrganizationName,
+                };
+            }
+
+            return new SafetyInspectionEmployeeModel
+            {
+                Badge = badge,
+                Checks = scan.Checks,
+                Self = Url(context, record, "/employees/" + scan.Badge.BadgeId),
+                ScanDateTime = scan.ScanDate,
+                HadCoachingTalk = scan.HadCoachingTalk,
+                CoachingTalkText = scan.CoachingTalkText,
+                RecidiveHistory = state.RecidiveHistory(scan.Badge.BadgeId),
+            };
+        }
 
         /// <summary>
         /// The distance over the earth's surface, in whole meters.

@@ -50,11 +50,11 @@ namespace VALMETRO.Tests
         internal static List<SafetyInspectionEventView> Timeline(TimelinePage page) =>
             page.FindByName<StackLayout>("Timeline").Children.OfType<SafetyInspectionEventView>().ToList();
 
-        private static void Press(Button button) => ((IButtonController)button).SendClicked();
+        internal static void Press(Button button) => ((IButtonController)button).SendClicked();
 
         private static Button NextButton(NewInspectionLocationStepPage page) => ((StackLayout)page.Content).Children.OfType<Button>().Single();
 
-        private static void UntilEvent(AppRun run, TimelinePage timeline, string title) =>
+        internal static void UntilEvent(AppRun run, TimelinePage timeline, string title) =>
             AppRun.Until(() => run.CurrentPage == timeline && Timeline(timeline).Any(e => e.Title == title));
 
         [Fact]

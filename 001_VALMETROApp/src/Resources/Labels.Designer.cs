@@ -233,6 +233,12 @@ namespace VALMETRO.App.Resources {
             }
         }
         
+        public static string NoRecidiveHistory {
+            get {
+                return ResourceManager.GetString("NoRecidiveHistory", resourceCulture);
+            }
+        }
+        
         public static string NotCheckedIn {
             get {
                 return ResourceManager.GetString("NotCheckedIn", resourceCulture);

@@ -124,6 +124,31 @@ namespace VALMETRO.App.Services
         public Task<ApiServiceResponse<SafetyInspectionEmployeeModel>> AddSafetyInspectionScanAsync(Uri scanUrl, string scannedText, Guid? dayBadgeId, GeoLocation location) =>
             this.PostAsync<SafetyInspectionEmployeeModel>(scanUrl.AbsoluteUri, new SafetyInspectionScanModel { ScannedText = scannedText, DayBadgeId = dayBadgeId?.ToString(), GeoLocation = location == null ? null : new GeoLocationModel(location.Latitude, location.Longitude) });
 
+        public Task<ApiServiceResponse<SafetyInspectionEmployeeModel>> GetSafetyInspectionEmployeeProfileAsync(Uri employeeUrl) =>
+            this.GetAsync<SafetyInspectionEmployeeModel>(employeeUrl.AbsoluteUri);
+
+        /// <summary>
+        /// Approves a check at its own address; the content is the check as it now stands.
+        /// </summary>
+        public Task<ApiServiceResponse<SafetyInspectionEmployeeLsrModel>> ApproveSafetyInspectionCheckAsync(Uri checkSelf, string explanation = null, List<MediaModel> media = null) =>
+            this.PostAsync<SafetyInspectionEmployeeLsrModel>(checkSelf.AbsoluteUri, new ProcessSafetyInspectionCheckModel { Status = SafetyInspectionScanCheckStatus.Approved, Explanation = explanation, Media = media ?? new List<MediaModel>() });
+
+        /// <summary>
+        /// Rejects a check at its own address, with the gravity, the texts and the uploaded media.
+        /// </summary>
+        public Task<ApiServiceResponse<SafetyInspectionEmployeeLsrModel>> RejectSafetyInspectionCheckAsync(Uri checkSelf, string explanation = null, string additionalRejectText = null, string organizationRejectText = null, bool isEmployerResponsible = false, string employerExplanation = null, List<MediaModel> media = null) =>
+            this.PostAsync<SafetyInspectionEmployeeLsrModel>(checkSelf.AbsoluteUri, new ProcessSafetyInspectionCheckModel
+            {
+                Status = SafetyInspectionScanCheckStatus.Rejected, Explanation = explanation, AdditionalRejectText = additionalRejectText, OrganizationRejectText = organizationRejectText,
+                IsEmployerResponsible = isEmployerResponsible, EmployerExplanation = employerExplanation, Media = media ?? new List<MediaModel>(),
+            });
+
+        /// <summary>
+        /// The coaching talk of the badge's scan in the inspection whose scan address this is.
+        /// </summary>
+        public Task<ApiServiceResponse<CoachingTalkModel>> ProcessCoachingTalkAsync(Uri inspectionScanUrl, CoachingTalkModel coachingTalk) =>
+            this.SendAsync<CoachingTalkModel>(HttpMethod.Put, inspectionScanUrl.AbsoluteUri, coachingTalk);
+
         public Task<ApiServiceResponse<SafetyInspectionObservationModel>> AddSafetyInspectionObservationAsync(Uri addObservationUrl, SafetyInspectionObservationType type) =>
             this.PostAsync<SafetyInspectionObservationModel>(addObservationUrl.AbsoluteUri, new SafetyInspectionObservationModel { Type = type });
 

@@ -100,6 +100,18 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
         }
 
+        /// <summary>
+        /// A row opens the rule's own page to approve or reject it; a rejection made there comes
+        /// back to this page, as one made by swiping does.
+        /// </summary>
+        private async void OnItemTappedAsync(object sender, ItemTapEventArgs e)
+        {
+            if (!(e.Item is InspectionCheckViewModel safetyInspectionCheckViewModel)) return;
+
+            safetyInspectionCheckViewModel.LsrPageIndex = this.Navigation.NavigationStack.Count - 1;
+            await Navigation.PushAsync(new EmployeeInspectionCheckDecisionPage(safetyInspectionCheckViewModel));
+        }
+
         private List<RecidiveHistoryModel> SelectRecidiveHistoryByLifeSavingRule(string lifeSavingRuleNumber)
         {
             try

@@ -69,9 +69,9 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // OnScanButtonClicked.
             var request = new AddInspectionScanRequest(ViewModel.Employee.Badge.BadgeId.ToString(), ViewModel.InspectionScanUrl, locationResult.Location);
             var newViewModel = await new AddInspectionScanTask().ExecuteAsync( request );
-            // A null result keeps the current view model.
+            // A null result keeps the current view model; a new one is shown.
             if( newViewModel != null ) {
-                viewModel = newViewModel;
+                ViewModel = newViewModel;
             }
         }
 
@@ -136,10 +136,9 @@ namespace VALMETRO.App.Pages.SafetyInspection
                                           var request = new AddInspectionCompanionScanRequest(scanResult.Text, ViewModel.BadgeStatus.BadgeId, ViewModel.InspectionScanUrl, locationResult.Location);
                                           var newViewModel = await new AddInspectionCompanionScanTask().ExecuteAsync( request );
                                           if (newViewModel != null) {
-                                            viewModel = newViewModel;
+                                            ViewModel = newViewModel;
 
-                                            // ViewModel returns the field just replaced, so the
-                                            // alert shows the new companion's name.
+                                            // The alert shows the new companion's name.
                                             await DisplayAlert(Alerts.ScanCompanionDayBadgeAlertTitle, string.Format(Alerts.DayBadgeCompanionChanged, ViewModel.BadgeStatus.CompanionName), Buttons.AlertOk);
                                           }
                                       }, sender as Button);

@@ -49,9 +49,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
             {
                 switch (safetyInspectionEvent.EventType)
                 {
-                    // The employee pages join the build with the employee scan (EMPLOYEE_INSPECTION);
-                    // until then these two event types do nothing when tapped.
-#if EMPLOYEE_INSPECTION
                     // Scan events open the profile, and detected issues open the life-saving rules
                     // check; both use the employee link together with the inspection's scan link.
                     case SafetyInspectionEventType.BadgeScanned:
@@ -60,7 +57,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
                     case SafetyInspectionEventType.LifeSavingRuleRejected:
                         await NavigateToInspectionCheckPage(safetyInspectionEvent.EmployeeUrl, viewModel.Inspection.ScanUrl);
                         break;
-#endif
                     case SafetyInspectionEventType.ObservationReported:
                         await NavigateToObservationPage(safetyInspectionEvent.GetObservationUrl);
                         break;
@@ -122,6 +118,34 @@ namespace VALMETRO.App.Pages.SafetyInspection
             await Navigation.PushAsync(new FinishPage(viewModel.Inspection));
         }
 
+        /// <summary>
+        /// A badge scanned here joins the inspection with its checks; its page opens.
+        /// </summary>
+        private async void ScanBadgeButton_OnClicked(object sender, EventArgs e)
+        {
+            await InvokeWhenIdleAsync(async () =>
+            {
+                var locationResult = await GetLocationService().GetPositionAsync();
+                if (!locationResult.IsSuccess)
+                {
+                    await locationResult.DisplayFailureAsync();
+                    return;
+                }
+
+                var scanResult = await Scan(Labels.ScanProfileInstructions);
+                if (scanResult == null)
+                {
+                    return;
+                }
+
+                var badge = await new AddInspectionScanTask().ExecuteAsync(new AddInspectionScanRequest(scanResult.Text, viewModel.Inspection.ScanUrl, locationResult.Location));
+                if (badge != null)
+                {
+                    await Navigation.PushAsync(new EmployeeInspectionPage(badge));
+                }
+            }, ScanBadgeButton);
+        }
+
         private async void AddInspectorButton_OnClicked(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new AddInspectorPage(viewModel.Inspection));
@@ -162,7 +186,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }, AddObservationButton);
         }
 
-#if EMPLOYEE_INSPECTION
         private async Task NavigateToInspectionCheckPage(Uri employeeUrl, Uri inspectionScanUri)
         {
             var queryResult = await App.ApiService.GetSafetyInspectionEmployeeProfileAsync(employeeUrl);
@@ -192,7 +215,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
         }
 
-#endif
         private async Task NavigateToObservationPage(Uri getObservationUrl)
         {
             var queryResult = await App.ApiService.GetSafetyInspectionObservationAsync(getObservationUrl);
@@ -203,7 +225,6 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
         }
 
-#if EMPLOYEE_INSPECTION
         private async Task NavigateToProfilePage(Uri profileUrl, Uri inspectionScanUrl)
         {
             var task = new GetBadgeForInspectionTask();
@@ -217,6 +238,5 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 await Navigation.PushAsync(employeeInspectionPage, true);
             }
         }
-#endif
     }
 }

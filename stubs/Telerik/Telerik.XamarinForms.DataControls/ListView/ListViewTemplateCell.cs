@@ -1,4 +1,4 @@
-// Stand-in for the Telerik UI for Xamarin list view (not served here): a row made from a template, and the data of a tap.
+// Stand-in for the Telerik UI for Xamarin list view (not served here): a row made from a template, and the data of a tap and a swipe.
 using System;
 using Xamarin.Forms;
 
@@ -18,5 +18,18 @@ namespace Telerik.XamarinForms.DataControls.ListView
         }
 
         public object Item { get; }
+    }
+
+    public class ItemSwipeCompletedEventArgs : EventArgs
+    {
+        public ItemSwipeCompletedEventArgs(object item, double offset)
+        {
+            Item = item;
+            Offset = offset;
+        }
+
+        public object Item { get; }
+
+        public double Offset { get; }
     }
 }
