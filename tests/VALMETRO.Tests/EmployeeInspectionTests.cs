@@ -1,15 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using MobileApiServer;
+using Rg.Plugins.Popup.Services;
 using Telerik.XamarinForms.DataControls;
+using VALMETRO.App.Models.LifeSavingRulesRejectReasons;
 using VALMETRO.App.Pages;
 using VALMETRO.App.Pages.SafetyInspection;
 using VALMETRO.App.Resources;
 using VALMETRO.App.ViewModels.SafetyInspection;
+using VALMETRO.App.Views;
 using VALMETRO.Domain;
 using Xamarin.Essentials;
-using Rg.Plugins.Popup.Services;
-using VALMETRO.App.Views;
 using Xamarin.Forms;
 using Xunit;
 using ZXing.Mobile;
@@ -59,6 +61,7 @@ namespace VALMETRO.Tests
                 var rules = OpenRules(run, out _);
 
                 RulesList(rules).SwipeItem(Row(rules, "1"), 200);
+                AppRun.Until(() => Row(rules, "1").Status == SafetyInspectionScanCheckStatus.Approved);
                 RulesList(rules).TapItem(Row(rules, "2"));
                 Press(WaitFor<EmployeeInspectionCheckDecisionPage>(run).FindByName<Button>("ApproveButton"));
                 AppRun.Until(() => run.CurrentPage == rules);
@@ -72,15 +75,18 @@ namespace VALMETRO.Tests
             }
         }
 
-        private static T Next<T>(AppRun run, Page page, Button next = null)
+        private static T Next<T>(AppRun run, Page page)
             where T : Page
         {
-            Press(next ?? page.FindByName<Button>("NextButton"));
+            Press(page.FindByName<Button>("NextButton"));
             return WaitFor<T>(run, page);
         }
 
-        private static void Choose(Page page, string reason) =>
-            page.FindByName<ListView>("LifeSavingRulesRejectReasonsListView").SelectedItem = ((IEnumerable<App.Models.LifeSavingRulesRejectReasons.LifeSavingRulesRejectReason>)page.BindingContext.GetType().GetProperty("LifeSavingRulesRejectReasons").GetValue(page.BindingContext)).Single(r => r.Reason == reason);
+        private static void Choose(Page page, string reason)
+        {
+            var list = page.FindByName<ListView>("LifeSavingRulesRejectReasonsListView");
+            list.SelectedItem = list.ItemsSource.Cast<LifeSavingRulesRejectReason>().Single(r => r.Reason == reason);
+        }
 
         /// <summary>
         /// Rule 3 rejected through every step, with one of two photos kept; the timeline then opens
@@ -102,7 +108,7 @@ namespace VALMETRO.Tests
                 holder.FindByName<Editor>("AdditionalRejectEditor").Text = "Geen vergunning bij zich";
                 var employer = Next<EmployeeInspectionEmployerResponsiblePage>(run, holder);
                 employer.FindByName<Editor>("AdditionalRejectEditor").Text = "Geen vergunning uitgereikt";
-                var finish = Next<EmployeeInspectionCheckFinishPage>(run, employer, ((StackLayout)employer.Content).Children.OfType<Button>().Single());
+                var finish = Next<EmployeeInspectionCheckFinishPage>(run, employer);
                 for (var i = 1; i <= 2; i++)
                 {
                     run.Answer(Buttons.TakePhoto);
@@ -114,7 +120,7 @@ namespace VALMETRO.Tests
                 var cross = (Frame)((Grid)finish.FindByName<StackLayout>("MediaCollectionView").Children[0]).Children[1];
                 ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
                 AppRun.Until(() => finish.Media.Count == 1);
-                Press(((StackLayout)((ScrollView)finish.Content).Content).Children.OfType<Button>().Last());
+                Press(finish.FindByName<Button>("SaveButton"));
 
                 AppRun.Until(() => run.CurrentPage == rules);
                 Assert.Equal("bulletred.png", Row(rules, "3").SafetyInspectionScanCheckStatusColor);
@@ -129,7 +135,7 @@ namespace VALMETRO.Tests
                 UntilEvent(run, timeline, Events.LifeSavingRuleRejectedTitle);
                 var rejected = Timeline(timeline).Single(e => e.Title == Events.LifeSavingRuleRejectedTitle);
                 rejected.TapCommand.Execute(rejected.EventInfo);
-                var again = WaitFor<EmployeeInspectionLifeSavingRulesPage>(run);
+                var again = WaitFor<EmployeeInspectionLifeSavingRulesPage>(run, rules);
                 var history = ((StackLayout)((Grid)again.Content).Children[0]).Children.OfType<Label>().Last();
                 ((TapGestureRecognizer)history.GestureRecognizers[0]).SendTapped(history);
                 AppRun.Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is PopupRecidiveHistoryView);
@@ -162,6 +168,94 @@ namespace VALMETRO.Tests
                 Assert.Equal(string.Format(Alerts.DayBadgeCompanionChanged, "Jan de Vries"), run.LastDialog);
                 Assert.Equal("Jan de Vries", ((InspectionScanViewModel)status.BindingContext).BadgeStatus.CompanionName);
                 Assert.Equal(BadgeTests.ActiveBadge, scan.Companion.BadgeId.ToString());
+            }
+        }
+
+        [Fact]
+        public void TheCoachingTalkIsSwitchedOnAndItsTextSaved()
+        {
+            using (var run = new AppRun())
+            {
+                var rules = OpenRules(run, out _);
+                var scan = run.Server.State().SafetyInspections.Single().Scans.Single();
+
+                rules.FindByName<Switch>("CoachingTalkToggle").IsToggled = true;
+                AppRun.Until(() => scan.HadCoachingTalk);
+                Press(((StackLayout)((Grid)rules.Content).Children[1]).Children.OfType<Button>().Single(b => b.IsVisible));
+                var talk = WaitFor<EmployeeInspectionCoachingTalk>(run);
+                talk.FindByName<Editor>("AdditionalRejectEditor").Text = "Vergunning besproken";
+                Press(talk.FindByName<Button>("SaveButton"));
+
+                AppRun.Until(() => run.CurrentPage == rules);
+                Assert.Equal("Vergunning besproken", scan.CoachingTalkText);
+            }
+        }
+
+        [Fact]
+        public void TheTimelineOpensAScannedEmployeeWhoCanBePhoned()
+        {
+            using (var run = new AppRun())
+            {
+                run.StartLoggedIn();
+                var timeline = StartInspection(run);
+                var first = ScanInto(run, timeline, BadgeTests.ActiveBadge);
+                first.Navigation.PopAsync();
+                UntilEvent(run, timeline, Events.BadgeScannedTitle);
+
+                var scanned = Timeline(timeline).Single(e => e.Title == Events.BadgeScannedTitle);
+                scanned.TapCommand.Execute(scanned.EventInfo);
+                var page = WaitFor<EmployeeInspectionPage>(run, first);
+                page.FindByName<CallPage>("TabCall").ViewModel.CallCommand.Execute(null);
+
+                Assert.Equal("Jan de Vries", page.ViewModel.BadgeStatus.UserName);
+                Assert.Equal("0612345678", PhoneDialer.LastNumber);
+            }
+        }
+
+        [Fact]
+        public void ApprovingOnceTheInspectionIsFinishedIsNotAllowed()
+        {
+            using (var run = new AppRun())
+            {
+                var rules = OpenRules(run, out _);
+                run.Server.State().SafetyInspections.Single().FinishedUtc = DateTime.UtcNow;
+
+                RulesList(rules).SwipeItem(Row(rules, "1"), 200);
+
+                AppRun.Until(() => run.LastDialog == Alerts.NotAuthorizedApprovingLSR);
+                Assert.Equal(SafetyInspectionScanCheckStatus.Pending, Statuses(run)[0]);
+            }
+        }
+
+        [Fact]
+        public void ARejectionWithoutItsGravityIsNotSaved()
+        {
+            using (var run = new AppRun())
+            {
+                var rules = OpenRules(run, out _);
+                var finish = new EmployeeInspectionCheckFinishPage(Row(rules, "1"));
+                rules.Navigation.PushAsync(finish);
+
+                BadgeTests.Click(WaitFor<EmployeeInspectionCheckFinishPage>(run), "SaveButton");
+
+                Assert.Equal(Alerts.LsrDescription, run.LastDialog);
+                Assert.Equal(SafetyInspectionScanCheckStatus.Pending, Statuses(run)[0]);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownBadgeIsNotFound()
+        {
+            using (var run = new AppRun())
+            {
+                run.StartLoggedIn();
+                var timeline = StartInspection(run);
+                MobileBarcodeScanner.Queue("10000000-0000-0000-0000-000000000099");
+
+                BadgeTests.Click(timeline, "ScanBadgeButton");
+
+                Assert.Equal(Alerts.ScanBadgeNotFound, run.LastDialog);
+                Assert.Empty(run.Server.State().SafetyInspections.Single().Scans);
             }
         }
     }
