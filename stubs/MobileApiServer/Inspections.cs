@@ -1,6 +1,7 @@
 // Stand-in for the app's server (not on these machines): safety inspections with their locations,
 // contractors, inspectors, scanned employees with their rule checks, companion and coaching talk,
-// safety officer, observations and media, timeline and finish. The addresses in the models are absolute and point back at this server.
+// safety officer, observations and media, timeline and finish. The addresses in the models are
+// absolute and point back at this server.
 using Newtonsoft.Json;
 using VALMETRO.Domain;
 using VALMETRO.Web.MobileApi.Models;
@@ -490,7 +491,8 @@ namespace MobileApiServer
         }
 
         /// <summary>
-        /// The scanned badge as the inspection shows it.
+        /// The scanned badge as the inspection shows it: with its companion, checks, coaching talk
+        /// and history.
         /// </summary>
         private static SafetyInspectionEmployeeModel Employee(HttpContext context, ServerState state, InspectionRecord record, InspectionScan scan)
         {
