@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using VALMETRO.App.Extensions;
@@ -47,12 +46,10 @@ namespace VALMETRO.App.ViewModels.SafetyInspection
                 this.HasExistingInspection = response.HasContent;
             }
 
-            // The location step goes in beneath the start page, which is then popped: this also
-            // holds while the start page is still appearing.
+            // Without an open inspection the location step takes the start page's place.
             if (!this.HasExistingInspection)
             {
-                this.Navigation.InsertPageBefore(new NewInspectionLocationStepPage(new NewInspectionLocationViewModel()), this.Navigation.NavigationStack.Last());
-                await this.Navigation.PopAsync();
+                await this.Navigation.PushAndRemoveCurrentAsync(new NewInspectionLocationStepPage(new NewInspectionLocationViewModel()));
             }
         }
     }
