@@ -176,11 +176,9 @@ namespace MobileApiServer
                 var model = await Read<CoachingTalkModel>(context);
                 await Locked(state, () =>
                 {
-                    var record = Find(context, state, id, open: true);
-                    var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == model?.BadgeId);
+                    var scan = FindScan(context, state, id, model?.BadgeId, out var record, open: true);
                     if (scan == null)
                     {
-                        context.Response.StatusCode = record == null ? context.Response.StatusCode : StatusCodes.Status404NotFound;
                         return Task.CompletedTask;
                     }
 
@@ -192,9 +190,7 @@ namespace MobileApiServer
 
             app.MapGet("/safetyinspections/{id:int}/employees/{badgeId:guid}", (HttpContext context, int id, Guid badgeId) => Locked(state, () =>
             {
-                var record = Find(context, state, id);
-                var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == badgeId);
-                context.Response.StatusCode = record != null && scan == null ? StatusCodes.Status404NotFound : context.Response.StatusCode;
+                var scan = FindScan(context, state, id, badgeId, out var record);
                 return scan == null ? Task.CompletedTask : Write(context, Employee(context, state, record, scan));
             }));
 
@@ -266,11 +262,9 @@ namespace MobileApiServer
                 var model = await Read<UpdateSafetyOfficerModel>(context);
                 await Locked(state, () =>
                 {
-                    var record = Find(context, state, id, open: true);
-                    var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == model?.BadgeId);
+                    var scan = FindScan(context, state, id, model?.BadgeId, out var record, open: true);
                     if (scan == null)
                     {
-                        context.Response.StatusCode = record == null ? context.Response.StatusCode : StatusCodes.Status404NotFound;
                         return Task.CompletedTask;
                     }
 
@@ -431,6 +425,22 @@ namespace MobileApiServer
                 : open && record.FinishedUtc != null ? StatusCodes.Status409Conflict
                 : StatusCodes.Status200OK;
             return context.Response.StatusCode == StatusCodes.Status200OK ? record : null;
+        }
+
+        /// <summary>
+        /// A badge's scan in the inspection; null once the refusal is set (404 for a badge not
+        /// scanned there).
+        /// </summary>
+        private static InspectionScan FindScan(HttpContext context, ServerState state, int id, Guid? badgeId, out InspectionRecord record, bool open = false)
+        {
+            record = Find(context, state, id, open);
+            var scan = record?.Scans.FirstOrDefault(s => s.Badge.BadgeId == badgeId);
+            if (record != null && scan == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+            }
+
+            return scan;
         }
 
         private static InspectionRecord FindObservation(HttpContext context, ServerState state, int id, int number, bool open = false)
