@@ -17,6 +17,8 @@ namespace MobileApiServer
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
             var state = JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+            // A badge holder always carries a certificate list, empty when the seed gives none.
+            state.Badges.ForEach(b => b.BadgeHolder.RailAlertCertificates ??= new List<CertificateGroupModel>());
             builder.Services.AddSingleton(state);
             var app = builder.Build();
 

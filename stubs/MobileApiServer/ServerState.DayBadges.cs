@@ -158,6 +158,7 @@ namespace MobileApiServer
                         LastName = PersonNameFormatter.FormatLastName(order.LastNamePrefix, order.LastName),
                         OrganizationName = order.OrganizationName,
                         PhoneNumber = order.Phone,
+                        RailAlertCertificates = new List<CertificateGroupModel>(),
                         DayBadgeAccess = new DayBadgeAccess { Location = order.Location, ValidFrom = period.StartTime, ValidTo = period.EndTime },
                     },
                 };

@@ -34,6 +34,11 @@ namespace VALMETRO.Tests
             state.CheckIn(state.FindBadge(badge), "Utrecht Centraal", date, state.Users.Single(u => u.UserId == 1), null);
         }
 
+        /// <summary>
+        /// The texts that the badge card of this name on the page shows.
+        /// </summary>
+        private static string[] CardTexts(Page page, string card) => page.FindByName<Badge>(card).Descendants().OfType<Label>().Select(l => l.Text).ToArray();
+
         private static T Open<T>(AppRun run, string tile)
             where T : Page
         {
@@ -44,8 +49,9 @@ namespace VALMETRO.Tests
         [Theory]
         [InlineData(AppRun.Email, "Ingrid Inspecteur", nameof(Labels.ProlongCertificateTitle), 2)]
         [InlineData(Colleague, "Tom Toezichthouder", nameof(Labels.AlmostExpiredCertificateTitle), 1)]
-        [InlineData(SelfRegistrant, "Mark Medewerker", null, 0)]
-        public void TheProfileShowsTheOwnBadgeAndWarnsOfCertificates(string email, string name, string warning, int groups)
+        [InlineData(SelfRegistrant, "Mark Medewerker", null, null)]
+        [InlineData("sanne.bakker@voorbeeld.nl", "Sanne Bakker", null, 0)]
+        public void TheProfileShowsTheOwnBadgeAndWarnsOfCertificates(string email, string name, string warning, int? groups)
         {
             using (var run = new AppRun())
             {
@@ -60,10 +66,9 @@ namespace VALMETRO.Tests
                 var badgeTab = Assert.IsType<MyBadgeTabPage>(page.CurrentPage);
                 Assert.Equal(name, badgeTab.ViewModel.UserName);
                 var certificates = page.Children.OfType<CertificatesTabPage>().SingleOrDefault();
-                Assert.Equal(groups, certificates?.ViewModel.Groups.Count ?? 0);
+                Assert.Equal(groups, certificates?.ViewModel.Groups.Count);
                 if (warning == null)
                 {
-                    Assert.Null(certificates);
                     Assert.Equal(popups, PopupNavigation.Instance.PopupStack.Count);
                 }
                 else
@@ -78,6 +83,8 @@ namespace VALMETRO.Tests
                 page.CurrentPage = history;
                 AppRun.Until(() => history.ViewModel.Items.Count == 1);
                 Assert.Equal("Zwolle emplacement", history.ViewModel.Items[0].Location);
+                var stay = (Label)((StackLayout)((ViewCell)history.FindByName<ListView>("CheckInsListView").TemplatedItems[0]).View).Children[1];
+                Assert.Equal($"{history.ViewModel.Items[0].CheckInDate:dd-MM-yyyy HH:mm}", stay.FormattedText.ToString());
 
                 page.CurrentPage = badgeTab;
                 Tap(badgeTab.FindByName<NavBar>("NavBar"), "BackButton");
@@ -98,6 +105,7 @@ namespace VALMETRO.Tests
                 {
                     var tab = (SelfServiceCheckInTabPage)Open<SelfServiceCheckInPage>(run, Buttons.SelfRegister).CurrentPage;
                     Assert.False(tab.FindByName<Button>("CheckOutButton").IsVisible);
+                    Assert.Equal(new[] { "Ingrid Inspecteur", "Spoorbouw BV", "Actief" }, CardTexts(tab, "BadgeControl"));
                     BadgeTests.ChooseLocation(tab.FindByName<LocationSelectorControl>("LocationAutoComplete"), "amersfoort", "Amersfoort Centraal");
                     ((IButtonController)tab.FindByName<Button>("CheckInButton")).SendClicked();
 
@@ -178,6 +186,7 @@ namespace VALMETRO.Tests
                 AppRun.Until(() => ((PendingCheckOutsViewModel)pending.BindingContext).CheckIns.Count == 1);
                 ((IButtonController)pending.FindByName<Button>("TurnOverShiftButton")).SendClicked();
                 AppRun.Until(() => run.CurrentPage is TurnOverShiftPage);
+                Assert.Contains("Ingrid Inspecteur", CardTexts(run.CurrentPage, "Badge"));
 
                 MobileBarcodeScanner.Queue(scanned);
                 BadgeTests.Click(run.CurrentPage, "TurnOverShiftButton");
