@@ -202,6 +202,8 @@ namespace VALMETRO.Tests
                 Assert.Equal("Er is geen dagpastegoed meer.", run.LastDialog);
                 Assert.Same(pay, run.CurrentPage);
                 Assert.Empty(run.Server.State().DayBadgeOrders);
+                ((IButtonController)pay.Descendants().OfType<NavBar>().Single().FindByName<Button>("HomeButton")).SendClicked();
+                AppRun.Until(() => run.CurrentPage is HomePage);
             }
         }
 

@@ -184,6 +184,9 @@ namespace VALMETRO.Tests
                 run.Answer(Labels.DangerousSituation);
                 Press(timeline.FindByName<Button>("AddObservationButton"));
                 var edit = WaitFor<EditObservationPage>(run);
+                Assert.Contains(FormsAppCompatActivity.Shown, d => d.Title == Alerts.AddRemarkTitle && d.Answer == Labels.DangerousSituation);
+                Assert.Equal(Buttons.AddPhoto, edit.FindByName<Button>("AddMediaButton").Text);
+                Assert.Equal(Buttons.UpdateObservation, edit.FindByName<Button>("UpdateObservationButton").Text);
                 edit.FindByName<Editor>("ExplanationEditor").Text = "Losse kabels";
                 run.Answer(Buttons.TakePhoto);
                 Press(edit.FindByName<Button>("AddMediaButton"));
@@ -198,6 +201,8 @@ namespace VALMETRO.Tests
                 observation.TapCommand.Execute(observation.EventInfo);
                 var again = WaitFor<EditObservationPage>(run, edit);
                 AppRun.Until(() => again.Media.Count == 1);
+                var picker = again.FindByName<Picker>("ObservationTypePicker");
+                Assert.Equal(Labels.DangerousSituation, picker.Items[picker.SelectedIndex]);
                 run.Answer(Buttons.RecordVideoClip);
                 Press(again.FindByName<Button>("AddMediaButton"));
                 AppRun.Until(() => again.Media.Count == 2);

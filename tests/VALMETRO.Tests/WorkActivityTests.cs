@@ -152,6 +152,39 @@ namespace VALMETRO.Tests
             }
         }
 
+        /// <summary>
+        /// The next visit shows the hours and region the map was left with, and leaving it before
+        /// its first load has ended goes home.
+        /// </summary>
+        [Fact]
+        public void TheMapKeepsItsHoursAndRegionAndCanBeLeftAtOnce()
+        {
+            using (var run = new AppRun())
+            {
+                CheckIns(run);
+                var home = run.StartLoggedIn();
+                var (page, map, viewModel) = OpenMap(run, 2);
+                page.FindByName<IntegerSlider>("timeSlider").Value = 5;
+                map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(52.5, 6.1), Distance.FromKilometers(3)));
+                viewModel.DashBoardTappedCommand.Execute(null);
+                AppRun.Until(() => run.CurrentPage is HomePage && Preferences.Get("actmap.zoomFactorInHours", 8) == 5);
+
+                // The server holds the load back until the map is left.
+                ActivityMapPage again;
+                lock (run.Server.State().CheckIns)
+                {
+                    home.ViewModel.Actions.Single(a => a.Text == Buttons.WorkActivity).Command.Execute(null);
+                    again = Assert.IsType<ActivityMapPage>(run.CurrentPage);
+                    Assert.Equal(5, again.FindByName<IntegerSlider>("timeSlider").Value);
+                    Assert.Equal(new Position(52.5, 6.1), again.FindByName<BindableMap>("WorkMap").VisibleRegion.Center);
+                    ((LocationActivitiesViewModel)again.BindingContext).DashBoardTappedCommand.Execute(null);
+                    AppRun.Until(() => run.CurrentPage is HomePage && again.Parent == null);
+                }
+
+                AppRun.Until(() => ((LocationActivitiesViewModel)again.BindingContext).HasLiveData);
+            }
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

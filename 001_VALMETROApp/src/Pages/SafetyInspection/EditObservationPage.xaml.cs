@@ -24,7 +24,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
         private readonly IDialogService dialogService = DependencyService.Get<IDialogService>();
         private string category;
         private string explanationText;
-        public ICollection<string> Categories => categories.Values;
+        public ICollection<string> Categories => categories.Values.ToList();
         public string Category
         {
             get => category;

@@ -169,7 +169,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
                     { Labels.General, SafetyInspectionObservationType.Generic }, { Labels.DangerousSituation, SafetyInspectionObservationType.DangerousSituation },
                     { Labels.Deviation, SafetyInspectionObservationType.Deviation }, { Labels.Compliment, SafetyInspectionObservationType.Compliment },
                 };
-                var choice = await DisplayActionSheet(Alerts.AddObservationActionSheetTitle, Buttons.Cancel, null, types.Keys.ToArray());
+                var choice = await DisplayActionSheet(Alerts.AddRemarkTitle, Buttons.Cancel, null, types.Keys.ToArray());
                 if (choice == null || !types.TryGetValue(choice, out var type))
                 {
                     return;

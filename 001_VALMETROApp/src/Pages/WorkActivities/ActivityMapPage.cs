@@ -165,10 +165,10 @@ namespace VALMETRO.App.Pages.WorkActivities
                 try
                 {
                     // Cancelling ends PollAsync through its own catch, so awaiting the task
-                    // normally completes without throwing. Calling this before Start has ever run
-                    // would fail on the null token source.
-                    this.pollerTokenSource.Cancel();
-                    await this.pollerTask;
+                    // normally completes without throwing. Before polling has started there is
+                    // nothing to stop.
+                    this.pollerTokenSource?.Cancel();
+                    await (this.pollerTask ?? Task.CompletedTask);
                 }
                 catch (OperationCanceledException)
                 {
@@ -182,11 +182,9 @@ namespace VALMETRO.App.Pages.WorkActivities
                     while (true)
                     {
                         cancellationToken.ThrowIfCancellationRequested();
-                        // Waits the full five minutes before each reload; the first load is done
-                        // by OnAppearing, not here. The delay is not given the token, so
-                        // cancelling only takes effect once the current delay ends, and StopAsync
-                        // can wait up to that long.
-                        await Task.Delay(PollDelay).ConfigureAwait(false);
+                        // Waits five minutes before each reload; the first load is done by
+                        // OnAppearing, not here.
+                        await Task.Delay(PollDelay, cancellationToken).ConfigureAwait(false);
                         // Checked again after the delay so that a stop requested during the wait
                         // skips the reload.
                         cancellationToken.ThrowIfCancellationRequested();
