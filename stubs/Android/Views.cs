@@ -1,4 +1,4 @@
-// Host stand-in for Mono.Android's views and widgets and the Material/Support bottom navigation view
+// Host stand-in for Mono.Android's views and widgets and the Material bottom navigation view
 // (not served here). They are visual: they keep their state and raise Click and FocusChange, nothing
 // is drawn. LayoutInflater gives a layout that answers FindViewById with a view of the asked type.
 using System;
@@ -212,25 +212,5 @@ namespace Google.Android.Material.BottomNavigation
         }
 
         public int LabelVisibilityMode { get; set; } = -1;
-    }
-}
-
-namespace Android.Support.Design.Widget
-{
-    public class BottomNavigationView : global::Android.Views.ViewGroup
-    {
-        public BottomNavigationView(Context context) : base(context)
-        {
-        }
-
-        public int LabelVisibilityMode { get; set; } = -1;
-    }
-}
-
-namespace Android.Support.Design.BottomNavigation
-{
-    public static class LabelVisibilityMode
-    {
-        public const int LabelVisibilityLabeled = 1;
     }
 }

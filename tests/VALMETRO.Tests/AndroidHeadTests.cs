@@ -129,7 +129,8 @@ namespace VALMETRO.Tests
         }
 
         /// <summary>
-        /// Renderers are visual; this follows the tab effect's name and the time picker's format.
+        /// Renderers are visual; this follows the tab effect's name, the resource ids that the
+        /// renderers set by number and the time picker's format.
         /// </summary>
         [Fact]
         public void TheHeadRegistersTheTabEffectAndTheTimePickerShowsItsFormat()
@@ -137,7 +138,8 @@ namespace VALMETRO.Tests
             using (var run = new AppRun())
             {
                 run.Start();
-                Assert.IsAssignableFrom<PlatformEffect>(Effect.Resolve("VALMETRO.TabNoShiftEffect"));
+                Assert.IsType<VALMETRO.App.Android.CustomRenderers.TabNoShiftEffect>(Effect.Resolve("VALMETRO.TabNoShiftEffect"));
+                Assert.Equal(new[] { 2131427417, 2131427521, 2131165684 }, new[] { Resource.Drawable.line_editor, Resource.Drawable.btn_circle_primary, Resource.Color.cell_background });
 
                 var renderer = (NullableTimePickerRenderer)Activator.CreateInstance(Registrar.Registered.GetHandlerType(typeof(NullableTimePicker)), Android.App.Application.Context);
                 renderer.SetElement(new NullableTimePicker { Format = "HH:mm", NullableTime = new TimeSpan(7, 5, 0) });
