@@ -1,14 +1,17 @@
 // Host stand-in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity (not served here): it shows
 // the app headless. LoadApplication sets Application.Current, enables the platform for every page,
-// starts the app and makes the shown page appear; a popped page leaves its navigation stack when the
-// transition ends, a moment later, as Android's navigation renderer makes it. Each alert, action sheet
-// and prompt is printed on one line and answered from Answers (the text of the button to press, or the
-// text typed in a prompt), else with its cancel (or only) button and a cancelled prompt; Shown lists them.
+// starts the app and makes the shown page appear; after a navigation change, pages appear and disappear
+// from the main thread's queue (at once when it has none), as Android's fragment transactions make them;
+// a popped page leaves its navigation stack when the transition ends, a moment later, as Android's
+// navigation renderer makes it. Each alert, action sheet and prompt is printed on one line and answered
+// from Answers (the text of the button to press, or the text typed in a prompt), else with its cancel
+// (or only) button and a cancelled prompt; Shown lists them.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms.Internals;
 
@@ -21,6 +24,8 @@ namespace Xamarin.Forms.Platform.Android
         private readonly HashSet<Page> hooked = new HashSet<Page>();
         private List<Page> onScreen = new List<Page>();
         private Application application;
+        private SynchronizationContext mainContext;
+        private bool showPosted;
 
         /// <summary>
         /// Host only: the answers to the next alerts, sheets and prompts, in order; null cancels.
@@ -60,6 +65,7 @@ namespace Xamarin.Forms.Platform.Android
             current?.Unload();
             current = this;
             this.application = application;
+            mainContext = SynchronizationContext.Current;
             Application.Current = application;
 
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => OnAlert(args));
@@ -129,10 +135,31 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (e.PropertyName == nameof(Application.MainPage) || e.PropertyName == nameof(NavigationPage.CurrentPage)
                 || e.PropertyName == nameof(FlyoutPage.Detail) || e.PropertyName == nameof(FlyoutPage.Flyout))
-                ShowPages();
+                PostShowPages();
         }
 
-        private void OnModalChanged(object sender, EventArgs e) => ShowPages();
+        private void OnModalChanged(object sender, EventArgs e) => PostShowPages();
+
+        /// <summary>
+        /// A navigation change shows its pages once the main thread's queue reaches it, not inside the change.
+        /// </summary>
+        private void PostShowPages()
+        {
+            if (mainContext == null)
+            {
+                ShowPages();
+                return;
+            }
+            if (showPosted)
+                return;
+            showPosted = true;
+            mainContext.Post(_ =>
+            {
+                showPosted = false;
+                if (current == this)
+                    ShowPages();
+            }, null);
+        }
 
         /// <summary>
         /// The pages on screen: the top modal page, else the main page, with the current page of each

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -30,6 +31,7 @@ namespace VALMETRO.Tests
         public const string Password = "Spoor-2026";
 
         private readonly SynchronizationContext testContext = SynchronizationContext.Current;
+        private readonly HashSet<Page> appeared = new HashSet<Page>();
 
         public AppRun()
         {
@@ -52,7 +54,18 @@ namespace VALMETRO.Tests
 
         public Page CurrentPage => ((NavigationPage)Application.Current.MainPage).CurrentPage;
 
-        public void Start() => Android.App.Activity.Launch<MainActivity>();
+        /// <summary>
+        /// Whether the current page has appeared: after a navigation, pages appear once the main thread gets to them.
+        /// </summary>
+        public bool HasAppeared => this.appeared.Contains(this.CurrentPage);
+
+        public void Start()
+        {
+            Android.App.Activity.Launch<MainActivity>();
+            this.appeared.Add(this.CurrentPage);
+            Application.Current.PageAppearing += (sender, page) => this.appeared.Add(page);
+            Application.Current.PageDisappearing += (sender, page) => this.appeared.Remove(page);
+        }
 
         /// <summary>
         /// Starts the app and logs in through the login page.
@@ -61,6 +74,7 @@ namespace VALMETRO.Tests
         {
             this.Start();
             AccountTests.LogIn(this, email, Password);
+            Until(() => this.HasAppeared);
             return Assert.IsType<HomePage>(this.CurrentPage);
         }
 
@@ -71,7 +85,7 @@ namespace VALMETRO.Tests
         {
             var home = (HomePage)((NavigationPage)Application.Current.MainPage).RootPage;
             home.ViewModel.Actions.Single(a => a.Text == tile && a.IsVisible).Command.Execute(null);
-            Until(() => !home.ViewModel.IsBusy);
+            Until(() => !home.ViewModel.IsBusy && this.HasAppeared);
         }
 
         public void Answer(string text) => FormsAppCompatActivity.Answer(text);

@@ -43,7 +43,7 @@ namespace VALMETRO.Tests
         internal static T WaitFor<T>(AppRun run, Page other = null)
             where T : Page
         {
-            AppRun.Until(() => run.CurrentPage is T && run.CurrentPage != other);
+            AppRun.Until(() => run.CurrentPage is T && run.CurrentPage != other && run.HasAppeared);
             return (T)run.CurrentPage;
         }
 

@@ -174,7 +174,7 @@ namespace VALMETRO.Tests
                 lock (run.Server.State().CheckIns)
                 {
                     home.ViewModel.Actions.Single(a => a.Text == Buttons.WorkActivity).Command.Execute(null);
-                    again = Assert.IsType<ActivityMapPage>(run.CurrentPage);
+                    again = InspectionTests.WaitFor<ActivityMapPage>(run);
                     Assert.Equal(5, again.FindByName<IntegerSlider>("timeSlider").Value);
                     Assert.Equal(new Position(52.5, 6.1), again.FindByName<BindableMap>("WorkMap").VisibleRegion.Center);
                     ((LocationActivitiesViewModel)again.BindingContext).DashBoardTappedCommand.Execute(null);
