@@ -32,13 +32,15 @@ namespace VALMETRO.Tests
         }
 
         /// <summary>
-        /// Types in the location field and picks the server's suggestion, as a user would.
+        /// Types in the location field, the rest while the server is searching for the first four
+        /// letters, and picks the server's suggestion, as a user would.
         /// </summary>
         internal static void ChooseLocation(LocationSelectorControl field, string typed, string suggestion)
         {
             var autoComplete = field.FindByName<RadAutoCompleteView>("locationAutoCompleteView");
+            autoComplete.Text = typed.Substring(0, 4);
             autoComplete.Text = typed;
-            AppRun.Until(() => autoComplete.IsSuggestionViewOpen);
+            AppRun.Until(() => autoComplete.IsSuggestionViewOpen && field.LocationName == typed);
             autoComplete.SelectSuggestion(suggestion);
         }
 

@@ -65,15 +65,15 @@ namespace VALMETRO.Tests
         }
 
         /// <summary>
-        /// Types a badge number and name check on the companion or VVF page and clicks OK.
+        /// Types a name check and badge number on the companion or VVF page and clicks OK.
         /// </summary>
         private static Page ChooseBadge(AppRun run, DayBadgeOrder order, string button, string number, string nameCheck)
         {
             Press(run, order, button);
             var selector = run.CurrentPage;
             var kind = selector is DayBadgeVvfSelector ? "Vvf" : "Companion";
-            selector.FindByName<LineEntry>(kind + "BadgeNumberStr").Text = number;
             selector.FindByName<LineEntry>(kind + "BadgeNameCheck").Text = nameCheck;
+            selector.FindByName<LineEntry>(kind + "BadgeNumberStr").Text = number;
             var count = FormsAppCompatActivity.Shown.Count;
             ((IButtonController)selector.FindByName<Button>("OkButton")).SendClicked();
             AppRun.Until(() => run.CurrentPage == order || FormsAppCompatActivity.Shown.Count > count);

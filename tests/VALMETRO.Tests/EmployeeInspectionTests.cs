@@ -11,6 +11,7 @@ using VALMETRO.App.Resources;
 using VALMETRO.App.ViewModels.SafetyInspection;
 using VALMETRO.App.Views;
 using VALMETRO.Domain;
+using VALMETRO.Web.MobileApi.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -65,13 +66,20 @@ namespace VALMETRO.Tests
                 RulesList(rules).TapItem(Row(rules, "2"));
                 Press(WaitFor<EmployeeInspectionCheckDecisionPage>(run).FindByName<Button>("ApproveButton"));
                 AppRun.Until(() => run.CurrentPage == rules);
+                RulesList(rules).TapItem(Row(rules, "5"));
+                var question = WaitFor<EmployeeInspectionCheckDecisionPage>(run, rules);
+                Press(question.FindByName<Button>("RejectButton"));
+                Press(question.FindByName<Button>("RejectButton"));
+                AppRun.Until(() => run.CurrentPage == rules);
                 RulesList(rules).SwipeItem(Row(rules, "4"), -200);
 
                 AppRun.Until(() => Row(rules, "4").Status == SafetyInspectionScanCheckStatus.Rejected);
                 Assert.Equal(new[] { "bulletgreen.png", "bulletgreen.png" }, new[] { "1", "2" }.Select(n => Row(rules, n).SafetyInspectionScanCheckStatusColor));
                 Assert.Same(rules, run.CurrentPage);
                 var approved = SafetyInspectionScanCheckStatus.Approved;
-                Assert.Equal(new[] { approved, approved, SafetyInspectionScanCheckStatus.Pending, SafetyInspectionScanCheckStatus.Rejected, SafetyInspectionScanCheckStatus.Pending }, Statuses(run));
+                var rejected = SafetyInspectionScanCheckStatus.Rejected;
+                Assert.Equal(new[] { approved, approved, SafetyInspectionScanCheckStatus.Pending, rejected, rejected }, Statuses(run));
+                Assert.Equal(2, run.Server.State().SafetyInspections.Single().Events.Count(e => e.EventType == SafetyInspectionEventType.ThemeQuestion));
             }
         }
 
@@ -240,6 +248,21 @@ namespace VALMETRO.Tests
 
                 Assert.Equal(Alerts.LsrDescription, run.LastDialog);
                 Assert.Equal(SafetyInspectionScanCheckStatus.Pending, Statuses(run)[0]);
+            }
+        }
+
+        [Fact]
+        public void StoredMediaThatCannotBeFetchedAreNotShown()
+        {
+            using (var run = new AppRun())
+            {
+                var rules = OpenRules(run, out _);
+                Row(rules, "1").MediaItems = new List<MediaModel> { new MediaModel { Filename = "weg.png" } };
+                rules.Navigation.PushAsync(new EmployeeInspectionCheckFinishPage(Row(rules, "1")));
+
+                var finish = WaitFor<EmployeeInspectionCheckFinishPage>(run);
+                AppRun.Until(() => run.LastDialog == Alerts.ErrorDescription);
+                Assert.Empty(finish.Media);
             }
         }
 

@@ -203,9 +203,21 @@ namespace VALMETRO.Tests
                 AppRun.Until(() => again.Media.Count == 1);
                 var picker = again.FindByName<Picker>("ObservationTypePicker");
                 Assert.Equal(Labels.DangerousSituation, picker.Items[picker.SelectedIndex]);
-                run.Answer(Buttons.RecordVideoClip);
-                Press(again.FindByName<Button>("AddMediaButton"));
-                AppRun.Until(() => again.Media.Count == 2);
+                var add = again.FindByName<Button>("AddMediaButton");
+                foreach (var media in new[] { Buttons.TakePhoto, Buttons.TakePhoto, Buttons.TakePhoto, Buttons.RecordVideoClip })
+                {
+                    var count = again.Media.Count;
+                    run.Answer(media);
+                    Press(add);
+                    AppRun.Until(() => again.Media.Count > count);
+                }
+
+                Assert.False(add.IsVisible);
+                run.Answer(Buttons.Yes);
+                var cross = (Frame)((Grid)again.FindByName<StackLayout>("MediaCollectionView").Children[1]).Children[1];
+                ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
+                AppRun.Until(() => again.Media.Count == 4);
+                Assert.True(add.IsVisible);
                 again.FindByName<Editor>("ExplanationEditor").Text = "Kabels vastgezet";
                 BadgeTests.Click(again, "UpdateObservationButton");
 

@@ -144,8 +144,8 @@ namespace VALMETRO.App.Controls
         }
 
         /// <summary>
-        /// Text edits and picks both land here; the guard drops text events raised while a search
-        /// is awaited, so results are never replaced by a later overlapping search.
+        /// Text edits and picks both land here; text events raised while a search is awaited wait
+        /// for it, so searches never overlap, and the text it ends with is handled then.
         /// </summary>
         private async void OnTextChanged(object sender, TextChangedEventArgs e)
         {
@@ -184,6 +184,11 @@ namespace VALMETRO.App.Controls
                     // Resetting in finally keeps a failed request from blocking every later
                     // search.
                     isRemoteSearchRunning = false;
+                }
+
+                if (autoComplete.Text != e.NewTextValue)
+                {
+                    OnTextChanged(sender, new TextChangedEventArgs(e.NewTextValue, autoComplete.Text));
                 }
             }
             else

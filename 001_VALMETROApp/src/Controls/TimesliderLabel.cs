@@ -4,7 +4,11 @@ namespace VALMETRO.App.Controls
 {
     public class TimesliderLabel : Frame
     {
-        public bool AnimateOut { get; set; }
+        public bool AnimateOut
+        {
+            get => (bool)GetValue(AnimateOutProperty);
+            set => SetValue(AnimateOutProperty, value);
+        }
         public static readonly BindableProperty AnimateOutProperty =
             BindableProperty.Create("AnimateOut",
                 typeof(bool),

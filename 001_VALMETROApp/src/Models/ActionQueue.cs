@@ -94,7 +94,7 @@ namespace VALMETRO.App.Models
         }
 
         /// <summary>
-        /// Drops actions completed more than 14 hours ago, replaces the list, and returns the
+        /// Drops actions completed more than 14 hours ago from the list, and returns the
         /// remaining actions.
         /// </summary>
         public Action[] Prune()
@@ -104,8 +104,7 @@ namespace VALMETRO.App.Models
 
             lock (this.actions)
             {
-                this.actions = this.actions.Where(x => !x.IsStaleAction(now))
-                                           .ToList();
+                this.actions.RemoveAll(x => x.IsStaleAction(now));
 
                 return this.actions.ToArray();
             }

@@ -61,7 +61,7 @@ namespace VALMETRO.App.Pages.DayBadges
         {
             // SelectedItem comes from the two-way binding; a null selection or a null Item reaches
             // NavigateToOrderAsync as null and clears the order's person.
-            await NavigateToOrderAsync(viewModel.SelectedItem.Item);
+            await NavigateToOrderAsync(viewModel.SelectedItem?.Item);
         }
 
         private async Task SearchAsync()

@@ -91,8 +91,14 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 return;
 
             // All downloads run at once. Task.WhenAll keeps the input order, so items show up in
-            // the same order as inspectionObservation.Media.
+            // the same order as inspectionObservation.Media. If one fails, none is added and the
+            // error is shown; the next appearance downloads them again.
             var results = await Task.WhenAll(inspectionObservation.Media.Select(media => App.ApiService.GetMediaAsync(inspectionObservation.GetMediaUrl, media.Filename, inspectionObservation.BlobContainerName)).ToList());
+            if (results.Any(r => r.HasError))
+            {
+                await DisplayAlert(Alerts.ErrorTitle, Alerts.ErrorDescription, Alerts.Ok);
+                return;
+            }
             foreach (var result in results)
             {
                 Media.Add(new MediaViewModel{FilePath = result.Content});
@@ -248,6 +254,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             if (answer == false)
                 return;
             Media.Remove((MediaViewModel)tappedArgs?.Parameter);
+            AddMediaButton.IsVisible = (Media.Count != 5);
         }
     }
 }

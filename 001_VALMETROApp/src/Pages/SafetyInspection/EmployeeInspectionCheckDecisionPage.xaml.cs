@@ -45,18 +45,20 @@ namespace VALMETRO.App.Pages.SafetyInspection
             {
                 var result = await App.ApiService.ApproveSafetyInspectionCheckAsync(safetyInspectionCheck.Self, string.Empty, null);
 
-                // Any error returns without navigating. Only connection and not-found errors show
-                // an alert, so other errors leave the page silently.
+                // Any error returns without navigating, after an alert that says why.
                 if(result.HasError)
                 {
                     if (result.IsConnectionError())
                     {
                         await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NoConnectionActionInActionQueue, Buttons.AlertOk);
                     }
-
-                    if (result.IsNotFoundError())
+                    else if (result.IsNotFoundError())
                     {
                         await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NotAuthorizedApprovingLSR, Buttons.AlertOk);
+                    }
+                    else
+                    {
+                        await DisplayAlert(Alerts.ApproveFailedTitle, result.GetResponseError(), Buttons.AlertOk);
                     }
 
                     return;
@@ -74,9 +76,8 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // flow instead.
             if (safetyInspectionCheck.LifeSavingRuleThemeId.HasValue)
             {
-              // Unlike approval and the non-theme branch, this call is not wrapped in
-              // InvokeWhenIdleAsync.
-              await SaveThemeQuestionRejectionAsync();
+              // As with approval, a second tap while the rejection is sent does nothing.
+              await InvokeWhenIdleAsync(SaveThemeQuestionRejectionAsync, RejectButton);
             }
             else
             {

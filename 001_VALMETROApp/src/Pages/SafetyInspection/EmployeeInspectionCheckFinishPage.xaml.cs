@@ -124,9 +124,16 @@ namespace VALMETRO.App.Pages.SafetyInspection
             }
 
             // All stored media items are fetched at once. WhenAll returns the results in the order
-            // of MediaItems, so the order on screen matches. If any fetch throws, nothing is
-            // added.
-            foreach (var mediaTask in await Task.WhenAll(safetyInspectionCheck.MediaItems.Select(media => App.ApiService.GetMediaAsync(safetyInspectionCheck.GetMediaUrl, media.Filename, safetyInspectionCheck.BlobContainerName)).ToList()))
+            // of MediaItems, so the order on screen matches. If any fetch fails, nothing is
+            // added and the error is shown; the next appearance fetches them again.
+            var results = await Task.WhenAll(safetyInspectionCheck.MediaItems.Select(media => App.ApiService.GetMediaAsync(safetyInspectionCheck.GetMediaUrl, media.Filename, safetyInspectionCheck.BlobContainerName)).ToList());
+            if (results.Any(r => r.HasError))
+            {
+                await DisplayAlert(Alerts.ErrorTitle, Alerts.ErrorDescription, Alerts.Ok);
+                return;
+            }
+
+            foreach (var mediaTask in results)
             {
                 Media.Add(new MediaViewModel
                 {

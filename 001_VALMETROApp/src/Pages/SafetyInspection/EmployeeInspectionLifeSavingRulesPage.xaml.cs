@@ -66,8 +66,8 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // Numbers are sorted as integers, not as text, so "10" follows "9". Convert.ToInt32
             // returns 0 for a null number and throws on a non-numeric one, failing the whole page.
             this.LifeSavingRulesListView.ItemsSource = this.employeeModel.Checks.OrderBy(c => Convert.ToInt32(c.LifeSavingRuleNumber)).ToList();
-            // Setting IsToggled raises Toggled when the value changes, which sends the coaching
-            // talk to the server again on every appearance.
+            // Setting IsToggled raises Toggled when the value changes; OnToggled sends nothing for
+            // the value the model already holds.
             this.CoachingTalkToggle.IsToggled = this.employeeModel.HadCoachingTalk;
         }
 
@@ -130,27 +130,27 @@ namespace VALMETRO.App.Pages.SafetyInspection
 
         private async System.Threading.Tasks.Task ApproveLifeSavingRuleAsync(InspectionCheckViewModel safetyInspectionCheckViewModel)
         {
-            // Values from an earlier rejection are cleared before approving, even though the call
-            // may then fail and leave the status as it was.
-            safetyInspectionCheckViewModel.ClearValues();
-
             var result = await App.ApiService.ApproveSafetyInspectionCheckAsync(safetyInspectionCheckViewModel.Self);
-            // Only connection and not-found errors show an alert; any other error leaves the rule
-            // unchanged without telling the user.
+            // Any error leaves the rule unchanged, after an alert that says why.
             if (result.HasError)
             {
                 if (result.IsConnectionError())
                 {
                     await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NoConnectionActionInActionQueue, Buttons.AlertOk);
                 }
-
-                if (result.IsNotFoundError())
+                else if (result.IsNotFoundError())
                 {
                     await DisplayAlert(Alerts.ApproveFailedTitle, Alerts.NotAuthorizedApprovingLSR, Buttons.AlertOk);
+                }
+                else
+                {
+                    await DisplayAlert(Alerts.ApproveFailedTitle, result.GetResponseError(), Buttons.AlertOk);
                 }
             }
             else
             {
+                // Values from an earlier rejection are cleared only once the approval is saved.
+                safetyInspectionCheckViewModel.ClearValues();
                 safetyInspectionCheckViewModel.Status = SafetyInspectionScanCheckStatus.Approved;
             }
         }
@@ -188,6 +188,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // Both the bound property, which shows the edit button, and the model are set before
             // the call, so the UI follows the switch even if the server call fails.
             this.HadCoachingTalk = e.Value;
+            if (e.Value == this.employeeModel.HadCoachingTalk) return;
             this.employeeModel.HadCoachingTalk = e.Value;
 
             // Turning the switch off also throws away the talk text, so the server gets no text
@@ -199,11 +200,12 @@ namespace VALMETRO.App.Pages.SafetyInspection
 
             var response = await App.ApiService.ProcessCoachingTalkAsync(inspectionScanUrl, new CoachingTalkModel(this.employeeModel.HadCoachingTalk, this.employeeModel.CoachingTalkText, this.employeeModel.Badge.BadgeId));
 
-            // The server's answer overrides the local flag, but the bound property and the switch
-            // are not updated to match.
+            // The server's answer overrides the local flag, and the switch and bound property
+            // follow it.
             if (response.HasContent)
             {
                 this.employeeModel.HadCoachingTalk = response.Content.HadCoachingTalk;
+                this.CoachingTalkToggle.IsToggled = response.Content.HadCoachingTalk;
             }
         }
 

@@ -15,6 +15,7 @@ namespace VALMETRO.App.Pages.WorkActivities
     {
         private readonly DataSyncService syncService;
         private readonly LocationActivitiesViewModel viewModel;
+        private bool isShown;
 
         public ActivityMapPage(LocationActivitiesViewModel viewModel)
         {
@@ -39,6 +40,7 @@ namespace VALMETRO.App.Pages.WorkActivities
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            this.isShown = true;
 
             using (this.viewModel.StartBusy())
             {
@@ -51,12 +53,18 @@ namespace VALMETRO.App.Pages.WorkActivities
 
                 this.CenterMap();
 
-                this.syncService.Start();
+                // A map left while it loaded does not poll.
+                if (this.isShown)
+                {
+                    this.syncService.Start();
+                }
             }
         }
 
         protected override async void OnDisappearing()
         {
+            this.isShown = false;
+
             // Polling is stopped before the map region is read and the settings are saved, so no
             // reload runs while they are being stored.
             await this.syncService.StopAsync();

@@ -37,7 +37,11 @@ namespace VALMETRO.App.ViewModels.DayBadges
         public int? BadgeNumber
         {
             get => badgeNumber;
-            set => SetProperty(ref badgeNumber, value);
+            set
+            {
+                SetProperty(ref badgeNumber, value);
+                OnPropertyChanged(nameof(CanCheck));
+            }
         }
 
         public string? BadgeNumberStr
@@ -67,7 +71,11 @@ namespace VALMETRO.App.ViewModels.DayBadges
         public string? ModelError
         {
             get => modelError;
-            set => SetProperty(ref modelError, value);
+            set
+            {
+                SetProperty(ref modelError, value);
+                OnPropertyChanged(nameof(HasModelError));
+            }
         }
 
         public bool HasModelError => ModelError != null;
