@@ -96,7 +96,6 @@ namespace VALMETRO.Domain
             CoordinatorVir, // COORD
             MandateAdminResourceCode, // Beheerder kostenplaats
             InspectionFindingsAdminResourceCode, // AFOR
-            KeyUserOrganizationResourceCode, // Keyuser
             KeyUserPurchaseDayBadgeResourceCode, // Keyuser met boeken
             FinancialAdministratorResourceCode, // Financieel administrateur
             AppTesterResourceCode, // QA

@@ -8,17 +8,17 @@ namespace VALMETRO.Domain {
         public static string AsDurationString(this TimeSpan me) {
             switch ( me.Days ) {
                 case 0:
-                    // Minutes are not zero-padded, so 1 hour 5 minutes gives "1:5 uur". One minute
-                    // still reads "1 minuten".
-                    if (me.Hours == 0 && me.Minutes == 1) return "1 minuten";
+                    // Minutes are zero-padded, so 1 hour 5 minutes gives "1:05 uur". One minute
+                    // reads "1 minuut".
+                    if (me.Hours == 0 && me.Minutes == 1) return "1 minuut";
                     if (me.Hours == 0) return string.Format("{0} minuten", me.Minutes);
 
-                    return string.Format("{0}:{1} uur", me.Hours, me.Minutes);
-                case 1: return string.Format("1 dag, {0}:{1} uur", me.Hours, me.Minutes);
+                    return string.Format("{0}:{1:00} uur", me.Hours, me.Minutes);
+                case 1: return string.Format("1 dag, {0}:{1:00} uur", me.Hours, me.Minutes);
             }
 
             // Seconds are ignored, and a negative span falls through to this branch.
-            return string.Format("{0} dagen, {1}:{2} uur", me.Days, me.Hours, me.Minutes);
+            return string.Format("{0} dagen, {1}:{2:00} uur", me.Days, me.Hours, me.Minutes);
         }
     }
 }

@@ -60,6 +60,21 @@ namespace VALMETRO.Tests
         }
 
         [Fact]
+        public void InvariantDatesReadTheSameInTheDutchCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("nl-NL");
+            try
+            {
+                Assert.Equal(new DateTime(2026, 1, 12), InvariantConverter.ToDate("01/12/2026"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void CommonResourcesAreDutch()
         {
             Common.Culture = CultureInfo.GetCultureInfo("nl-NL");

@@ -14,10 +14,10 @@ namespace VALMETRO.Domain.Data {
         /// </summary>
         public static DateTime? ToDate(string value)
         {
-            // Parses with the current culture, because the provider is null. Only the date kind
+            // Parses with the invariant culture, whatever the current one. Only the date kind
             // uses round-trip handling.
             DateTime result;
-            if (!DateTime.TryParse(value, null, DateTimeStyles.RoundtripKind, out result)) return null;
+            if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out result)) return null;
             return result;
         }
 
