@@ -12,8 +12,9 @@ namespace VALMETRO.App.Android.Services
 
         public Task BadgeErrorSoundAsync()
         {
-            // Each call creates a new player for the scanner_error sound and returns as soon as
-            // playback starts.
+            // Each call releases the previous player, creates a new one for the scanner_error
+            // sound and returns as soon as playback starts.
+            mediaPlayer?.Release();
             mediaPlayer = MediaPlayer.Create(Application.Context, Resource.Raw.scanner_error);
             mediaPlayer.Start();
             return Task.CompletedTask;

@@ -17,6 +17,7 @@ namespace VALMETRO.App.Android.Services
             retriever.SetDataSource(url);
 
             Bitmap bitmap = retriever.GetFrameAtTime(frame);
+            retriever.Release();
             // Null when no frame can be extracted at that time.
             if (bitmap == null)
                 return null;
