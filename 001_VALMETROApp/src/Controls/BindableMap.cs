@@ -8,6 +8,8 @@ namespace VALMETRO.App.Controls
 {
     public class BindableMap : Map
     {
+        private NotifyCollectionChangedEventHandler pinsChanged;
+
         public IList<Pin> MapPins { get; set; }
 
         public Position MapPosition { get; set; }
@@ -38,8 +40,11 @@ namespace VALMETRO.App.Controls
                 var pins = ((ObservableCollection<Pin>)n);
                 foreach (var p in pins)
                     map.Pins.Add(p);
-                //Add listeners so that we can add/remove as data model changes.
-                pins.CollectionChanged += (sender, e) =>
+                //Add listeners so that we can add/remove as data model changes; the earlier
+                //collection's listener is removed.
+                if (o is ObservableCollection<Pin> old)
+                    old.CollectionChanged -= map.pinsChanged;
+                pins.CollectionChanged += map.pinsChanged = (sender, e) =>
                 {
                     switch (e.Action)
                     {

@@ -43,9 +43,9 @@ namespace VALMETRO.App.Controls
         {
             base.OnPropertyChanged(propertyName);
 
-            // Only IsEnabled recolours here; IsErrorState recolours through its own
+            // IsEnabled and IsReadOnly recolour here; IsErrorState recolours through its own
             // property-changed callback.
-            if (propertyName == IsEnabledProperty.PropertyName)
+            if (propertyName == IsEnabledProperty.PropertyName || propertyName == IsReadOnlyProperty.PropertyName)
             {
                 UpdateTextColor();
             }
