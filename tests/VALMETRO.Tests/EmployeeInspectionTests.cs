@@ -124,9 +124,7 @@ namespace VALMETRO.Tests
                     AppRun.Until(() => finish.Media.Count == i);
                 }
 
-                run.Answer(Buttons.Yes);
-                var cross = (Frame)((Grid)finish.FindByName<StackLayout>("MediaCollectionView").Children[0]).Children[1];
-                ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
+                DeleteMedia(run, finish, 0);
                 AppRun.Until(() => finish.Media.Count == 1);
                 Press(finish.FindByName<Button>("SaveButton"));
 

@@ -52,6 +52,16 @@ namespace VALMETRO.Tests
 
         internal static void Press(Button button) => ((IButtonController)button).SendClicked();
 
+        /// <summary>
+        /// Taps the cross on a photo or video of the page's media list and confirms the delete.
+        /// </summary>
+        internal static void DeleteMedia(AppRun run, Page page, int index)
+        {
+            run.Answer(Buttons.Yes);
+            var cross = (Frame)((Grid)page.FindByName<StackLayout>("MediaCollectionView").Children[index]).Children[1];
+            ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
+        }
+
         private static Button NextButton(NewInspectionLocationStepPage page) => ((StackLayout)page.Content).Children.OfType<Button>().Single();
 
         internal static void UntilEvent(AppRun run, TimelinePage timeline, string title) =>
@@ -213,9 +223,7 @@ namespace VALMETRO.Tests
                 }
 
                 Assert.False(add.IsVisible);
-                run.Answer(Buttons.Yes);
-                var cross = (Frame)((Grid)again.FindByName<StackLayout>("MediaCollectionView").Children[1]).Children[1];
-                ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
+                DeleteMedia(run, again, 1);
                 AppRun.Until(() => again.Media.Count == 4);
                 Assert.True(add.IsVisible);
                 again.FindByName<Editor>("ExplanationEditor").Text = "Kabels vastgezet";
