@@ -66,7 +66,7 @@ namespace VALMETRO.Domain
 
             // Allows an optional leading + followed by digits, -, ., ( and ), with at least one
             // digit. For example "+31(0)30-1234" is accepted.
-            return Regex.IsMatch(value, @"^\+?[0-9\-\.\(\)]*[0-9]+[0-9\-\.\(\)]*$");
+            return Regex.IsMatch(value, ValidationRegularExpressions.PhoneNumber);
         }
 
         #endregion
