@@ -67,9 +67,7 @@ namespace VALMETRO.Web.MobileApi.Models
                 return string.Empty;
             }
 
-            var extension = Path.GetExtension(BlobName);
-
-            return extension;
+            return Path.GetExtension(BlobName);
         }
     }
 }
