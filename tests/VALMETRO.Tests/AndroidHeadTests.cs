@@ -130,7 +130,7 @@ namespace VALMETRO.Tests
 
         /// <summary>
         /// Renderers are visual; this follows the tab effect's name, the resource ids that the
-        /// renderers set by number and the time picker's format.
+        /// renderers first set by number and the time picker's format.
         /// </summary>
         [Fact]
         public void TheHeadRegistersTheTabEffectAndTheTimePickerShowsItsFormat()

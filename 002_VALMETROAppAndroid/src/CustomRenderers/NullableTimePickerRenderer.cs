@@ -7,6 +7,7 @@ using Android.Widget;
 using VALMETRO.App.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using R = VALMETRO.App.Android.Resource;
 using AView = Android.Views.View;
 
 
@@ -38,7 +39,7 @@ namespace VALMETRO.App.Android.CustomRenderers
                 Control.KeyListener = null;
                 Control.FocusChange += OnPickerFocusChange;
                 Control.Enabled = Element.IsEnabled;
-                Control.SetBackgroundResource(2131427417);
+                Control.SetBackgroundResource(R.Drawable.line_editor);
                 // Horizontal padding is zeroed so the text lines up with other fields; vertical
                 // padding is kept.
                 Control.SetPadding(0, Control.PaddingTop, 0, Control.PaddingBottom);

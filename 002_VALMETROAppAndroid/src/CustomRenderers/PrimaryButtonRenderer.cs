@@ -1,3 +1,4 @@
+using R = VALMETRO.App.Android.Resource;
 using Android.Content;
 using Android.Runtime;
 using Xamarin.Forms;
@@ -16,6 +17,6 @@ namespace VALMETRO.App.Android.CustomRenderers
         {
         }
 
-        protected override int BackgroundResource => 2131427521;
+        protected override int BackgroundResource => R.Drawable.btn_circle_primary;
     }
 }

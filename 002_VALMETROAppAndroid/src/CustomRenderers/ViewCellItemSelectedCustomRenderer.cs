@@ -1,3 +1,4 @@
+using R = VALMETRO.App.Android.Resource;
 using Android.Content;
 using Android.Views;
 using Xamarin.Forms;
@@ -15,7 +16,7 @@ namespace VALMETRO.App.Android.CustomRenderers
 
             // Every cell, reused or new, gets this background, which supplies the look of a
             // selected row.
-            nativeCell.SetBackgroundResource(2131165684);
+            nativeCell.SetBackgroundResource(R.Color.cell_background);
 
             return nativeCell;
         }
