@@ -4,7 +4,7 @@ namespace VALMETRO.App.Services
 {
     public interface IMediaService
     {
-        ImageSource GenerateThumbnail(string url, int frame);
+        ImageSource GenerateThumbnail(string url, int timeUs);
 
         byte[] GetBytesFromPath(string filePath);
     }

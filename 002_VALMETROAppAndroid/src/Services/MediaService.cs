@@ -9,14 +9,14 @@ namespace VALMETRO.App.Android.Services
     public class MediaService : IMediaService
     {
         /// <summary>
-        /// frame is passed to GetFrameAtTime as a time in microseconds, not as a frame index.
+        /// timeUs is passed to GetFrameAtTime as a time in microseconds, not as a frame index.
         /// </summary>
-        public ImageSource GenerateThumbnail(string url, int frame)
+        public ImageSource GenerateThumbnail(string url, int timeUs)
         {
             var retriever = new MediaMetadataRetriever();
             retriever.SetDataSource(url);
 
-            Bitmap bitmap = retriever.GetFrameAtTime(frame);
+            Bitmap bitmap = retriever.GetFrameAtTime(timeUs);
             retriever.Release();
             // Null when no frame can be extracted at that time.
             if (bitmap == null)
