@@ -2,9 +2,6 @@
 
 namespace VALMETRO.App.Android
 {
-	/// <summary>
-	///  Wrapper class for the resource files, made with Xamarin.Android
-	 ///</summary>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource
 	{
@@ -12,45 +9,6 @@ namespace VALMETRO.App.Android
 		static Resource()
 		{
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-		}
-
-        public partial class Style {
-            
-            static Style() {
-                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-            }
-            
-            private Style() {
-            }
-        }
-		public partial class Styleable {
-			
-			private Styleable() {
-			}
-		}
-		public partial class Xml {
-			public const int file_paths = 2131951616;
-			
-			public const int image_share_filepaths = 2131951617;
-			
-			public const int standalone_badge = 2131951618;
-			
-			public const int standalone_badge_gravity_bottom_end = 2131951619;
-			
-			public const int standalone_badge_gravity_bottom_start = 2131951620;
-			
-			public const int standalone_badge_gravity_top_start = 2131951621;
-			
-			public const int standalone_badge_offset = 2131951622;
-			
-			public const int xamarin_essentials_fileprovider_file_paths = 2131951623;
-			
-			static Xml() {
-				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-			}
-
-			private Xml() {
-			}
 		}
 	}
 }
