@@ -23,12 +23,12 @@ namespace VALMETRO.App.Components
         {
             // Tracked before the location is read, so every tap is counted whatever the outcome.
             Analytics.TrackEvent("UpdateGpsCoordinates");
-            var t = await DependencyService.Get<ILocationService>().GetPositionAsync();
+            var position = await DependencyService.Get<ILocationService>().GetPositionAsync();
             // Turned on only after the location lookup, so the indicator covers just the upload.
             BusyIndicator.IsRunning = true;
             // The position is sent for the current location; without a fix nothing is sent.
             var app = (App)App.Current;
-            var result = t.IsSuccess ? await app.ApiService.UpdateScannerLocationAsync(app.Session.Location, t.Location.Latitude, t.Location.Longitude) : null;
+            var result = position.IsSuccess ? await app.ApiService.UpdateScannerLocationAsync(app.Session.Location, position.Location.Latitude, position.Location.Longitude) : null;
             BusyIndicator.IsRunning = false;
             if (result?.HasContent == true && result.Content.Success)
             {

@@ -16,12 +16,12 @@ namespace VALMETRO.App.Controls
 
         static void OnAnimatePropertyOutChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var test = (TimesliderLabel)bindable;
+            var label = (TimesliderLabel)bindable;
             bool val = (bool)newValue;
             // Slides out only when the new value is true and the label has not already moved up,
             // so after reaching -500 it does not slide again. False never brings it back.
-            if (test.TranslationY >= 0 && val)
-                test.TranslateTo(0, -500, 300, Easing.SpringIn);
+            if (label.TranslationY >= 0 && val)
+                label.TranslateTo(0, -500, 300, Easing.SpringIn);
         }
     }
 }

@@ -133,11 +133,11 @@ namespace VALMETRO.App.Pages.SafetyInspection
                 return;
             }
 
-            foreach (var mediaTask in results)
+            foreach (var result in results)
             {
                 Media.Add(new MediaViewModel
                 {
-                    FilePath = mediaTask.Content,
+                    FilePath = result.Content,
                 });
             }
         }

@@ -79,10 +79,10 @@ namespace VALMETRO.App.Pages.SafetyInspection
         {
             employeeModel.CoachingTalkText = coachingTalkText;
             
-            var utaResponse = await App.ApiService.ProcessCoachingTalkAsync(inspectionScanUrl, new CoachingTalkModel(employeeModel.HadCoachingTalk, employeeModel.CoachingTalkText, employeeModel.Badge.BadgeId));
+            var response = await App.ApiService.ProcessCoachingTalkAsync(inspectionScanUrl, new CoachingTalkModel(employeeModel.HadCoachingTalk, employeeModel.CoachingTalkText, employeeModel.Badge.BadgeId));
             // Only leaves the page when the response has content; otherwise the user stays with
             // the text still entered.
-            if (utaResponse.HasContent)
+            if (response.HasContent)
             {
                 await Navigation.PopAsync();
             }

@@ -24,7 +24,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
         private bool isNextButtonClicked;
         private string rejectReason;
 
-        private EmployeeInspectionBadgeHolderResponsiblePage employerResponsiblePage;
+        private EmployeeInspectionBadgeHolderResponsiblePage badgeHolderResponsiblePage;
 
         /// <summary>
         /// Severity options shown as rows, in this order; the stored explanation must equal one of
@@ -129,21 +129,21 @@ namespace VALMETRO.App.Pages.SafetyInspection
             safetyInspectionCheck.EmployerExplanation = this.RejectReason;
         }
 
-        private async Task NavigateToEmployerResponsiblePageAsync(InspectionCheckViewModel model)
+        private async Task NavigateToBadgeHolderResponsiblePageAsync(InspectionCheckViewModel model)
         {
             UpdateModel(model);
             // The responsible-person page is built once and reused, so going back and forward
             // keeps its state; it holds the same model instance each time.
-            if (employerResponsiblePage == null)
+            if (badgeHolderResponsiblePage == null)
             {
-                employerResponsiblePage = new EmployeeInspectionBadgeHolderResponsiblePage(model);
+                badgeHolderResponsiblePage = new EmployeeInspectionBadgeHolderResponsiblePage(model);
             }
-            await Navigation.PushAsync(employerResponsiblePage, true);
+            await Navigation.PushAsync(badgeHolderResponsiblePage, true);
         }
 
         private async void NextButton_OnClicked(object sender, EventArgs e)
         {
-            await NavigateToEmployerResponsiblePageAsync(safetyInspectionCheck);
+            await NavigateToBadgeHolderResponsiblePageAsync(safetyInspectionCheck);
         }
 
         private void RejectReasons_ItemSelected(object sender, SelectedItemChangedEventArgs e)
