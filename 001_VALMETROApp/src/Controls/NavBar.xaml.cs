@@ -23,9 +23,8 @@ namespace VALMETRO.App.Controls
         public NavBar()
         {
             InitializeComponent();
-            // Integer channels in the 0–255 range; the title label draws white text on this
-            // colour.
-            BackgroundColor = Color.FromRgb(0, 108, 100);
+            // The title label draws white text on this colour.
+            BackgroundColor = AppConstants.ValmetroGreen;
         }
 
         public event EventHandler BackButtonTapped;

@@ -1,5 +1,7 @@
 namespace VALMETRO.App.Validators
 {
+    using VALMETRO.Domain;
+
     internal class PhoneNumberValidator : RegexValidator
     {
         /// <summary>
@@ -7,7 +9,7 @@ namespace VALMETRO.App.Validators
         /// but no spaces. "+(020)-123.45" passes and "12 34" fails.
         /// </summary>
         public PhoneNumberValidator()
-            : base(@"^\+?[0-9\-\.\(\)]*[0-9]+[0-9\-\.\(\)]*$")
+            : base(ValidationRegularExpressions.PhoneNumber)
         {
         }
     }

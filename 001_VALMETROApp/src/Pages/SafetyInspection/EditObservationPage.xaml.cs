@@ -193,7 +193,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // The button hides only when the count is exactly five, meaning four photos plus one
             // video. Loaded media count toward this, so a count above five keeps the button
             // visible.
-            AddMediaButton.IsVisible = (Media.Count != 5);
+            AddMediaButton.IsVisible = (Media.Count != MaxVideos + MaxPhotos);
         }
 
         private async Task<string> SetActionSheetAsync()
@@ -201,12 +201,12 @@ namespace VALMETRO.App.Pages.SafetyInspection
             // Picks the choices to offer. One video leaves only photo choices, and four photos
             // leave only video choices. The video check runs first, so at the full five the sheet
             // still offers photos.
-            if (Media.Count(i => i.IsVideoThumbnail) == 1)
+            if (Media.Count(i => i.IsVideoThumbnail) == MaxVideos)
             {
                 return await DisplayActionSheet(Alerts.AddObservationActionSheetTitle, Buttons.Cancel, null,
                     Buttons.TakePhoto, Buttons.PickPhoto);
             }
-            else if (Media.Count(i => !i.IsVideoThumbnail) == 4)
+            else if (Media.Count(i => !i.IsVideoThumbnail) == MaxPhotos)
             {
                 return await DisplayActionSheet(Alerts.AddObservationActionSheetTitle, Buttons.Cancel, null,
                     Buttons.RecordVideoClip, Buttons.PickVideoClip);
@@ -254,7 +254,7 @@ namespace VALMETRO.App.Pages.SafetyInspection
             if (answer == false)
                 return;
             Media.Remove((MediaViewModel)tappedArgs?.Parameter);
-            AddMediaButton.IsVisible = (Media.Count != 5);
+            AddMediaButton.IsVisible = (Media.Count != MaxVideos + MaxPhotos);
         }
     }
 }
