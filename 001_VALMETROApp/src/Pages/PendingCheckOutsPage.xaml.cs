@@ -29,22 +29,6 @@ namespace VALMETRO.App.Pages
             BindingContext = viewModel;
         }
 
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
         protected override async void OnAppearing()
         {
             base.OnAppearing();

@@ -16,9 +16,8 @@ namespace VALMETRO.App.Models.ActionQueueListItems
 		public IList<IActionQueueListItem> Adapt(IAppContext context, INavigation navigator)
 			=>
 			context.ActionQueue.GetAllActions()
-				.Select(item => new { action = item, listItem = Map(item, navigator) })
-				.Where(a => a.listItem != null)
-				.Select(a => a.listItem)
+				.Select(item => Map(item, navigator))
+				.Where(listItem => listItem != null)
 				.ToList();
 
 		/// <summary>

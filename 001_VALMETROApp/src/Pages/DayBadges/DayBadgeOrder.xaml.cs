@@ -116,8 +116,7 @@ namespace VALMETRO.App.Pages.DayBadges
                 return null;
             }
 
-            var paymentOptions = response.Content;
-            return paymentOptions;
+            return response.Content;
         }
 
         /// <summary>
