@@ -582,9 +582,9 @@ namespace VALMETRO.App.ViewModels.DayBadges
             // with seconds dropped. A null date part gives a null activation. For example, a time
             // part of 14:30:45 becomes 14:30:00 on the chosen day.
             this.model.DateOfActivation = this.DatePartOfActivation == null ? null : (DateTime?)new DateTime(DatePartOfActivation.Value.Year, DatePartOfActivation.Value.Month, DatePartOfActivation.Value.Day, timePartOfActivation.Hours, timePartOfActivation.Minutes, 0);
-            DayBadgePeriod dateOfActivation = DayBadgePeriod.Create(model.DateOfActivation);
+            DayBadgePeriod activationPeriod = DayBadgePeriod.Create(model.DateOfActivation);
             // The flag is false when DayBadgePeriod.Create returns null.
-            this.IsDateOfActivationWeekend = dateOfActivation != null && dateOfActivation.IsWeekend;
+            this.IsDateOfActivationWeekend = activationPeriod != null && activationPeriod.IsWeekend;
             // A weekend order cannot stay selected once the activation moves off a weekend, so
             // IsWeekend is cleared here. It is never set automatically.
             if (this.IsWeekend && !this.IsDateOfActivationWeekend)

@@ -20,7 +20,7 @@ namespace VALMETRO.App.ViewModels.DayBadges
         /// <summary>
         /// Always 2.
         /// </summary>
-        public int BadgeNameCheckLength => 2;
+        public int BadgeNameCheckLength => ValmetroBadgeNameCheck.NameCheckLength;
 
         public TModel? Candidate
         {

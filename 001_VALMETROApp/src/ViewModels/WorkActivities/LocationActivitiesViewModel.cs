@@ -91,7 +91,7 @@ namespace VALMETRO.App.ViewModels.WorkActivities
         private ObservableCollection<LocationActivityViewModel> filteredLocations = new ObservableCollection<LocationActivityViewModel>();
         private ObservableCollection<Pin> mapPins = new ObservableCollection<Pin>();
         private bool hasPhoneNumber;
-        private bool hasSelectedWorkActivity;
+        private bool hasSelectedLocation;
         private string infoPanelText;
         private bool isLocationPanelExpanded;
         private bool isLocationPermissionEnabled;
@@ -165,8 +165,8 @@ namespace VALMETRO.App.ViewModels.WorkActivities
 
         public bool HasSelectedLocation
         {
-            get => hasSelectedWorkActivity;
-            set => SetProperty(ref hasSelectedWorkActivity, value);
+            get => hasSelectedLocation;
+            set => SetProperty(ref hasSelectedLocation, value);
         }
 
         public bool HasMovedToSelectedRegion
@@ -375,8 +375,8 @@ namespace VALMETRO.App.ViewModels.WorkActivities
             // been filtered out selects null and closes the info panel.
             pin.MarkerClicked += async (sender, e) =>
             {
-                var activestore = FilteredLocations.FirstOrDefault(x => x.IsSimilarLocation(pin));
-                await SelectLocationAsync(activestore);
+                var clickedLocation = FilteredLocations.FirstOrDefault(x => x.IsSimilarLocation(pin));
+                await SelectLocationAsync(clickedLocation);
                 IsTimeSliderVisible = false;
             };
 
