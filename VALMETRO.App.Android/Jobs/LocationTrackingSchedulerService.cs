@@ -1,6 +1,7 @@
 using VALMETRO.App.Services;
 using Android.App;
 using Android.App.Job;
+using Android.Content;
 using System;
 
 namespace VALMETRO.App.Android.Jobs
@@ -50,6 +51,6 @@ namespace VALMETRO.App.Android.Jobs
         }
 
         private JobScheduler GetJobScheduler()
-            => (JobScheduler)Application.Context.GetSystemService("jobscheduler");
+            => (JobScheduler)Application.Context.GetSystemService(Context.JobSchedulerService);
     }
 }
